@@ -295,7 +295,7 @@ public class AdvertisementManager : MonoBehaviour
 	{
 			// Created hidden right after the load request; OnLevelFinishedLoading decides when it
 			// appears. The load and failure handlers do nothing.
-			adMob_Banner = new BannerView(AdMobBannerID, AdSize.SmartBanner, AdPosition.Bottom);
+			adMob_Banner = new BannerView(AdMobBannerID, GoogleMobileAds.Api.AdSize.SmartBanner, GoogleMobileAds.Api.AdPosition.Bottom);
 			AdRequest request = new AdRequest.Builder().Build();
 			adMob_Banner.LoadAd(request);
 

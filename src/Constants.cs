@@ -241,6 +241,7 @@ public class Constants : MonoBehaviour
     public static string FOOTWEAR = "Footwear";
     public static string HATS = "Hats";
     public static string COSTUMES = "Costumes";
+    public static string NONE = "None";
 
     //Game specific data
     public static Color colorBlue = new Color(0.016f, 0.341f, 0.878f, 1.000f);

@@ -7,7 +7,6 @@
  */
 using UnityEngine;
 using UnityEngine.UI;
-using Nightingale;
 using UnityEngine.SceneManagement;
 using System.Collections;
 

@@ -86,7 +86,7 @@ public class MiniGames : MonoBehaviour
         if (fail)
         {
             // With a store other than these two, nothing opens when the launch fails.
-            if (UIButtonHandler.instance.Store == UIButtonHandler.SelectStore.Google_Store)
+            if (UIButtonHandler.instance.Store == UIButtonHandler.SelectStore.Google_Play)
             {
                 generatedURL = "https://play.google.com/store/apps/details?id=" + gameID;
                 Application.OpenURL(generatedURL);

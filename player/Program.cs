@@ -1,0 +1,140 @@
+// The player: starts the game at its first scene and reads commands, one a line, until quit or
+// the end of input. `dotnet run --project player -- [--data DIR] [--test]`
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public static class Program
+{
+    public static int Main(string[] args)
+    {
+        string data = null;
+        for (int i = 0; i < args.Length; i++)
+        {
+            if (args[i] == "--data" && i + 1 < args.Length) data = args[++i];
+            else if (args[i] == "--test") Scenes.DeveloperObjects = true;
+        }
+        Engine.Out = Console.Out;
+        Start(data);
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            line = line.Trim();
+            if (line.Length == 0 || line.StartsWith("#")) continue;
+            if (line == "quit") break;
+            Console.WriteLine("> " + line);
+            Command(line);
+            if (Application.quitRequested) break;
+        }
+        return 0;
+    }
+
+    /// <summary>A fresh engine with the scenes' layouts, at the first scene.</summary>
+    public static void Start(string dataPath)
+    {
+        Engine.Reset(dataPath);
+        Scenes.Register();
+        SceneManager.LoadScene(Constants.SPLASH);
+        Engine.Run(0.5f);
+    }
+
+    /// <summary>Runs one typed command.</summary>
+    public static void Command(string line)
+    {
+        string[] words = line.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+        string arg = words.Length > 1 ? words[1].Trim() : "";
+        switch (words[0])
+        {
+            case "click": Click(arg); break;
+            case "tap": Tap(arg); break;
+            case "drag": Drag(arg); break;
+            case "key": Input.PressKey(Input.Key(arg)); Engine.Step(); break;
+            case "wait": Engine.Run(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); break;
+            case "mic": Microphone.InputFile = Path.GetFullPath(arg); break;
+            case "scene": SceneManager.LoadScene(arg); Engine.Run(0.1f); break;
+            case "show": Console.Write(Show()); break;
+            default: Console.WriteLine("Commands: click NAME, tap NAME, drag NAME TARGET, key KEY, wait SECONDS, mic FILE.wav, scene NAME, show, quit"); break;
+        }
+    }
+
+    /// <summary>The active object of that name, or at that path (Parent/Child).</summary>
+    public static GameObject Find(string path)
+    {
+        string[] parts = path.Split('/');
+        foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject))
+        {
+            if (go.name != parts[parts.Length - 1]) continue;
+            Transform t = go.transform;
+            bool match = true;
+            for (int i = parts.Length - 2; i >= 0 && match; i--)
+            {
+                t = t.parent;
+                match = t != null && t.name == parts[i];
+            }
+            if (match) return go;
+        }
+        Console.WriteLine("No active object named " + path);
+        return null;
+    }
+
+    static void Click(string name)
+    {
+        GameObject go = Find(name);
+        Button button = go?.GetComponent<Button>();
+        if (go != null && button == null) Console.WriteLine(name + " is not a button");
+        if (button == null) return;
+        EventSystem.current.Click(go);
+        Engine.Run(0.1f);
+    }
+
+    static void Tap(string name)
+    {
+        GameObject go = Find(name);
+        if (go == null) return;
+        Input.SetTouch(0, Layout.ScreenPoint(go));
+        Engine.Step();
+        Input.Lift(0);
+        Engine.Step();
+        Engine.Run(0.1f);
+    }
+
+    static void Drag(string arg)
+    {
+        string[] names = arg.Split(' ');
+        GameObject from = Find(names[0]), to = names.Length > 1 ? Find(names[1]) : null;
+        if (from == null || to == null) return;
+        Vector2 start = Layout.ScreenPoint(from), end = Layout.ScreenPoint(to);
+        const int steps = 20;
+        for (int i = 0; i <= steps; i++)
+        {
+            Input.SetTouch(0, Vector2.Lerp(start, end, (float)i / steps));
+            Engine.Step();
+        }
+        Input.Lift(0);
+        Engine.Step();
+        Engine.Run(0.1f);
+    }
+
+    static readonly string[] Needs =
+    {
+        Constants.LIVINGROOM_ENERGY, Constants.KITCHENROOM_ENERGY, Constants.BATHROOM_ENERGY, Constants.BEDROOM_ENERGY,
+        Constants.GYMROOM_ENERGY, Constants.PLAYGROUNDROOM_ENERGY, Constants.STAGEROOM_ENERGY,
+    };
+
+    /// <summary>The active scene, buttons and texts, and the coins, XP and needs.</summary>
+    public static string Show()
+    {
+        var s = new System.Text.StringBuilder();
+        s.AppendLine("Scene: " + SceneManager.GetActiveScene().name);
+        s.AppendLine("Buttons: " + string.Join(", ", UnityEngine.Object.FindObjectsOfType<Button>().Where(b => b.interactable).Select(b => b.name)));
+        foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.text != ""))
+            s.AppendLine("Text " + text.transform.parent?.name + "/" + text.name + ": " + text.text);
+        s.AppendLine("Coins: " + PlayerPrefs.GetInt(Constants.COINS) + "  XP: " + PlayerPrefs.GetInt(Constants.XP_LEVEL));
+        s.AppendLine("Needs: " + string.Join(", ", Needs.Select(n => n + " " + Math.Round(PlayerPrefs.GetFloat(n))) ));
+        return s.ToString();
+    }
+}

@@ -1,0 +1,187 @@
+// The scenes' layouts: the objects, components and references each scene's scripts need.
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using static Layout;
+
+static class Scenes
+{
+    public static bool DeveloperObjects;
+
+    public static void Register()
+    {
+        SceneManager.AddLayout(Constants.SPLASH, Splash);
+        SceneManager.AddLayout(Constants.FIRST_START_SCENE, FirstStart);
+        SceneManager.AddLayout(Constants.LIVINGROOM, LivingRoomScene);
+    }
+
+    // The first scene, with the managers that keep themselves across loads.
+    static void Splash()
+    {
+        Root = null;
+        Obj("Splash").AddComponent<SplashScene>();
+        Fill(Obj("AudioManager").AddComponent<AudioManager>());
+        Obj("EnergyHandler").AddComponent<EnergyHandler>();
+        Obj("XpLevel").AddComponent<XpLevel>();
+        GameObject ads = new GameObject("AdvertisementManager", typeof(RectTransform));
+        ads.AddComponent<Canvas>();
+        Fill(ads.AddComponent<AdvertisementManager>());
+        if (DeveloperObjects)
+        {
+            Obj("Test").AddComponent<Test>();
+            Fill(Obj("Screenshot").AddComponent<Screenshot>());
+        }
+    }
+
+    static void FirstStart()
+    {
+        Scene();
+        FirstStartScene scene = Add<FirstStartScene>("FirstStartScene");
+        scene.babyAnimator = Add<Animator>("Baby");
+        // The baby's waking animation.
+        scene.babyAnimator.stateLengths["Idle"] = 6f;
+        scene.fadeStart = Add<Image>("Fade");
+        scene.cradleMoving = Add<AudioSource>("CradleMoving", scene.transform);
+        scene.cradleShake = Add<AudioSource>("CradleShake", scene.transform);
+        Fill(scene);
+    }
+
+    static void LivingRoomScene()
+    {
+        Scene();
+        Hud();
+        Pets();
+        LivingRoom room = Add<LivingRoom>("LivingRoom");
+        Buttons(room, Root);
+        room.gift = Add<GiftAnimation>("Gift");
+        room.gift.gameObject.AddComponent<Animator>();
+        room.gift.gameObject.AddComponent<BoxCollider>();
+        var prizes = new List<Prize>();
+        foreach (Prize.Reward reward in System.Enum.GetValues(typeof(Prize.Reward)))
+        {
+            Prize prize = Add<Prize>("Prize" + reward, room.transform);
+            prize.gameObject.AddComponent<SpriteRenderer>();
+            prize.reward = reward;
+            prize.foodList = Resources.Load<InventoryFoodList>("InventoryFoodList");
+            prizes.Add(prize);
+        }
+        room.prizes = prizes.ToArray();
+        Fill(room);
+        room.spiderWeb.AddComponent<LineRenderer>();
+        room.webSwingPositions = new[] { Obj("WebSwing1", room.transform).transform, Obj("WebSwing2", room.transform).transform };
+        Furniture();
+    }
+
+    // The room HUD: UIButtonHandler with its panels, room buttons and level map, the wallet and
+    // the pet's speech balloon.
+    static void Hud()
+    {
+        UIButtonHandler hud = Add<UIButtonHandler>("HUD");
+        Buttons(hud, hud.transform);
+        var rooms = new (string scene, string field)[]
+        {
+            (Constants.LIVINGROOM, "livingRoomButton"), (Constants.KITCHENROOM, "kitchenRoomButton"), (Constants.BATHROOM, "bathRoomButton"),
+            (Constants.BEDROOM, "bedRoomButton"), (Constants.GYMROOM, "gymRoomButton"), (Constants.PLAYGROUNDROOM, "playgroundRoomButton"),
+            (Constants.STAGEROOM, "stageRoomButton"),
+        };
+        foreach (var (scene, field) in rooms)
+        {
+            Button b = Button(scene, hud.transform, () => UIButtonHandler.instance.OnButton_LoadLevel(scene));
+            UI("Icon", b.transform).AddComponent<Image>();
+            UI("Energy", b.transform).AddComponent<Text>();
+            UI("EnergyFill", b.transform).AddComponent<Image>();
+            UI("Lock", b.transform);
+            typeof(UIButtonHandler).GetField(field).SetValue(hud, b.gameObject);
+        }
+        hud.xpLevelPanel = UI("xpLevelPanel", hud.transform);
+        hud.xpLevelPanel.SetActive(false);
+        hud._sr = Add<ScrollRect>("LevelMap", hud.xpLevelPanel.transform);
+        hud._sr.content = (RectTransform)UI("Content", hud._sr.transform).transform;
+        hud.levels = new RectTransform[61];
+        for (int i = 0; i < hud.levels.Length; i++)
+        {
+            hud.levels[i] = (RectTransform)UI("Level" + i, hud._sr.content).transform;
+            UI("Number", hud.levels[i]).AddComponent<Text>().text = i.ToString();
+            UI("Lock", hud.levels[i]);
+        }
+        hud.scrollRectContent = Obj("RoomButtons", hud.transform).transform;
+        hud.inventoryList = Resources.Load<InventoryItemList>("InventoryItemList");
+        hud.inventoryWardrobeList = Resources.Load<InventoryWardrobeList>("InventoryWardrobeList");
+        Fill(hud);
+        hud.imageXpBarFill.transform.SetParent(UI("XpBar", hud.transform).transform, false);
+        hud.textUnlockedItem = new Text[3];
+        hud.imageUnlockedItem = new Image[3];
+        for (int i = 0; i < 3; i++)
+        {
+            GameObject item = UI("UnlockedItem" + i, hud.levelCompletedPanel.transform);
+            hud.textUnlockedItem[i] = Add<Text>("Name", item.transform);
+            hud.imageUnlockedItem[i] = Add<Image>("Icon", item.transform);
+        }
+        AdvertisementPanel adPanel = hud.advertisementPanel.AddComponent<AdvertisementPanel>();
+        hud.advertisementPanel.AddComponent<Animator>();
+        Buttons(adPanel, hud.advertisementPanel.transform);
+        hud.purchaseItemPanel.AddComponent<Animator>();
+        foreach (GameObject panel in new[] { hud.settingsPanel, hud.infoPanel, hud.exitPanel }) panel.AddComponent<Animator>();
+
+        Wallet wallet = Fill(Add<Wallet>("Wallet"));
+        wallet.coinPrefab = Engine.Asset(() =>
+        {
+            var coin = new GameObject("Coin");
+            coin.AddComponent<AudioSource>();
+            Fill(coin.AddComponent<Coin>());
+            return coin;
+        });
+
+        DialogueBalloon balloon = Add<DialogueBalloon>("DialogueBalloon");
+        balloon.balloon = UI("Balloon", balloon.transform);
+        balloon.textDialogue = Add<Text>("Text", balloon.balloon.transform);
+    }
+
+    // The pet: the grown-up and the baby, each with its touch colliders.
+    static void Pets()
+    {
+        GameObject adult = Obj("Character");
+        adult.AddComponent<Animator>();
+        adult.AddComponent<AudioSource>();
+        Character character = adult.AddComponent<Character>();
+        character.layerMask = ~0;
+        character.particleFart = Engine.Asset(() => new GameObject("ParticleFart", typeof(Fart)));
+        Fill(character);
+        // The fart button of the HUD calls On_Fart itself.
+        Buttons(character, Root, "On_", "On_Fart");
+        Colliders(adult, "Head", "LeftCheek", "RightCheek", "Tummy", "Chest", "Feet");
+
+        GameObject baby = Obj("CharacterBaby");
+        baby.AddComponent<Animator>();
+        baby.AddComponent<AudioSource>();
+        CharacterBaby characterBaby = baby.AddComponent<CharacterBaby>();
+        characterBaby.layerMask = ~0;
+        characterBaby.particleFart = character.particleFart;
+        Fill(characterBaby);
+        Colliders(baby, "Head", "LeftCheek", "RightCheek", "Tummy", "Chest", "LFoot", "RFoot");
+    }
+
+    // The named parts of the pet that taps hit, stacked from the head down.
+    static void Colliders(GameObject pet, params string[] parts)
+    {
+        var colliders = new List<GameObject>();
+        GameObject holder = Obj("Colliders", pet.transform);
+        for (int i = 0; i < parts.Length; i++)
+        {
+            GameObject part = Obj(parts[i], holder.transform);
+            part.transform.localPosition = new Vector3(0, 2.5f - i * 0.8f, 0);
+            part.AddComponent<BoxCollider>().size = new Vector3(1.5f, 0.7f, 1);
+            colliders.Add(part);
+        }
+        pet.AddComponent<CharacterColliders>().characterColliders = colliders.ToArray();
+    }
+
+    // The furniture upgrade window of a room.
+    static void Furniture()
+    {
+        FurnitureUtils furniture = Add<FurnitureUtils>("FurnitureUtils");
+        furniture.inventoryList = Resources.Load<InventoryItemList>("InventoryItemList");
+        Fill(furniture);
+    }
+}

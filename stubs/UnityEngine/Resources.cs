@@ -1,0 +1,103 @@
+// Stand-in for Unity's Resources and WWW. A ScriptableObject is read from Resources/<path>.json
+// beside the program; a prefab comes from a factory the host registers for a path or a prefix;
+// any other texture, sprite or audio clip is a blank placeholder named after its path.
+// WWW reads file:// paths; the web fails as offline (no network here).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
+using System.Text.Json.Serialization;
+
+namespace UnityEngine
+{
+    public static class Resources
+    {
+        static readonly Dictionary<string, Func<string, GameObject>> factories = new Dictionary<string, Func<string, GameObject>>();
+        static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
+        public static string Folder = Path.Combine(AppContext.BaseDirectory, "Resources");
+
+        /// <summary>The host serves the prefabs under a path, or under a prefix ending in '/'.</summary>
+        public static void AddPrefab(string pathOrPrefix, Func<string, GameObject> factory) => factories[pathOrPrefix] = factory;
+
+        public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
+        public static Object Load(string path) => Load(path, typeof(Object));
+        public static Object Load(string path, Type type)
+        {
+            string key = type.Name + ":" + path;
+            if (loaded.TryGetValue(key, out Object cached) && cached) return cached;
+            Object result = Make(path, type);
+            if (result != null) loaded[key] = result;
+            return result;
+        }
+
+        static Object Make(string path, Type type)
+        {
+            if (typeof(ScriptableObject).IsAssignableFrom(type) || type == typeof(Object) && File.Exists(Json(path)))
+                return File.Exists(Json(path)) ? (Object)JsonSerializer.Deserialize(File.ReadAllText(Json(path)), type == typeof(Object) ? typeof(ScriptableObject) : type, Options) : null;
+            if (type == typeof(GameObject) || type == typeof(Object))
+            {
+                string match = factories.Keys.Where(k => k == path || k.EndsWith("/") && path.StartsWith(k)).OrderByDescending(k => k.Length).FirstOrDefault();
+                if (match != null)
+                {
+                    GameObject prefab = Engine.Asset(() => factories[match](path));
+                    if (prefab != null) prefab.name = Path.GetFileName(path);
+                    return prefab;
+                }
+                if (type == typeof(GameObject)) return null;
+            }
+            string name = Path.GetFileName(path);
+            if (type == typeof(Sprite)) return Sprite.Blank(name);
+            if (type == typeof(AudioClip)) return AudioClip.Blank(name, 1);
+            return Texture2D.Blank(name);
+        }
+
+        static string Json(string path) => Path.Combine(Folder, path + ".json");
+
+        public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation { isDone = true, progress = 1 };
+
+        // Fields that hold art take its path in the JSON and get the placeholder for it.
+        static readonly JsonSerializerOptions Options = new JsonSerializerOptions { IncludeFields = true, Converters = { new ArtConverter() } };
+
+        class ArtConverter : JsonConverterFactory
+        {
+            public override bool CanConvert(Type t) => typeof(Object).IsAssignableFrom(t) && !typeof(ScriptableObject).IsAssignableFrom(t);
+            public override JsonConverter CreateConverter(Type t, JsonSerializerOptions o) => (JsonConverter)Activator.CreateInstance(typeof(Art<>).MakeGenericType(t));
+        }
+
+        class Art<T> : JsonConverter<T> where T : Object
+        {
+            public override T Read(ref Utf8JsonReader reader, Type t, JsonSerializerOptions o) =>
+                reader.TokenType == JsonTokenType.String ? (T)Load(reader.GetString(), t) : null;
+            public override void Write(Utf8JsonWriter writer, T value, JsonSerializerOptions o) => writer.WriteStringValue(value?.name);
+        }
+    }
+
+    public class WWW : CustomYieldInstruction, IDisposable
+    {
+        public string url { get; }
+        public byte[] bytes { get; }
+        public string text => bytes == null ? "" : System.Text.Encoding.UTF8.GetString(bytes);
+        public string error { get; }
+        public bool isDone => true;
+        public float progress => 1;
+        public Texture2D texture { get { var t = new Texture2D(2, 2); if (bytes != null) t.LoadImage(bytes); return t; } }
+
+        public WWW(string url)
+        {
+            this.url = url;
+            if (url.StartsWith("file://"))
+            {
+                string path = url.Substring(7);
+                if (File.Exists(path)) bytes = File.ReadAllBytes(path);
+                else error = "Couldn't open file " + path;
+            }
+            else error = "Cannot resolve destination host";
+        }
+
+        public override bool keepWaiting => false;
+        public void LoadImageIntoTexture(Texture2D tex) { if (bytes != null) tex.LoadImage(bytes); }
+        public void Dispose() { }
+    }
+}
