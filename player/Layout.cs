@@ -88,7 +88,7 @@ static class Layout
         for (Type t = script.GetType(); t != null && t.Assembly == script.GetType().Assembly; t = t.BaseType)
             foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             {
-                if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsNotSerialized || f.IsDefined(typeof(HideInInspector))) continue;
+                if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || (f.Attributes & FieldAttributes.NotSerialized) != 0 || f.IsDefined(typeof(HideInInspector))) continue;
                 if (f.GetValue(script) is UnityEngine.Object o && o) continue;
                 object value = Make(f.FieldType, f.Name, script.transform, ui);
                 if (value != null) f.SetValue(script, value);
