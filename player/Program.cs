@@ -87,6 +87,7 @@ public static class Program
         Button button = go?.GetComponent<Button>();
         if (go != null && button == null) Console.WriteLine(name + " is not a button");
         if (button == null) return;
+        if (!button.interactable) Console.WriteLine(name + " is not interactable");
         EventSystem.current.Click(go);
         Engine.Run(0.1f);
     }

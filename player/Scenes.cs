@@ -14,6 +14,7 @@ static class Scenes
         SceneManager.AddLayout(Constants.SPLASH, Splash);
         SceneManager.AddLayout(Constants.FIRST_START_SCENE, FirstStart);
         SceneManager.AddLayout(Constants.LIVINGROOM, LivingRoomScene);
+        SceneManager.AddLayout(Constants.PUZZLE, Puzzle);
     }
 
     // The first scene, with the managers that keep themselves across loads.
@@ -106,6 +107,7 @@ static class Scenes
             UI("Lock", hud.levels[i]);
         }
         hud.scrollRectContent = Obj("RoomButtons", hud.transform).transform;
+        hud.LoadingRaycaster = LoadingBar(hud.transform);
         hud.inventoryList = Resources.Load<InventoryItemList>("InventoryItemList");
         hud.inventoryWardrobeList = Resources.Load<InventoryWardrobeList>("InventoryWardrobeList");
         Fill(hud);
@@ -183,5 +185,65 @@ static class Scenes
         FurnitureUtils furniture = Add<FurnitureUtils>("FurnitureUtils");
         furniture.inventoryList = Resources.Load<InventoryItemList>("InventoryItemList");
         Fill(furniture);
+    }
+
+    // The loading canvas shown while a scene loads: its bar and percentage.
+    static GameObject LoadingBar(Transform parent)
+    {
+        GameObject loading = UI("LoadingRaycaster", parent);
+        loading.AddComponent<Canvas>().enabled = false;
+        UI("Bar", UI("Background", loading.transform).transform).AddComponent<Image>();
+        Add<Text>("Percent", loading.transform);
+        return loading;
+    }
+
+    // The rows and columns of each picture's puzzle.
+    static readonly (int rows, int columns)[] PuzzleGrids =
+    {
+        (2, 2), (2, 2), (2, 3), (2, 3), (2, 4), (2, 4), (4, 4), (4, 4), (4, 5), (4, 5), (5, 5), (5, 5), (5, 6), (5, 6), (6, 6), (6, 6),
+    };
+
+    // The picture picker, and for each picture its pieces in their cells on the board, the board's
+    // cells and a tray beside the board where pieces can be laid down.
+    static void Puzzle()
+    {
+        Scene();
+        PuzzleGameManager game = Obj("PuzzleGameManager").AddComponent<PuzzleGameManager>();
+        game.pictureSize = new Vector2(4, 4);
+        PuzzleUIManager ui = Add<PuzzleUIManager>("PuzzleUIManager");
+        ui.puzzleGameManager = game;
+        ui.panelPickImage = UI("panelPickImage", ui.transform);
+        ui.panelInGameUI = UI("panelInGameUI", ui.transform);
+        ui.panelInGameUI.SetActive(false);
+        Buttons(ui, ui.transform);
+        ui.LoadingRaycaster = LoadingBar(ui.transform);
+        ui.Puzzle = new GameObject[PuzzleGrids.Length];
+        ui.imagePuzzles = new Image[PuzzleGrids.Length];
+        ui.spriteColorPuzzle = new Sprite[PuzzleGrids.Length];
+        for (int n = 0; n < PuzzleGrids.Length; n++)
+        {
+            int picture = n;
+            Button pick = Button("Picture" + n, ui.panelPickImage.transform, () => PuzzleUIManager.instance.OnButton_PickImage(picture));
+            ui.imagePuzzles[n] = Add<Image>("Image", pick.transform);
+            UI("Lock", ui.imagePuzzles[n].transform);
+            UI("Solved", ui.imagePuzzles[n].transform);
+            ui.spriteColorPuzzle[n] = Sprite.Blank("Picture" + n);
+
+            GameObject puzzle = Obj("Puzzle" + n);
+            var (rows, columns) = PuzzleGrids[n];
+            GameObject board = Obj("Board", puzzle.transform);
+            for (int r = 0, k = 0; r < rows; r++)
+                for (int c = 0; c < columns; c++, k++)
+                {
+                    var cell = new Vector3((c + 0.5f) * 4f / columns - 2f, 3f - (r + 0.5f) * 4f / rows, 0);
+                    Obj("Cell" + k, board.transform).transform.position = cell;
+                    GameObject piece = Obj("Piece" + k, puzzle.transform);
+                    piece.transform.position = cell;
+                    piece.AddComponent<SpriteRenderer>().sprite = Sprite.Blank(puzzle.name + "/" + piece.name);
+                    piece.AddComponent<PuzzlePiece>();
+                }
+            Obj("Tray", puzzle.transform).transform.position = new Vector3(0, -3.5f, 0);
+            ui.Puzzle[n] = puzzle;
+        }
     }
 }
