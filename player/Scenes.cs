@@ -1,5 +1,6 @@
 // The scenes' layouts: the objects, components and references each scene's scripts need.
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -15,6 +16,11 @@ static class Scenes
         SceneManager.AddLayout(Constants.FIRST_START_SCENE, FirstStart);
         SceneManager.AddLayout(Constants.LIVINGROOM, LivingRoomScene);
         SceneManager.AddLayout(Constants.PUZZLE, Puzzle);
+        SceneManager.AddLayout(Persistent.MAIN_MENU_SCENE_NAME, ColoringBookMainMenu);
+        SceneManager.AddLayout(Persistent.CHOOSE_PIC_SCENE_NAME, ColoringBookChoosePicture);
+        SceneManager.AddLayout(Persistent.PAINT_PIC_SCENE_NAME, ColoringBookColoring);
+        // The coloring book's pictures: blank, with the canvas's size.
+        Resources.AddAsset(Persistent.IMAGEPREFIX + "*", path => Blank(720, 1200));
     }
 
     // The first scene, with the managers that keep themselves across loads.
@@ -245,5 +251,102 @@ static class Scenes
             Obj("Tray", puzzle.transform).transform.position = new Vector3(0, -3.5f, 0);
             ui.Puzzle[n] = puzzle;
         }
+    }
+
+    static Texture2D Blank(int width, int height)
+    {
+        var texture = new Texture2D(width, height);
+        texture.SetPixels(Enumerable.Repeat(Color.white, width * height).ToArray());
+        return texture;
+    }
+
+    // The coloring book's objects that keep themselves across its scenes.
+    static void ColoringBookKept()
+    {
+        Obj("Persistent").AddComponent<Persistent>();
+        GameObject audio = Obj("ColoringBookAudioManager");
+        var mixer = new UnityEngine.Audio.AudioMixer();
+        mixer.SetFloat("backgroundVol", 0);
+        mixer.SetFloat("sfxVol", 0);
+        audio.AddComponent<ColoringBookAudioManager>().mixer = mixer;
+        Fill(audio.GetComponent<ColoringBookAudioManager>());
+    }
+
+    static void ColoringBookMainMenu()
+    {
+        Scene();
+        ColoringBookKept();
+        MainMenuController menu = Add<MainMenuController>("MainMenu");
+        Buttons(menu, menu.transform);
+        Button("ChoosePicture", menu.transform, () => menu.LoadScene(Persistent.CHOOSE_PIC_SCENE_NAME));
+        Button("Gallery", menu.transform, () => menu.LoadScene(Persistent.GALLERY_SCENE_NAME));
+        Button("CreateOwn", menu.transform, menu.CreateOwn);
+        Button("ToggleSoundPanel", menu.transform, menu.ToggleSoundPanel);
+        menu.musicBtn = Button("ToggleMusic", menu.transform, menu.ToggleMusic).GetComponent<Image>();
+        menu.sfxBtn = Button("ToggleSfx", menu.transform, menu.ToggleSfx).GetComponent<Image>();
+        menu.LoadingRaycaster = LoadingBar(menu.transform);
+        Fill(menu);
+    }
+
+    const int ColoringPictures = 8;
+
+    static void ColoringBookChoosePicture()
+    {
+        Scene();
+        ColoringBookKept();
+        for (int n = 1; n <= ColoringPictures; n++)
+        {
+            int picture = n;
+            Button("Picture" + n, Root, () => GameObject.Find("Persistent").GetComponent<Persistent>().SetSelectedImageAndPaint(picture));
+        }
+        Button("Back", Root, () => MyUtils.ChangeScene(Persistent.MAIN_MENU_SCENE_NAME));
+    }
+
+    // The painting scene: the canvas quad the texture camera renders into canvasTexture, the
+    // outline over it, the painter with its brush pool, and the tools.
+    static void ColoringBookColoring()
+    {
+        Scene();
+        ColoringBookKept();
+        Camera.main.gameObject.AddComponent<PinchZoom>();
+        GameObject controllerObject = Obj("GameController");
+        controllerObject.tag = "GameController";
+        ColoringBookGameController controller = controllerObject.AddComponent<ColoringBookGameController>();
+        controllerObject.AddComponent<ColoringBookInputManager>();
+        GameObject canvasQuad = Obj("CanvasQuad");
+        canvasQuad.transform.localScale = new Vector3(6, 10, 1);
+        controller.canvasQuadRenderer = canvasQuad.AddComponent<MeshRenderer>();
+        canvasQuad.AddComponent<MeshCollider>();
+        GameObject outline = Obj("OutlineQuad");
+        outline.transform.position = new Vector3(0, 0, -0.1f);
+        outline.transform.localScale = canvasQuad.transform.localScale;
+        controller.outlineQuadRenderer = outline.AddComponent<MeshRenderer>();
+        for (int mode = 0; mode < 4; mode++)
+        {
+            int m = mode;
+            Button(((ColoringBookGameController.Mode)mode).ToString(), Root, () => controller.ChangeMode(m));
+        }
+        Button("Back", Root, controller.GoToMainMenu);
+
+        GameObject painterObject = Obj("Painter");
+        ObjectPoolScript pool = painterObject.AddComponent<ObjectPoolScript>();
+        pool.pooledObject = Engine.Asset(() => new GameObject("Brush", typeof(SpriteRenderer)));
+        Painter painter = painterObject.AddComponent<Painter>();
+        painter.canvasRenderer = controller.canvasQuadRenderer;
+        painter.canvasTexture = new RenderTexture(720, 1200, 24);
+        painter.mainCamera = Camera.main;
+        painter.textureCamera = Obj("TextureCamera");
+        painter.textureCamera.AddComponent<Camera>().targetTexture = painter.canvasTexture;
+        painter.startColor = Color.red;
+        painter.maxUndoSteps = 5;
+        painter.minDrawDist = 0.05f;
+        painter.undoText = UI("UndoText");
+        painter.undoText.AddComponent<Animator>();
+        Add<Text>("Text", painter.undoText.transform);
+        Fill(painter);
+        Button("Undo", Root, painter.Undo);
+        Button("Clear", Root, painter.ClearTexture);
+        Button("Save", Root, painter.WriteImageToFile);
+        Button("White", Root, painter.ChangeColorToWhite);
     }
 }

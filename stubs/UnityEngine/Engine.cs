@@ -60,7 +60,7 @@ namespace UnityEngine
         internal static IEnumerable<GameObject> Live() => objects.Where(g => !g.destroyed && !g.asset).ToArray();
 
         /// <summary>Builds an object tree that is an asset (a prefab): never woken, found or updated.</summary>
-        public static GameObject Asset(Func<GameObject> build)
+        public static T Asset<T>(Func<T> build)
         {
             bool was = buildingAsset;
             buildingAsset = true;

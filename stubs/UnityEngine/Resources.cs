@@ -14,12 +14,12 @@ namespace UnityEngine
 {
     public static class Resources
     {
-        static readonly Dictionary<string, Func<string, GameObject>> factories = new Dictionary<string, Func<string, GameObject>>();
+        static readonly Dictionary<string, Func<string, Object>> factories = new Dictionary<string, Func<string, Object>>();
         static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
         public static string Folder = Path.Combine(AppContext.BaseDirectory, "Resources");
 
-        /// <summary>The host serves the prefabs under a path, or under a prefix ending in '/'.</summary>
-        public static void AddPrefab(string pathOrPrefix, Func<string, GameObject> factory) => factories[pathOrPrefix] = factory;
+        /// <summary>The host serves the prefabs (or other assets) under a path, or under a prefix ending in '/' or '*'.</summary>
+        public static void AddAsset(string pathOrPrefix, Func<string, Object> factory) => factories[pathOrPrefix] = factory;
 
         public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
         public static Object Load(string path) => Load(path, typeof(Object));
@@ -36,17 +36,13 @@ namespace UnityEngine
         {
             if (typeof(ScriptableObject).IsAssignableFrom(type) || type == typeof(Object) && File.Exists(Json(path)))
                 return File.Exists(Json(path)) ? (Object)JsonSerializer.Deserialize(File.ReadAllText(Json(path)), type == typeof(Object) ? typeof(ScriptableObject) : type, Options) : null;
-            if (type == typeof(GameObject) || type == typeof(Object))
+            string match = factories.Keys.Where(k => k == path || (k.EndsWith("/") || k.EndsWith("*")) && path.StartsWith(k.TrimEnd('*'))).OrderByDescending(k => k.Length).FirstOrDefault();
+            if (match != null)
             {
-                string match = factories.Keys.Where(k => k == path || k.EndsWith("/") && path.StartsWith(k)).OrderByDescending(k => k.Length).FirstOrDefault();
-                if (match != null)
-                {
-                    GameObject prefab = Engine.Asset(() => factories[match](path));
-                    if (prefab != null) prefab.name = Path.GetFileName(path);
-                    return prefab;
-                }
-                if (type == typeof(GameObject)) return null;
+                Object asset = Engine.Asset(() => factories[match](path));
+                if (asset != null && type.IsInstanceOfType(asset)) { asset.name = Path.GetFileName(path); return asset; }
             }
+            if (type == typeof(GameObject)) return null;
             string name = Path.GetFileName(path);
             if (type == typeof(Sprite)) return Sprite.Blank(name);
             if (type == typeof(AudioClip)) return AudioClip.Blank(name, 1);
