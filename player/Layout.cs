@@ -89,7 +89,8 @@ static class Layout
             foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             {
                 if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || (f.Attributes & FieldAttributes.NotSerialized) != 0 || f.IsDefined(typeof(HideInInspector))) continue;
-                if (f.GetValue(script) is UnityEngine.Object o && o) continue;
+                object current = f.GetValue(script);
+                if (current is UnityEngine.Object o ? o : current != null && !(current is UnityEngine.Object)) continue;
                 object value = Make(f.FieldType, f.Name, script.transform, ui);
                 if (value != null) f.SetValue(script, value);
             }
@@ -103,6 +104,9 @@ static class Layout
         if (type == typeof(Texture2D) || type == typeof(Texture)) return Texture2D.Blank(name);
         if (type == typeof(Material)) return new Material((Shader)null);
         if (type == typeof(AnimationCurve)) return new AnimationCurve(new Keyframe(0, 1));
+        // The inspector's arrays and lists are empty, never null.
+        if (type.IsArray) return Array.CreateInstance(type.GetElementType(), 0);
+        if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(System.Collections.Generic.List<>)) return Activator.CreateInstance(type);
         bool uiChild = ui || IsUI(type) || type == typeof(RectTransform);
         if (type == typeof(GameObject))
         {

@@ -141,6 +141,8 @@ static class Scenes
             return coin;
         });
 
+        Obj("VoiceRecording").AddComponent<VoiceRecording>();
+
         DialogueBalloon balloon = Add<DialogueBalloon>("DialogueBalloon");
         balloon.balloon = UI("Balloon", balloon.transform);
         balloon.textDialogue = Add<Text>("Text", balloon.balloon.transform);

@@ -35,7 +35,7 @@ namespace UnityEngine
                 return dir;
             }
         }
-        public static string dataPath => Path.Combine(AppContext.BaseDirectory, "Data");
+        public static string dataPath => Path.Combine(AppContext.BaseDirectory, "Assets");
         public static string temporaryCachePath => Path.GetTempPath();
         public static string productName => "Virtual Pet";
         public static string companyName => "Pet Games";
