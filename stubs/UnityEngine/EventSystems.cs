@@ -88,7 +88,7 @@ namespace UnityEngine.EventSystems
 
         // The graphics under a screen point, topmost first.
         static List<Graphic> Hits(Vector2 point) =>
-            FindObjectsOfType<Graphic>().Where(g => g.raycastTarget && g.rectTransform != null && g.rectTransform.Contains(point)).Reverse().ToList();
+            FindObjectsOfType<Graphic>().Where(g => g.raycastTarget && g.enabled && g.rectTransform != null && g.rectTransform.Contains(point)).Reverse().ToList();
 
         static GameObject Handler<T>(GameObject go) where T : IEventSystemHandler
         {

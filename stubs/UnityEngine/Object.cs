@@ -56,7 +56,7 @@ namespace UnityEngine
                 if (!go.activeInHierarchy) continue;
                 if (type.IsInstanceOfType(go)) found.Add(go);
                 foreach (Component c in go.components)
-                    if (type.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled)) found.Add(c);
+                    if (type.IsInstanceOfType(c)) found.Add(c);
             }
             return found.ToArray();
         }
@@ -85,11 +85,16 @@ namespace UnityEngine
                 return copy;
             }
             var map = new Dictionary<Object, Object>();
-            GameObject root = CopyTree(source, map);
-            root.name = source.name + "(Clone)";
-            foreach (Object copy in map.Values)
-                if (copy is Component c) Remap(c, map);
-            if (parent != null) root.transform.SetParent(parent, worldStays);
+            GameObject root = null;
+            // The copy wakes once it is whole and placed.
+            Engine.Hold(() =>
+            {
+                root = CopyTree(source, map);
+                root.name = source.name + "(Clone)";
+                foreach (Object copy in map.Values)
+                    if (copy is Component c) Remap(c, map);
+                if (parent != null) root.transform.SetParent(parent, worldStays);
+            });
             if (place.HasValue) { root.transform.position = place.Value.Item1; root.transform.rotation = place.Value.Item2; }
             else if (parent != null && !worldStays)
             {
