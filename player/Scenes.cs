@@ -85,7 +85,8 @@ static class Scenes
     static void Hud()
     {
         UIButtonHandler hud = Add<UIButtonHandler>("HUD");
-        Buttons(hud, hud.transform);
+        // The purchase panel's buttons get their listeners from the handler's code.
+        Buttons(hud, hud.transform, "OnButton_", "OnButton_PurchaseItemOK", "OnButton_PurchaseItemNO");
         var rooms = new (string scene, string field)[]
         {
             (Constants.LIVINGROOM, "livingRoomButton"), (Constants.KITCHENROOM, "kitchenRoomButton"), (Constants.BATHROOM, "bathRoomButton"),
@@ -129,8 +130,13 @@ static class Scenes
         AdvertisementPanel adPanel = hud.advertisementPanel.AddComponent<AdvertisementPanel>();
         hud.advertisementPanel.AddComponent<Animator>();
         Buttons(adPanel, hud.advertisementPanel.transform);
-        hud.purchaseItemPanel.AddComponent<Animator>();
-        foreach (GameObject panel in new[] { hud.settingsPanel, hud.infoPanel, hud.exitPanel }) panel.AddComponent<Animator>();
+        // These panels open and close by their animators.
+        foreach (GameObject panel in new[] { hud.purchaseItemPanel, hud.settingsPanel, hud.infoPanel, hud.exitPanel, hud.advertisementPanel })
+        {
+            panel.SetActive(true);
+            if (panel.GetComponent<Animator>() == null) panel.AddComponent<Animator>();
+        }
+        foreach (GameObject button in new[] { hud.purchaseItemPanelYesButton, hud.purchaseItemPanelNoButton, hud.purchaseItemPanelOkButton }) button.SetActive(false);
 
         Wallet wallet = Fill(Add<Wallet>("Wallet"));
         wallet.coinPrefab = Engine.Asset(() =>
