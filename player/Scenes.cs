@@ -160,32 +160,38 @@ static class Scenes
         GameObject adult = Obj("Character");
         adult.AddComponent<Animator>();
         adult.AddComponent<AudioSource>();
+        adult.transform.position = new Vector3(1.4f, 0, 0);
         Character character = adult.AddComponent<Character>();
-        character.layerMask = ~0;
+        character.layerMask = 1 << AdultLayer;
         character.particleFart = Engine.Asset(() => new GameObject("ParticleFart", typeof(Fart)));
         Fill(character);
         // The fart button of the HUD calls On_Fart itself.
         Buttons(character, Root, "On_", "On_Fart");
-        Colliders(adult, "Head", "LeftCheek", "RightCheek", "Tummy", "Chest", "Feet");
+        Colliders(adult, AdultLayer, "Head", "LeftCheek", "RightCheek", "Tummy", "Chest", "Feet");
 
         GameObject baby = Obj("CharacterBaby");
         baby.AddComponent<Animator>();
         baby.AddComponent<AudioSource>();
+        baby.transform.position = new Vector3(-1.4f, -1, 0);
         CharacterBaby characterBaby = baby.AddComponent<CharacterBaby>();
-        characterBaby.layerMask = ~0;
+        characterBaby.layerMask = 1 << BabyLayer;
         characterBaby.particleFart = character.particleFart;
         Fill(characterBaby);
-        Colliders(baby, "Head", "LeftCheek", "RightCheek", "Tummy", "Chest", "LFoot", "RFoot");
+        Colliders(baby, BabyLayer, "Head", "LeftCheek", "RightCheek", "Tummy", "Chest", "LFoot", "RFoot");
     }
 
+    // Each pet's touch colliders are on its own layer, which only its own ray looks at.
+    const int AdultLayer = 8, BabyLayer = 9;
+
     // The named parts of the pet that taps hit, stacked from the head down.
-    static void Colliders(GameObject pet, params string[] parts)
+    static void Colliders(GameObject pet, int layer, params string[] parts)
     {
         var colliders = new List<GameObject>();
         GameObject holder = Obj("Colliders", pet.transform);
         for (int i = 0; i < parts.Length; i++)
         {
             GameObject part = Obj(parts[i], holder.transform);
+            part.layer = layer;
             part.transform.localPosition = new Vector3(0, 2.5f - i * 0.8f, 0);
             part.AddComponent<BoxCollider>().size = new Vector3(1.5f, 0.7f, 1);
             colliders.Add(part);
