@@ -46,6 +46,7 @@ static class Layout
         canvas.transform.position = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
         ((RectTransform)canvas.transform).sizeDelta = new Vector2(Screen.width, Screen.height);
         Root = canvas.transform;
+        Obj("EventSystem").AddComponent<UnityEngine.EventSystems.EventSystem>();
     }
 
     public static Button Button(string name, Transform parent, UnityAction onClick) => Button(UI(name, parent), onClick);

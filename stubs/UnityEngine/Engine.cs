@@ -38,6 +38,7 @@ namespace UnityEngine
             Time.time = Time.unscaledTime = 0; Time.frameCount = 0; Time.timeScale = 1; fixedClock = 0; levelLoadTime = 0;
             Application.dataFolder = dataPath;
             PlayerPrefs.Load();
+            Resources.Forget();
             Input.Clear();
             SceneManagement.SceneManager.ResetScenes();
             AudioLog.Played.Clear();

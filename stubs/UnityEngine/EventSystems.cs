@@ -55,7 +55,7 @@ namespace UnityEngine.EventSystems
         public GameObject currentSelectedGameObject { get; private set; }
         public bool alreadySelecting => false;
         PointerEventData press;
-        GameObject pressed, dragged;
+        GameObject pressed, down, dragged;
 
         public static EventSystem current
         {
@@ -124,7 +124,8 @@ namespace UnityEngine.EventSystems
                 press = new PointerEventData(this) { position = t.position, pressPosition = t.position, pointerId = t.fingerId };
                 pressed = Handler<IPointerClickHandler>(top);
                 press.pointerPress = pressed;
-                Execute<IPointerDownHandler>(Handler<IPointerDownHandler>(top), h => h.OnPointerDown(press));
+                down = Handler<IPointerDownHandler>(top);
+                Execute<IPointerDownHandler>(down, h => h.OnPointerDown(press));
                 dragged = Handler<IDragHandler>(top);
                 if (pressed != null) currentSelectedGameObject = pressed;
             }
@@ -144,7 +145,7 @@ namespace UnityEngine.EventSystems
             {
                 press.position = t.position;
                 GameObject top = Hits(t.position).FirstOrDefault()?.gameObject;
-                Execute<IPointerUpHandler>(Handler<IPointerUpHandler>(press.pointerPress ?? top), h => h.OnPointerUp(press));
+                Execute<IPointerUpHandler>(down, h => h.OnPointerUp(press));
                 if (press.dragging) Execute<IEndDragHandler>(dragged, h => h.OnEndDrag(press));
                 else if (pressed != null && Handler<IPointerClickHandler>(top) == pressed) Execute<IPointerClickHandler>(pressed, h => h.OnPointerClick(press));
                 press = null;

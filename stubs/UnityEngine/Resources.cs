@@ -21,6 +21,8 @@ namespace UnityEngine
         /// <summary>The host serves the prefabs (or other assets) under a path, or under a prefix ending in '/' or '*'.</summary>
         public static void AddAsset(string pathOrPrefix, Func<string, Object> factory) => factories[pathOrPrefix] = factory;
 
+        internal static void Forget() => loaded.Clear();
+
         public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
         public static Object Load(string path) => Load(path, typeof(Object));
         public static Object Load(string path, Type type)
