@@ -64,21 +64,9 @@ public static class Program
     /// <summary>The active object of that name, or at that path (Parent/Child).</summary>
     public static GameObject Find(string path)
     {
-        string[] parts = path.Split('/');
-        foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject))
-        {
-            if (go.name != parts[parts.Length - 1]) continue;
-            Transform t = go.transform;
-            bool match = true;
-            for (int i = parts.Length - 2; i >= 0 && match; i--)
-            {
-                t = t.parent;
-                match = t != null && t.name == parts[i];
-            }
-            if (match) return go;
-        }
-        Console.WriteLine("No active object named " + path);
-        return null;
+        GameObject go = GameObject.Find(path);
+        if (go == null) Console.WriteLine("No active object named " + path);
+        return go;
     }
 
     static void Click(string name)

@@ -109,18 +109,21 @@ namespace UnityEngine
             return methods[(type, name, args)] = m;
         }
 
+        // A message method takes the argument given, or none.
+        static MethodInfo Method(MonoBehaviour b, string name, object[] args) =>
+            Find(b.GetType(), name, args.Length) ?? (args.Length == 1 ? Find(b.GetType(), name, 0) : null);
+
         internal static object Invoke(MonoBehaviour b, string name, object[] args)
         {
-            MethodInfo m = Find(b.GetType(), name, args.Length) ?? (args.Length == 1 ? Find(b.GetType(), name, 0) : null);
-            if (m == null) return null;
-            return m.Invoke(b, m.GetParameters().Length == 0 ? null : args);
+            MethodInfo m = Method(b, name, args);
+            return m?.Invoke(b, m.GetParameters().Length == 0 ? null : args);
         }
 
         /// <summary>Calls a message method by name if the script has one; a returned IEnumerator runs as a coroutine.</summary>
         internal static bool Call(MonoBehaviour b, string name, object[] args = null, bool any = false)
         {
             args ??= new object[0];
-            MethodInfo m = Find(b.GetType(), name, args.Length) ?? (args.Length == 1 ? Find(b.GetType(), name, 0) : null);
+            MethodInfo m = Method(b, name, args);
             if (m == null) return false;
             try
             {
@@ -131,7 +134,6 @@ namespace UnityEngine
             return true;
         }
 
-        internal static bool Has(MonoBehaviour b, string name, int args) => Find(b.GetType(), name, args) != null;
 
         static IEnumerable<MonoBehaviour> Running() =>
             Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(b => b.onEnabled && !b.destroyed).ToArray();

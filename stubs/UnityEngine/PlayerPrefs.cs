@@ -1,5 +1,5 @@
 // Stand-in for Unity's PlayerPrefs: kept in a plain text file under Application.persistentDataPath,
-// so progress survives a restart. One "type key=value" line a key.
+// so progress survives a restart. One "type key=value" line a key, both escaped as in URLs.
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -29,8 +29,8 @@ namespace UnityEngine
         public static void Save() => System.IO.File.WriteAllLines(File, values.Select(p =>
             (p.Value is int ? "int " : p.Value is float ? "float " : "string ") + Escape(p.Key) + "=" + Escape(System.Convert.ToString(p.Value, CultureInfo.InvariantCulture))));
 
-        static string Escape(string s) => s.Replace("\\", "\\\\").Replace("\n", "\\n").Replace("=", "\\e");
-        static string Unescape(string s) => s.Replace("\\e", "=").Replace("\\n", "\n").Replace("\\\\", "\\");
+        static string Escape(string s) => System.Uri.EscapeDataString(s);
+        static string Unescape(string s) => System.Uri.UnescapeDataString(s);
 
         static void Set(string key, object value) { values[key] = value; Save(); }
         public static void SetInt(string key, int value) => Set(key, value);

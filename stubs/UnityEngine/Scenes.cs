@@ -109,6 +109,8 @@ namespace UnityEngine.SceneManagement
             Engine.Print("Scene loaded: " + name);
             Engine.Hold(layouts[name]);
             Engine.WakeAll();
+            // As the application starts, its scripts hear that it is not paused.
+            if (old.name == null) Engine.Broadcast("OnApplicationPause", false);
             sceneLoaded?.Invoke(GetActiveScene(), LoadSceneMode.Single);
         }
     }

@@ -14,6 +14,13 @@ namespace UnityEngine
         public TextureWrapMode wrapMode { get; set; }
         public int anisoLevel { get; set; }
 
+        internal void CopyFrom(Texture source)
+        {
+            width = source.width;
+            height = source.height;
+            pixels = (Color[])source.pixels.Clone();
+        }
+
         internal void Allocate(int w, int h, Color fill)
         {
             width = w;
@@ -117,12 +124,7 @@ namespace UnityEngine
 
     public static class Graphics
     {
-        public static void CopyTexture(Texture src, Texture dst)
-        {
-            dst.pixels = (Color[])src.pixels.Clone();
-            typeof(Texture).GetProperty("width").SetValue(dst, src.width);
-            typeof(Texture).GetProperty("height").SetValue(dst, src.height);
-        }
+        public static void CopyTexture(Texture src, Texture dst) => dst.CopyFrom(src);
         public static void Blit(Texture src, RenderTexture dst) => CopyTexture(src, dst);
     }
 
