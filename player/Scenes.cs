@@ -362,5 +362,19 @@ static class Scenes
         Button("Clear", Root, painter.ClearTexture);
         Button("Save", Root, painter.WriteImageToFile);
         Button("White", Root, painter.ChangeColorToWhite);
+
+        // The custom colour: a hue slider along the bottom of the screen, and Apply.
+        GameObject picker = Obj("ColorPicker");
+        picker.AddComponent<ColorPicker>();
+        ColorReceiver receiver = picker.AddComponent<ColorReceiver>();
+        receiver.painter = painter;
+        GameObject slider = Obj("HueSlider", picker.transform);
+        slider.transform.position = new Vector3(0, -4.6f, -1);
+        slider.AddComponent<BoxCollider>().size = new Vector3(5, 0.4f, 0.1f);
+        slider.AddComponent<ColorHuePicker>();
+        slider.AddComponent<DragPoint>().handle = Obj("Handle", slider.transform).transform;
+        for (int quarter = 1; quarter <= 3; quarter++)
+            Obj("Hue" + quarter * 25, slider.transform).transform.localPosition = new Vector3(-2.5f + 5 * quarter / 4f, 0, 0);
+        Button("ApplyColor", Root, receiver.ApplyColor);
     }
 }

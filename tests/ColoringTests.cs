@@ -28,4 +28,16 @@ public class ColoringTests : Game
         Assert.Equal(Color.white, canvas.GetPixel(719, 1199));
         Assert.Empty(Engine.Exceptions);
     }
+
+    [Fact]
+    public void AHuePickedOnTheSliderIsTheColourApplied()
+    {
+        Launch();
+        Do("tap Baby", "wait 12", "scene ColoringBookMainMenu", "click ChoosePicture", "click Picture1");
+        Do("drag HueSlider/Handle HueSlider/Hue75", "click ApplyColor");
+
+        Painter painter = Object.FindObjectOfType<Painter>();
+        Assert.Equal(new HSBColor(0.75f, 1, 1).ToColor(), painter.selectedColor);
+        Assert.Equal(GameObject.Find("HueSlider/Hue75").transform.position.x, GameObject.Find("HueSlider/Handle").transform.position.x, 3);
+    }
 }
