@@ -88,13 +88,13 @@ namespace UnityEngine
 
     public static class Microphone
     {
-        /// <summary>The WAV file the stand-in device reads; the host names it. No file, no device.</summary>
+        /// <summary>The WAV file the stand-in device reads; the host names it. Without one it hears silence.</summary>
         public static string InputFile;
         static AudioClip recording;
         static float startedAt;
         static bool looping;
 
-        public static string[] devices => InputFile == null ? new string[0] : new[] { "Stand-in microphone" };
+        public static string[] devices => new[] { "Stand-in microphone" };
         public static bool IsRecording(string device) => recording != null;
 
         public static AudioClip Start(string device, bool loop, int lengthSec, int frequency)
