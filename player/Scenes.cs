@@ -16,6 +16,8 @@ static class Scenes
         SceneManager.AddLayout(Constants.FIRST_START_SCENE, FirstStart);
         SceneManager.AddLayout(Constants.LIVINGROOM, LivingRoomScene);
         SceneManager.AddLayout(Constants.PUZZLE, Puzzle);
+        SceneManager.AddLayout(MiniGame3Scenes.MINI_GAME_3_MENU_SCENE, MiniGame3Menu);
+        SceneManager.AddLayout(MiniGame3Scenes.MINI_GAME_3_GAME_SCENE, MiniGame3Game);
         SceneManager.AddLayout(Persistent.MAIN_MENU_SCENE_NAME, ColoringBookMainMenu);
         SceneManager.AddLayout(Persistent.CHOOSE_PIC_SCENE_NAME, ColoringBookChoosePicture);
         SceneManager.AddLayout(Persistent.PAINT_PIC_SCENE_NAME, ColoringBookColoring);
@@ -181,7 +183,7 @@ static class Scenes
     }
 
     // Each pet's touch colliders are on its own layer, which only its own ray looks at.
-    const int AdultLayer = 8, BabyLayer = 9;
+    const int AdultLayer = 10, BabyLayer = 11;
 
     // The named parts of the pet that taps hit, stacked from the head down.
     static void Colliders(GameObject pet, int layer, params string[] parts)
@@ -376,5 +378,49 @@ static class Scenes
         for (int quarter = 1; quarter <= 3; quarter++)
             Obj("Hue" + quarter * 25, slider.transform).transform.localPosition = new Vector3(-2.5f + 5 * quarter / 4f, 0, 0);
         Button("ApplyColor", Root, receiver.ApplyColor);
+    }
+
+    static void MiniGame3Menu()
+    {
+        Scene();
+        MiniGame3_ButtonHandler menu = Add<MiniGame3_ButtonHandler>("Menu");
+        Buttons(menu, menu.transform, "OnButton");
+        menu.soundButton = menu.transform.Find("Sound").GetComponent<Image>();
+        Fill(menu);
+    }
+
+    // The runner: the player on the ground, the low and the high obstacle waiting off screen on
+    // the right, and the screen's halves to tap.
+    static void MiniGame3Game()
+    {
+        Scene();
+        GameScene scene = Add<GameScene>("GameScene");
+        GameObject ground = Obj("Ground");
+        ground.layer = LayerMask.NameToLayer("Ground");
+        ground.transform.position = new Vector3(0, -3, 0);
+        ground.AddComponent<BoxCollider2D>().size = new Vector2(40, 1);
+
+        GameObject player = Obj("Player");
+        player.tag = "Player";
+        player.transform.position = new Vector3(-1.5f, -2, 0);
+        player.AddComponent<Animator>();
+        player.AddComponent<Rigidbody2D>();
+        player.AddComponent<BoxCollider2D>();
+        Obj("groundCheck", player.transform).transform.localPosition = new Vector3(0, -0.6f, 0);
+        player.AddComponent<PlayerControl>();
+
+        GameObject low = Obj("obs-down");
+        low.transform.position = new Vector3(11, -2.1f, 0);
+        low.AddComponent<BoxCollider2D>().size = new Vector2(0.6f, 0.8f);
+        low.AddComponent<Obstacle>();
+        GameObject high = Obj("obs-up");
+        high.transform.position = new Vector3(11, -1.2f, 0);
+        scene.obsUp = high.AddComponent<BoxCollider2D>();
+        ((BoxCollider2D)scene.obsUp).size = new Vector2(0.6f, 0.8f);
+        high.AddComponent<Obstacle>();
+
+        UI("TapLeft").transform.position = new Vector3(Screen.width / 4f, Screen.height / 2f, 0);
+        UI("TapRight").transform.position = new Vector3(Screen.width * 3 / 4f, Screen.height / 2f, 0);
+        Fill(scene);
     }
 }
