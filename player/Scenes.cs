@@ -77,6 +77,9 @@ static class Scenes
         }
         room.prizes = prizes.ToArray();
         Fill(room);
+        // The animations strip opens by its animator.
+        room.panelAnimations.SetActive(true);
+        room.panelAnimations.AddComponent<Animator>();
         room.spiderWeb.AddComponent<LineRenderer>();
         room.webSwingPositions = new[] { Obj("WebSwing1", room.transform).transform, Obj("WebSwing2", room.transform).transform };
         Furniture();
