@@ -61,8 +61,8 @@ static class Layout
 
     /// <summary>
     /// A button for each handler the scene wires to this script: every public OnButton_X() (and,
-    /// with the prefix given, On_X()) without parameters, named X. A field named xButton of the
-    /// script is that button.
+    /// with the prefix given, On_X()) without parameters, named X. A field of the script named
+    /// xButton or buttonX is that button.
     /// </summary>
     public static void Buttons(MonoBehaviour script, Transform parent, string prefix = "OnButton_", params string[] skip)
     {
@@ -70,7 +70,7 @@ static class Layout
                      .Where(m => m.Name.StartsWith(prefix) && m.GetParameters().Length == 0 && m.ReturnType == typeof(void) && !skip.Contains(m.Name)))
         {
             string name = m.Name.Substring(prefix.Length);
-            FieldInfo field = script.GetType().GetField(char.ToLower(name[0]) + name.Substring(1) + "Button");
+            FieldInfo field = script.GetType().GetField(char.ToLower(name[0]) + name.Substring(1) + "Button") ?? script.GetType().GetField("button" + name);
             GameObject existing = field?.GetValue(script) switch { GameObject g => g, Component c => c.gameObject, _ => null };
             var call = (UnityAction)Delegate.CreateDelegate(typeof(UnityAction), script, m);
             if (existing != null) { Button(existing, call); continue; }

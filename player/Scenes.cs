@@ -132,6 +132,8 @@ static class Scenes
             hud.textUnlockedItem[i] = Add<Text>("Name", item.transform);
             hud.imageUnlockedItem[i] = Add<Image>("Icon", item.transform);
         }
+        hud.levelCompletedPanel.AddComponent<AudioSource>();
+        hud.levelCompletedPanel.AddComponent<LevelCompletePanel>();
         AdvertisementPanel adPanel = hud.advertisementPanel.AddComponent<AdvertisementPanel>();
         hud.advertisementPanel.AddComponent<Animator>();
         Buttons(adPanel, hud.advertisementPanel.transform);
