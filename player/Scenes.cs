@@ -62,7 +62,21 @@ static class Scenes
         Hud();
         Pets();
         LivingRoom room = Add<LivingRoom>("LivingRoom");
-        Buttons(room, Root);
+        // The wheel of fortune, hidden until a gift opens it, with its own buttons.
+        room.wheelOfFortune = UI("wheelOfFortune");
+        room.wheelOfFortune.SetActive(false);
+        Transform wheel = room.wheelOfFortune.transform;
+        room.buttonSpin = Button("Spin", wheel, room.OnButton_Spin).gameObject;
+        room.wheelToRotate = UI("wheelToRotate", wheel);
+        // The prize panel grows in after a spin.
+        room.panelPrizeReceived = UI("panelPrizeReceived");
+        room.panelPrizeReceived.transform.localScale = Vector3.zero;
+        Transform prizePanel = room.panelPrizeReceived.transform;
+        Button("SpinAgain", prizePanel, room.OnButton_SpinAgain);
+        Button("CloseWheelOfFortune", prizePanel, room.OnButton_CloseWheelOfFortune);
+        room.imagePrize = Add<Image>("imagePrize", prizePanel);
+        room.textPrize = Add<Text>("textPrize", prizePanel);
+        Buttons(room, Root, "OnButton_", "OnButton_Spin", "OnButton_SpinAgain", "OnButton_CloseWheelOfFortune");
         room.gift = Add<GiftAnimation>("Gift");
         room.gift.gameObject.AddComponent<Animator>();
         room.gift.gameObject.AddComponent<BoxCollider>();

@@ -17,21 +17,18 @@ public class PuzzleTests : Game
         Assert.True(GameObject.Find("Puzzle0") != null);
 
         // Lay one piece on the tray, fill the cell it left with the piece that belongs there, and
-        // so on round each cycle of the shuffle.
+        // so on round each cycle of the shuffle. The first piece always goes round, so a shuffle
+        // that left every piece home still ends with a drop.
         for (int k = 0; k < 4; k++)
         {
-            if (At(Cell(k)).name == "Piece" + k) continue;
             PuzzlePiece parked = At(Cell(k));
+            if (parked.name == "Piece" + k && k > 0) continue;
             Do("drag Puzzle0/" + parked.name + " Puzzle0/Tray");
-            int free = k;
-            while (true)
+            for (int free = k; ; free = Enumerable.Range(0, 4).First(c => At(Cell(c)) == null))
             {
                 Do("drag Puzzle0/Piece" + free + " Puzzle0/Board/Cell" + free);
-                int from = Enumerable.Range(0, 4).First(c => At(Cell(c)) == null);
-                if (parked.name == "Piece" + from) break;
-                free = from;
+                if (parked.name == "Piece" + free) break;
             }
-            Do("drag Puzzle0/" + parked.name + " Puzzle0/Board/" + parked.name.Replace("Piece", "Cell"));
         }
 
         Assert.Equal(1, PlayerPrefs.GetInt(Constants.PUZZLE_SOLVED + "0"));
