@@ -28,8 +28,7 @@ static class Layout
 
     public static T Add<T>(string name, Transform parent = null) where T : Component
     {
-        bool ui = typeof(T).Namespace == "UnityEngine.UI" || parent is RectTransform || parent == null && Root != null && IsUI(typeof(T));
-        GameObject go = ui ? UI(name, parent) : Obj(name, parent);
+        GameObject go = IsUI(typeof(T)) || parent is RectTransform ? UI(name, parent) : Obj(name, parent);
         return go.GetComponent<T>() ?? go.AddComponent<T>();
     }
 
