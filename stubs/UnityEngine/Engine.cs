@@ -25,16 +25,14 @@ namespace UnityEngine
 
         /// <summary>Exceptions the scripts threw; the engine logs them and goes on, as Unity does.</summary>
         public static readonly List<Exception> Exceptions = new List<Exception>();
-        /// <summary>Every line the game printed (logs, URLs opened, scene loads).</summary>
-        public static readonly List<string> Printed = new List<string>();
-        /// <summary>Where printed lines go besides <see cref="Printed"/>; the player sets the console.</summary>
+        /// <summary>Where the lines the game prints (logs, URLs opened, scene loads) go; the player sets the console.</summary>
         public static TextWriter Out;
 
         /// <summary>A fresh engine: no objects, time 0, PlayerPrefs read again from the data folder.</summary>
         public static void Reset(string dataPath)
         {
             foreach (GameObject go in objects.ToArray()) DestroyNow(go);
-            objects.Clear(); coroutines.Clear(); invokes.Clear(); doomed.Clear(); Exceptions.Clear(); Printed.Clear();
+            objects.Clear(); coroutines.Clear(); invokes.Clear(); doomed.Clear(); Exceptions.Clear();
             Time.time = Time.unscaledTime = 0; Time.frameCount = 0; Time.timeScale = 1; fixedClock = 0; levelLoadTime = 0;
             Application.dataFolder = dataPath;
             PlayerPrefs.Load();
@@ -44,11 +42,7 @@ namespace UnityEngine
             AudioLog.Played.Clear();
         }
 
-        public static void Print(string line)
-        {
-            Printed.Add(line);
-            Out?.WriteLine(line);
-        }
+        public static void Print(string line) => Out?.WriteLine(line);
 
         internal static void Fail(Exception e)
         {
@@ -120,7 +114,7 @@ namespace UnityEngine
         }
 
         /// <summary>Calls a message method by name if the script has one; a returned IEnumerator runs as a coroutine.</summary>
-        internal static bool Call(MonoBehaviour b, string name, object[] args = null, bool any = false)
+        internal static bool Call(MonoBehaviour b, string name, object[] args = null)
         {
             args ??= new object[0];
             MethodInfo m = Method(b, name, args);

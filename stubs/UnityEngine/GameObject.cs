@@ -103,7 +103,7 @@ namespace UnityEngine
         {
             bool received = false;
             foreach (MonoBehaviour b in components.OfType<MonoBehaviour>().ToArray())
-                received |= Engine.Call(b, method, value == null ? new object[0] : new[] { value }, true);
+                received |= Engine.Call(b, method, value == null ? new object[0] : new[] { value });
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + method + " has no receiver!");
         }
@@ -112,7 +112,7 @@ namespace UnityEngine
         public void BroadcastMessage(string method, object value, SendMessageOptions options)
         {
             foreach (MonoBehaviour b in GetComponentsInChildren<MonoBehaviour>())
-                Engine.Call(b, method, value == null ? new object[0] : new[] { value }, true);
+                Engine.Call(b, method, value == null ? new object[0] : new[] { value });
         }
 
         public static GameObject Find(string path)
