@@ -15,6 +15,9 @@ static class Scenes
         SceneManager.AddLayout(Constants.SPLASH, Splash);
         SceneManager.AddLayout(Constants.FIRST_START_SCENE, FirstStart);
         SceneManager.AddLayout(Constants.LIVINGROOM, LivingRoomScene);
+        foreach (string room in new[] { Constants.KITCHENROOM, Constants.TOILETROOM, Constants.BEDROOM, Constants.GYMROOM, Constants.PLAYGROUNDROOM, Constants.STAGEROOM })
+            SceneManager.AddLayout(room, Room);
+        SceneManager.AddLayout(Constants.BATHROOM, BathRoomScene);
         SceneManager.AddLayout(Constants.PUZZLE, Puzzle);
         SceneManager.AddLayout(MiniGame3Scenes.MINI_GAME_3_MENU_SCENE, MiniGame3Menu);
         SceneManager.AddLayout(MiniGame3Scenes.MINI_GAME_3_GAME_SCENE, MiniGame3Game);
@@ -56,11 +59,23 @@ static class Scenes
         Fill(scene);
     }
 
-    static void LivingRoomScene()
+    // A room: the HUD and the pet.
+    static void Room()
     {
         Scene();
         Hud();
         Pets();
+    }
+
+    static void BathRoomScene()
+    {
+        Room();
+        Fill(Add<BathRoom>("BathRoom"));
+    }
+
+    static void LivingRoomScene()
+    {
+        Room();
         LivingRoom room = Add<LivingRoom>("LivingRoom");
         // The wheel of fortune, hidden until a gift opens it, with its own buttons.
         room.wheelOfFortune = UI("wheelOfFortune");
@@ -158,6 +173,9 @@ static class Scenes
             if (panel.GetComponent<Animator>() == null) panel.AddComponent<Animator>();
         }
         foreach (GameObject button in new[] { hud.purchaseItemPanelYesButton, hud.purchaseItemPanelNoButton, hud.purchaseItemPanelOkButton }) button.SetActive(false);
+        // The unlockables that are not room buttons have their lock as child 0.
+        foreach (GameObject item in new[] { hud.potionHungryButton, hud.potionEnergyButton, hud.potionMaxButton, hud.instrumentButton, hud.runningButton, hud.scaredOfWitchButton })
+            UI("Lock", item.transform).transform.SetAsFirstSibling();
 
         Wallet wallet = Fill(Add<Wallet>("Wallet"));
         wallet.coinPrefab = Engine.Asset(() =>

@@ -19,6 +19,23 @@ public abstract class Game : IDisposable
     /// <summary>Starts the game as the player does, at the first scene.</summary>
     protected void Launch() => Program.Start(Data);
 
+    /// <summary>A first launch: the cradle, then a tap that wakes the baby into the living room.</summary>
+    protected void LaunchIntoLivingRoom()
+    {
+        Launch();
+        Do("tap Baby", "wait 12");
+    }
+
+    /// <summary>What the game prints from now on: logs, URLs opened, scene loads.</summary>
+    protected System.IO.StringWriter Printed()
+    {
+        var printed = new StringWriter();
+        Engine.Out = printed;
+        return printed;
+    }
+
+    protected static Animator AnimatorOf(string name) => GameObject.Find(name).GetComponent<Animator>();
+
     protected void Do(params string[] commands)
     {
         foreach (string c in commands) Program.Command(c);

@@ -48,7 +48,7 @@ namespace UnityEngine
         public static bool isPlaying => true;
         public static int targetFrameRate { get; set; } = 60;
         public static NetworkReachability internetReachability => NetworkReachability.NotReachable;
-        public static bool quitRequested { get; private set; }
+        public static bool quitRequested { get; internal set; }
 
         public static void OpenURL(string url) => Engine.Print("Opened URL: " + url);
         public static void Quit() { quitRequested = true; Engine.Print("Application.Quit"); }

@@ -35,6 +35,7 @@ namespace UnityEngine
             objects.Clear(); coroutines.Clear(); invokes.Clear(); doomed.Clear(); Exceptions.Clear();
             Time.time = Time.unscaledTime = 0; Time.frameCount = 0; Time.timeScale = 1; fixedClock = 0; levelLoadTime = 0;
             Application.dataFolder = dataPath;
+            Application.quitRequested = false;
             PlayerPrefs.Load();
             Resources.Forget();
             Input.Clear();
