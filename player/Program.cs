@@ -117,7 +117,7 @@ public static class Program
     // A panel scaled to nothing is not seen.
     static bool Shown(GameObject go) => go.transform.lossyScale.x != 0 && go.transform.lossyScale.y != 0;
 
-    /// <summary>The active scene, buttons and texts, and the coins, XP and needs.</summary>
+    /// <summary>The active scene, buttons and texts, the animations playing, and the coins, XP and needs.</summary>
     public static string Show()
     {
         var s = new System.Text.StringBuilder();
@@ -125,6 +125,7 @@ public static class Program
         s.AppendLine("Buttons: " + string.Join(", ", UnityEngine.Object.FindObjectsOfType<Button>().Where(b => b.interactable && Shown(b.gameObject)).Select(b => b.name)));
         foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.text != "" && Shown(t.gameObject)))
             s.AppendLine("Text " + text.transform.parent?.name + "/" + text.name + ": " + text.text);
+        s.AppendLine("Animations: " + string.Join(", ", UnityEngine.Object.FindObjectsOfType<Animator>().Where(a => a.State != "Idle").Select(a => a.name + " " + a.State)));
         s.AppendLine("Coins: " + PlayerPrefs.GetInt(Constants.COINS) + "  XP: " + PlayerPrefs.GetInt(Constants.XP_LEVEL));
         s.AppendLine("Needs: " + string.Join(", ", Needs.Select(n => n + " " + Math.Round(PlayerPrefs.GetFloat(n))) ));
         return s.ToString();

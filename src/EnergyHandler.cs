@@ -71,6 +71,7 @@ public class EnergyHandler : MonoBehaviour {
     
 
         StartCoroutine(Timer());
+        StartCoroutine(DialogueTimer());
     }
 
     private void OnApplicationPause(bool pause)
@@ -223,7 +224,7 @@ public class EnergyHandler : MonoBehaviour {
 
     /// <summary>
     /// Every 50 to 80 seconds, shows a random request for a need below 5 in room scenes, only while
-    /// awake and idle. Nothing shown here starts it.
+    /// awake and idle.
     /// </summary>
     IEnumerator DialogueTimer()
     {
