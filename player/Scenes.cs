@@ -18,6 +18,8 @@ static class Scenes
         foreach (string room in new[] { Constants.KITCHENROOM, Constants.TOILETROOM, Constants.BEDROOM, Constants.GYMROOM, Constants.PLAYGROUNDROOM, Constants.STAGEROOM })
             SceneManager.AddLayout(room, Room);
         SceneManager.AddLayout(Constants.BATHROOM, BathRoomScene);
+        SceneManager.AddLayout(Constants.LEVELS_ROOM, LevelsRoomScene);
+        SceneManager.AddLayout(Constants.GROWING_UP_ROOM, GrowingUpRoom);
         SceneManager.AddLayout(Constants.PUZZLE, Puzzle);
         SceneManager.AddLayout(MiniGame3Scenes.MINI_GAME_3_MENU_SCENE, MiniGame3Menu);
         SceneManager.AddLayout(MiniGame3Scenes.MINI_GAME_3_GAME_SCENE, MiniGame3Game);
@@ -161,6 +163,15 @@ static class Scenes
             hud.textUnlockedItem[i] = Add<Text>("Name", item.transform);
             hud.imageUnlockedItem[i] = Add<Image>("Icon", item.transform);
         }
+        // The coin reward's panels, texts and buttons sit inside the panels that show them.
+        hud.panelSingleCoins.transform.SetParent(hud.panelCoinsReward.transform, false);
+        hud.panelDoubleCoins.transform.SetParent(hud.panelCoinsReward.transform, false);
+        hud.textSingleCoinsValue.transform.SetParent(hud.panelSingleCoins.transform, false);
+        hud.textDoubleCoinsValue.transform.SetParent(hud.panelDoubleCoins.transform, false);
+        hud.transform.Find("RewardDoubleCoins").SetParent(hud.panelSingleCoins.transform, false);
+        hud.transform.Find("CloseCoinsReward").SetParent(hud.panelCoinsReward.transform, false);
+        foreach (Component c in new Component[] { hud.transform.Find("CloseCompleteXpLevel"), hud.textLevelCompletedLevel, hud.textYouHaveUnlocked.transform })
+            c.transform.SetParent(hud.levelCompletedPanel.transform, false);
         hud.levelCompletedPanel.AddComponent<AudioSource>();
         hud.levelCompletedPanel.AddComponent<LevelCompletePanel>();
         AdvertisementPanel adPanel = hud.advertisementPanel.AddComponent<AdvertisementPanel>();
@@ -244,6 +255,57 @@ static class Scenes
         FurnitureUtils furniture = Add<FurnitureUtils>("FurnitureUtils");
         furniture.inventoryList = Resources.Load<InventoryItemList>("InventoryItemList");
         Fill(furniture);
+    }
+
+    // The level track that UILevels builds from blocks of ten level buttons, each showing its
+    // rewards, and the rewards panel.
+    static void LevelsRoomScene()
+    {
+        Scene();
+        LevelsRoom room = Add<LevelsRoom>("LevelsRoom");
+        room.inventoryList = Resources.Load<InventoryItemList>("InventoryItemList");
+        room.inventoryWardrobeList = Resources.Load<InventoryWardrobeList>("InventoryWardrobeList");
+        Fill(room);
+        Transform panel = room.panelLevelRewards.transform;
+        room.textLevel.transform.SetParent(panel, false);
+        room.imageFade.transform.SetParent(panel, false);
+        room.textUnlockedItem = new Text[3];
+        room.imageUnlockedItem = new Image[3];
+        for (int i = 0; i < 3; i++)
+        {
+            GameObject item = UI("UnlockedItem" + i, panel);
+            room.textUnlockedItem[i] = Add<Text>("Name", item.transform);
+            room.imageUnlockedItem[i] = Add<Image>("Icon", item.transform);
+        }
+        Buttons(room, room.transform, "OnButton_", "OnButton_CloseRewardsPanel");
+        Button("CloseRewardsPanel", panel, room.OnButton_CloseRewardsPanel);
+
+        UILevels track = Add<UILevels>("UILevels");
+        track.sr = Add<ScrollRect>("Track", track.transform);
+        track.content = UI("Content", track.sr.transform);
+        track.sr.content = (RectTransform)track.content.transform;
+        track.miniPlayer = UI("MiniPlayer", track.content.transform);
+        // A level button opens the rewards of the level its label shows.
+        track.prefab10Levels = Engine.Asset(() =>
+        {
+            var block = new GameObject("Levels10", typeof(RectTransform));
+            ((RectTransform)block.transform).sizeDelta = new Vector2(600, 1000);
+            for (int k = 0; k < 10; k++)
+                Add<Text>("Number", Button("Level" + k, block.transform, () =>
+                    room.OnButton_OpenLevelRewards(int.Parse(UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject.GetComponentInChildren<Text>().text))).transform);
+            return block;
+        });
+    }
+
+    // The grow-up cut-scene, on an object with its particle system, animator and audio source.
+    static void GrowingUpRoom()
+    {
+        Scene();
+        GameObject scene = Obj("GrownUpTransformation");
+        scene.AddComponent<ParticleSystem>();
+        scene.AddComponent<Animator>();
+        scene.AddComponent<AudioSource>();
+        Fill(scene.AddComponent<GrownUpTransformation>()).grownUp.SetActive(false);
     }
 
     // The loading canvas shown while a scene loads: its bar and percentage.

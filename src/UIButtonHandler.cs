@@ -887,6 +887,14 @@ public class UIButtonHandler : MonoBehaviour
 	public void OnButton_CloseCoinsReward()
 	{
 		panelCoinsReward.SetActive(false);
+
+		// The first time XP reaches the grown-up threshold, the pet grows up and this room opens again.
+		if (PlayerPrefs.GetInt(Constants.XP_LEVEL) >= Constants.GROWNUP_LEVEL_THRESHOLD && !PlayerPrefs.HasKey(Constants.JUSTGROWNUP))
+		{
+			PlayerPrefs.SetInt(Constants.JUSTGROWNUP, 1);
+			PlayerPrefs.SetString(Constants.LAST_LOAD_SCENE, SceneManager.GetActiveScene().name);
+			SceneManager.LoadScene(Constants.GROWING_UP_ROOM);
+		}
 	}
 
 	/// <summary>
