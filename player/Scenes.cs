@@ -16,7 +16,7 @@ static class Scenes
         SceneManager.AddLayout(Constants.FIRST_START_SCENE, FirstStart);
         SceneManager.AddLayout(Constants.LIVINGROOM, LivingRoomScene);
         foreach (string room in new[] { Constants.KITCHENROOM, Constants.TOILETROOM, Constants.BEDROOM, Constants.GYMROOM, Constants.PLAYGROUNDROOM, Constants.STAGEROOM })
-            SceneManager.AddLayout(room, Room);
+            SceneManager.AddLayout(room, () => Room());
         SceneManager.AddLayout(Constants.BATHROOM, BathRoomScene);
         SceneManager.AddLayout(Constants.LEVELS_ROOM, LevelsRoomScene);
         SceneManager.AddLayout(Constants.GROWING_UP_ROOM, GrowingUpRoom);
@@ -62,11 +62,11 @@ static class Scenes
     }
 
     // A room: the HUD and the pet.
-    static void Room()
+    static Character Room()
     {
         Scene();
         Hud();
-        Pets();
+        return Pets();
     }
 
     static void BathRoomScene()
@@ -75,9 +75,17 @@ static class Scenes
         Fill(Add<BathRoom>("BathRoom"));
     }
 
+    // The wheel's ten slots, from the most common prize at slot 0 to the legendary one at slot 1;
+    // slots 6 and 8 hold the coins paid for a potion already owned.
+    static readonly Prize.Reward[] WheelSlots =
+    {
+        Prize.Reward.coin50, Prize.Reward.coin1000, Prize.Reward.potionHungry, Prize.Reward.coin1, Prize.Reward.potionMax,
+        Prize.Reward.coin100, Prize.Reward.coin250, Prize.Reward.lunchbox, Prize.Reward.coin500, Prize.Reward.potionSleep,
+    };
+
     static void LivingRoomScene()
     {
-        Room();
+        Character character = Room();
         LivingRoom room = Add<LivingRoom>("LivingRoom");
         // The wheel of fortune, hidden until a gift opens it, with its own buttons.
         room.wheelOfFortune = UI("wheelOfFortune");
@@ -95,24 +103,39 @@ static class Scenes
         room.textPrize = Add<Text>("textPrize", prizePanel);
         Buttons(room, Root, "OnButton_", "OnButton_Spin", "OnButton_SpinAgain", "OnButton_CloseWheelOfFortune");
         room.gift = Add<GiftAnimation>("Gift");
+        room.gift.transform.position = new Vector3(0, -3, 0);
         room.gift.gameObject.AddComponent<Animator>();
         room.gift.gameObject.AddComponent<BoxCollider>();
-        var prizes = new List<Prize>();
-        foreach (Prize.Reward reward in System.Enum.GetValues(typeof(Prize.Reward)))
+        room.prizes = WheelSlots.Select((reward, slot) =>
         {
-            Prize prize = Add<Prize>("Prize" + reward, room.transform);
-            prize.gameObject.AddComponent<SpriteRenderer>();
+            Prize prize = Add<Prize>("Prize" + slot, wheel);
+            prize.gameObject.AddComponent<SpriteRenderer>().sprite = Sprite.Blank(reward.ToString());
             prize.reward = reward;
             prize.foodList = Resources.Load<InventoryFoodList>("InventoryFoodList");
-            prizes.Add(prize);
-        }
-        room.prizes = prizes.ToArray();
-        Fill(room);
-        // The animations strip opens by its animator.
-        room.panelAnimations.SetActive(true);
+            return prize;
+        }).ToArray();
+        // The animations strip opens by its animator; its buttons play the pet's instruments and dances.
+        room.panelAnimations = UI("panelAnimations");
         room.panelAnimations.AddComponent<Animator>();
+        Buttons(character, room.panelAnimations.transform, "On_", "On_Fart");
+        Fill(room);
+        room.balloon_Pop.SetActive(false);
+        room.spider.SetActive(false);
         room.spiderWeb.AddComponent<LineRenderer>();
+        room.spiderWeb.AddComponent<SpiderWeb>().spider = room.spider;
+        room.spiderWeb.SetActive(false);
         room.webSwingPositions = new[] { Obj("WebSwing1", room.transform).transform, Obj("WebSwing2", room.transform).transform };
+
+        // The ball to throw, on the floor.
+        GameObject floor = Obj("Floor");
+        floor.transform.position = new Vector3(0, -4.5f, 0);
+        floor.AddComponent<BoxCollider>().size = new Vector3(40, 1, 1);
+        GameObject ball = Obj("Ball");
+        ball.transform.position = new Vector3(-3, -3.5f, 0);
+        ball.AddComponent<Rigidbody>();
+        ball.AddComponent<BoxCollider>();
+        ball.AddComponent<AudioSource>();
+        ball.AddComponent<GizmoTouchFollower>().Gizmo = GizmoTouchFollower.gizmo.Ball;
         Furniture();
     }
 
@@ -205,7 +228,7 @@ static class Scenes
     }
 
     // The pet: the grown-up and the baby, each with its touch colliders.
-    static void Pets()
+    static Character Pets()
     {
         GameObject adult = Obj("Character");
         adult.AddComponent<Animator>();
@@ -215,8 +238,6 @@ static class Scenes
         character.layerMask = 1 << AdultLayer;
         character.particleFart = Engine.Asset(() => new GameObject("ParticleFart", typeof(Fart)));
         Fill(character);
-        // The fart button of the HUD calls On_Fart itself.
-        Buttons(character, Root, "On_", "On_Fart");
         Colliders(adult, AdultLayer, "Head", "LeftCheek", "RightCheek", "Tummy", "Chest", "Feet");
 
         GameObject baby = Obj("CharacterBaby");
@@ -228,6 +249,7 @@ static class Scenes
         characterBaby.particleFart = character.particleFart;
         Fill(characterBaby);
         Colliders(baby, BabyLayer, "Head", "LeftCheek", "RightCheek", "Tummy", "Chest", "LFoot", "RFoot");
+        return character;
     }
 
     // Each pet's touch colliders are on its own layer, which only its own ray looks at.

@@ -471,6 +471,7 @@ public class Character : MonoBehaviour {
                     AudioManager.instance.PlaySound();
                 }
                 else {
+                    PlayAnimation(Constants.PIANO, 0.1f, piano);
                     PlayCharacterSound(AudioManager.instance.piano, 0.1f);
                     AudioManager.instance.StopSound();
                 }
@@ -721,6 +722,8 @@ public class Character : MonoBehaviour {
         // A trigger stays set until a transition uses it. If the current state has no transition
         // for this name, the trigger can fire later.
         anim.SetTrigger(animation);
+        StartCoroutine(ShowInstruments(delay, instrument, prop1, prop2));
+        StartCoroutine(AnimationHold());
     }
 
     IEnumerator AnimationHold() {

@@ -748,6 +748,8 @@ public class CharacterBaby : MonoBehaviour {
     public void PlayAnimation(string animation, float delay = 0f, GameObject instrument = null, GameObject prop1 = null, GameObject prop2 = null)
     {
         anim.SetTrigger(animation);
+        StartCoroutine(ShowInstruments(delay, instrument, prop1, prop2));
+        StartCoroutine(AnimationHold());
     }
 
     /// <summary>

@@ -183,13 +183,13 @@ public class LivingRoom : MonoBehaviour
 
         // Only the shown text and sprite are swapped here; the actual payout in GiveReward still
         // comes from prizes[currentPrize].
-        if (_textPrize == Constants.POTION_HUNGRY + "unlocked" && PlayerPrefs.HasKey(Constants.POTION_HUNGRY))
+        if (_textPrize == Constants.POTION_HUNGRY && PlayerPrefs.HasKey(Constants.POTION_HUNGRY + "unlocked"))
         {
             textPrize.text = prizes[6].GetText();
             imagePrize.sprite = prizes[6].GetSprite();
         }
 
-        if (_textPrize == Constants.POTION_ENERGY + "unlocked" && PlayerPrefs.HasKey(Constants.POTION_ENERGY))
+        if (_textPrize == Constants.POTION_ENERGY && PlayerPrefs.HasKey(Constants.POTION_ENERGY + "unlocked"))
         {
             textPrize.text = prizes[6].GetText();
             imagePrize.sprite = prizes[6].GetSprite();
