@@ -2,6 +2,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using static Layout;
@@ -15,9 +16,13 @@ static class Scenes
         SceneManager.AddLayout(Constants.SPLASH, Splash);
         SceneManager.AddLayout(Constants.FIRST_START_SCENE, FirstStart);
         SceneManager.AddLayout(Constants.LIVINGROOM, LivingRoomScene);
-        foreach (string room in new[] { Constants.KITCHENROOM, Constants.TOILETROOM, Constants.BEDROOM, Constants.GYMROOM, Constants.PLAYGROUNDROOM, Constants.STAGEROOM })
-            SceneManager.AddLayout(room, () => Room());
+        SceneManager.AddLayout(Constants.KITCHENROOM, () => Room<KitchenRoom>(r => r.OnButton_FurnitureButton));
         SceneManager.AddLayout(Constants.BATHROOM, BathRoomScene);
+        SceneManager.AddLayout(Constants.TOILETROOM, ToiletRoomScene);
+        SceneManager.AddLayout(Constants.BEDROOM, BedRoomScene);
+        SceneManager.AddLayout(Constants.GYMROOM, GymRoomScene);
+        SceneManager.AddLayout(Constants.STAGEROOM, StageRoomScene);
+        SceneManager.AddLayout(Constants.PLAYGROUNDROOM, () => Room());
         SceneManager.AddLayout(Constants.LEVELS_ROOM, LevelsRoomScene);
         SceneManager.AddLayout(Constants.GROWING_UP_ROOM, GrowingUpRoom);
         SceneManager.AddLayout(Constants.PUZZLE, Puzzle);
@@ -26,6 +31,7 @@ static class Scenes
         SceneManager.AddLayout(Persistent.MAIN_MENU_SCENE_NAME, ColoringBookMainMenu);
         SceneManager.AddLayout(Persistent.CHOOSE_PIC_SCENE_NAME, ColoringBookChoosePicture);
         SceneManager.AddLayout(Persistent.PAINT_PIC_SCENE_NAME, ColoringBookColoring);
+        Resources.AddAsset("Textures/Furnitures/", FurniturePiece);
         // The coloring book's pictures: blank, with the canvas's size.
         Resources.AddAsset(Persistent.IMAGEPREFIX + "*", path => Blank(720, 1200));
     }
@@ -69,10 +75,50 @@ static class Scenes
         return Pets();
     }
 
-    static void BathRoomScene()
+    // A room with its script: the room's buttons, what its inspector gives it, and the furniture
+    // window, which the room's handler opens.
+    static T Room<T>(System.Func<T, UnityAction> furnitureButton) where T : MonoBehaviour
     {
         Room();
-        Fill(Add<BathRoom>("BathRoom"));
+        T room = Add<T>(typeof(T).Name);
+        Buttons(room, Root, "OnButton_", "OnButton_FurnitureButton");
+        Fill(room);
+        Furniture(furnitureButton(room));
+        return room;
+    }
+
+    static void BathRoomScene()
+    {
+        BathRoom room = Room<BathRoom>(r => r.OnButton_FurnitureButton);
+        TransitionCircle(room.bathroomTransitionCircle);
+    }
+
+    // The circle that closes over the bathroom and the toilet as one leads to the other.
+    static void TransitionCircle(GameObject circle)
+    {
+        circle.AddComponent<Image>();
+        circle.AddComponent<Animator>();
+    }
+
+    static void ToiletRoomScene()
+    {
+        ToiletRoom room = Room<ToiletRoom>(r => r.OnButton_FurnitureButton);
+        TransitionCircle(room.bathroomTransitionCircle);
+    }
+
+    static void BedRoomScene()
+    {
+        BedRoom room = Room<BedRoom>(r => r.OnButton_FurnitureButton);
+    }
+
+    static void GymRoomScene()
+    {
+        GymRoom room = Room<GymRoom>(r => r.OnButton_FurnitureButton);
+    }
+
+    static void StageRoomScene()
+    {
+        StageRoom room = Room<StageRoom>(r => r.OnButton_FurnitureButton);
     }
 
     // The wheel's ten slots, from the most common prize at slot 0 to the legendary one at slot 1;
@@ -101,7 +147,10 @@ static class Scenes
         Button("CloseWheelOfFortune", prizePanel, room.OnButton_CloseWheelOfFortune);
         room.imagePrize = Add<Image>("imagePrize", prizePanel);
         room.textPrize = Add<Text>("textPrize", prizePanel);
-        Buttons(room, Root, "OnButton_", "OnButton_Spin", "OnButton_SpinAgain", "OnButton_CloseWheelOfFortune");
+        // The room's own buttons, hidden while the furniture window is open.
+        room.roomSpecificCanvas = UI("roomSpecificCanvas");
+        Transform canvas = room.roomSpecificCanvas.transform;
+        Buttons(room, canvas, "OnButton_", "OnButton_Spin", "OnButton_SpinAgain", "OnButton_CloseWheelOfFortune", "OnButton_FurnitureButton");
         room.gift = Add<GiftAnimation>("Gift");
         room.gift.transform.position = new Vector3(0, -3, 0);
         room.gift.gameObject.AddComponent<Animator>();
@@ -115,7 +164,7 @@ static class Scenes
             return prize;
         }).ToArray();
         // The animations strip opens by its animator; its buttons play the pet's instruments and dances.
-        room.panelAnimations = UI("panelAnimations");
+        room.panelAnimations = UI("panelAnimations", canvas);
         room.panelAnimations.AddComponent<Animator>();
         Buttons(character, room.panelAnimations.transform, "On_", "On_Fart");
         Fill(room);
@@ -136,7 +185,7 @@ static class Scenes
         ball.AddComponent<BoxCollider>();
         ball.AddComponent<AudioSource>();
         ball.AddComponent<GizmoTouchFollower>().Gizmo = GizmoTouchFollower.gizmo.Ball;
-        Furniture();
+        Furniture(room.OnButton_FurnitureButton);
     }
 
     // The room HUD: UIButtonHandler with its panels, room buttons and level map, the wallet and
@@ -144,8 +193,13 @@ static class Scenes
     static void Hud()
     {
         UIButtonHandler hud = Add<UIButtonHandler>("HUD");
-        // The purchase panel's buttons get their listeners from the handler's code.
-        Buttons(hud, hud.transform, "OnButton_", "OnButton_PurchaseItemOK", "OnButton_PurchaseItemNO");
+        // The HUD's buttons, which hide while the furniture window is open. The purchase panel's
+        // buttons get their listeners from the handler's code, and the furniture button calls the
+        // room's handler.
+        hud.UIButtons_Panel = UI("UIButtons_Panel", hud.transform);
+        Transform buttons = hud.UIButtons_Panel.transform;
+        Buttons(hud, buttons, "OnButton_", "OnButton_PurchaseItemOK", "OnButton_PurchaseItemNO", "OnButton_FurnitureUpgrade");
+        hud.furnitureButton = Button("FurnitureButton", buttons, null).gameObject;
         var rooms = new (string scene, string field)[]
         {
             (Constants.LIVINGROOM, "livingRoomButton"), (Constants.KITCHENROOM, "kitchenRoomButton"), (Constants.BATHROOM, "bathRoomButton"),
@@ -154,7 +208,7 @@ static class Scenes
         };
         foreach (var (scene, field) in rooms)
         {
-            Button b = Button(scene, hud.transform, () => UIButtonHandler.instance.OnButton_LoadLevel(scene));
+            Button b = Button(scene, buttons, () => UIButtonHandler.instance.OnButton_LoadLevel(scene));
             UI("Icon", b.transform).AddComponent<Image>();
             UI("Energy", b.transform).AddComponent<Text>();
             UI("EnergyFill", b.transform).AddComponent<Image>();
@@ -191,9 +245,9 @@ static class Scenes
         hud.panelDoubleCoins.transform.SetParent(hud.panelCoinsReward.transform, false);
         hud.textSingleCoinsValue.transform.SetParent(hud.panelSingleCoins.transform, false);
         hud.textDoubleCoinsValue.transform.SetParent(hud.panelDoubleCoins.transform, false);
-        hud.transform.Find("RewardDoubleCoins").SetParent(hud.panelSingleCoins.transform, false);
-        hud.transform.Find("CloseCoinsReward").SetParent(hud.panelCoinsReward.transform, false);
-        foreach (Component c in new Component[] { hud.transform.Find("CloseCompleteXpLevel"), hud.textLevelCompletedLevel, hud.textYouHaveUnlocked.transform })
+        buttons.Find("RewardDoubleCoins").SetParent(hud.panelSingleCoins.transform, false);
+        buttons.Find("CloseCoinsReward").SetParent(hud.panelCoinsReward.transform, false);
+        foreach (Component c in new Component[] { buttons.Find("CloseCompleteXpLevel"), hud.textLevelCompletedLevel, hud.textYouHaveUnlocked.transform })
             c.transform.SetParent(hud.levelCompletedPanel.transform, false);
         hud.levelCompletedPanel.AddComponent<AudioSource>();
         hud.levelCompletedPanel.AddComponent<LevelCompletePanel>();
@@ -208,8 +262,11 @@ static class Scenes
         }
         foreach (GameObject button in new[] { hud.purchaseItemPanelYesButton, hud.purchaseItemPanelNoButton, hud.purchaseItemPanelOkButton }) button.SetActive(false);
         // The unlockables that are not room buttons have their lock as child 0.
-        foreach (GameObject item in new[] { hud.potionHungryButton, hud.potionEnergyButton, hud.potionMaxButton, hud.instrumentButton, hud.runningButton, hud.scaredOfWitchButton })
+        foreach (GameObject item in new[] { hud.potionHungryButton, hud.potionEnergyButton, hud.potionMaxButton, hud.instrumentButton, hud.runningButton, hud.scaredOfWitchButton, hud.kickBallButton })
+        {
+            item.transform.SetParent(buttons, false);
             UI("Lock", item.transform).transform.SetAsFirstSibling();
+        }
 
         Wallet wallet = Fill(Add<Wallet>("Wallet"));
         wallet.coinPrefab = Engine.Asset(() =>
@@ -271,12 +328,43 @@ static class Scenes
         pet.AddComponent<CharacterColliders>().characterColliders = colliders.ToArray();
     }
 
-    // The furniture upgrade window of a room.
-    static void Furniture()
+    // The furniture window of a room: the spots that hold the room's pieces, and in the window a
+    // pair of arrows for each spot, the buy button (its coin icon is child 1), the piece's title,
+    // the coins, the lock and Close. The HUD's furniture button and Close call the room's handler.
+    static void Furniture(UnityAction toggle)
     {
+        UIButtonHandler hud = Object.FindObjectOfType<UIButtonHandler>();
+        Button(hud.furnitureButton, toggle);
+        Transform window = hud.furnitureUpgradeWindowPanel.transform;
         FurnitureUtils furniture = Add<FurnitureUtils>("FurnitureUtils");
         furniture.inventoryList = Resources.Load<InventoryItemList>("InventoryItemList");
+        furniture.buyButton = Button("Buy", window, furniture.buy).gameObject;
+        Add<Text>("Text", furniture.buyButton.transform);
+        Add<Image>("Coin", furniture.buyButton.transform);
+        furniture.title = UI("Title", window);
+        Add<Text>("Text", furniture.title.transform);
+        furniture.coinText = Add<Text>("Coins", window);
+        furniture.imageLock = UI("Lock", window);
+        Button("Close", window, toggle);
         Fill(furniture);
+        Transform spots = UI("Furniture").transform;
+        string scene = SceneManager.GetActiveScene().name;
+        foreach (string spot in furniture.inventoryList.itemList.Where(i => i.sceneName == scene).Select(i => i.objectParentName).Distinct())
+        {
+            UI(spot, spots);
+            Button("Next" + spot, window, () => furniture.furnitureChange(spot));
+            Button("Previous" + spot, window, () => furniture.furnitureChangePrevious(spot));
+        }
+    }
+
+    // A furniture piece: a UI image; the shower has the child it lights up and the bed its animator.
+    static GameObject FurniturePiece(string path)
+    {
+        var piece = new GameObject(System.IO.Path.GetFileName(path), typeof(RectTransform));
+        piece.AddComponent<Image>().sprite = Sprite.Blank(path);
+        if (path.Contains(Constants.BATHROOM + "/Object03/")) Add<Image>("Front", piece.transform);
+        if (path.Contains(Constants.BEDROOM + "/Object02/")) piece.AddComponent<Animator>();
+        return piece;
     }
 
     // The level track that UILevels builds from blocks of ten level buttons, each showing its

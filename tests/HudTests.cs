@@ -3,7 +3,7 @@ using Xunit;
 
 public class HudTests : Game
 {
-    static bool Locked(string room) => GameObject.Find("HUD/" + room).transform.Find("Lock").gameObject.activeSelf;
+    static bool Locked(string room) => GameObject.Find("UIButtons_Panel/" + room).transform.Find("Lock").gameObject.activeSelf;
 
     [Fact]
     public void RoomButtonsTravelAndALockedRoomOnceBoughtStaysBought()
@@ -57,10 +57,10 @@ public class HudTests : Game
         Do("click Sound");
         Assert.Equal(0, pet.volume);
         Assert.Equal(1, music.volume);
-        Assert.Equal(UIButtonHandler.instance.spriteSoundOff, GameObject.Find("HUD/Sound").GetComponent<UnityEngine.UI.Image>().sprite);
+        Assert.Equal(UIButtonHandler.instance.spriteSoundOff, GameObject.Find("UIButtons_Panel/Sound").GetComponent<UnityEngine.UI.Image>().sprite);
         Do("click Sound");
         Assert.Equal(1, pet.volume);
-        Assert.Equal(UIButtonHandler.instance.spriteSoundOn, GameObject.Find("HUD/Sound").GetComponent<UnityEngine.UI.Image>().sprite);
+        Assert.Equal(UIButtonHandler.instance.spriteSoundOn, GameObject.Find("UIButtons_Panel/Sound").GetComponent<UnityEngine.UI.Image>().sprite);
 
         Do("click Music");
         Assert.False(music.isPlaying);
