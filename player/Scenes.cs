@@ -16,7 +16,8 @@ static class Scenes
         SceneManager.AddLayout(Constants.SPLASH, Splash);
         SceneManager.AddLayout(Constants.FIRST_START_SCENE, FirstStart);
         SceneManager.AddLayout(Constants.LIVINGROOM, LivingRoomScene);
-        SceneManager.AddLayout(Constants.KITCHENROOM, () => Room<KitchenRoom>(r => r.OnButton_FurnitureButton));
+        SceneManager.AddLayout(Constants.KITCHENROOM, KitchenRoomScene);
+        SceneManager.AddLayout(Constants.FOOD_SHOP, FoodShopScene);
         SceneManager.AddLayout(Constants.BATHROOM, BathRoomScene);
         SceneManager.AddLayout(Constants.TOILETROOM, ToiletRoomScene);
         SceneManager.AddLayout(Constants.BEDROOM, BedRoomScene);
@@ -32,6 +33,7 @@ static class Scenes
         SceneManager.AddLayout(Persistent.CHOOSE_PIC_SCENE_NAME, ColoringBookChoosePicture);
         SceneManager.AddLayout(Persistent.PAINT_PIC_SCENE_NAME, ColoringBookColoring);
         Resources.AddAsset("Textures/Furnitures/", FurniturePiece);
+        Resources.AddAsset("Textures/Foods/", path => Sprite.Blank(path));
         // The coloring book's pictures: blank, with the canvas's size.
         Resources.AddAsset(Persistent.IMAGEPREFIX + "*", path => Blank(720, 1200));
     }
@@ -85,6 +87,97 @@ static class Scenes
         Fill(room);
         Furniture(furnitureButton(room));
         return room;
+    }
+
+    // The kitchen: the table of owned foods between two arrows, the potion cabinet with its
+    // potions, and the pet's mouth, where a food dragged into "Range" opens it and into "Collider"
+    // is eaten.
+    static void KitchenRoomScene()
+    {
+        KitchenRoom room = Room<KitchenRoom>(r => r.OnButton_FurnitureButton);
+        foreach (string button in new[] { "FoodShop", "PotionShop" }) Root.Find(button).SetParent(room.panelButtons.transform, false);
+        room.panelButtons.transform.SetParent(Root, false);
+        room.panelButtons.SetActive(true);
+        UIButtonHandler hud = Object.FindObjectOfType<UIButtonHandler>();
+        hud.potionCabinet.AddComponent<Animator>();
+        foreach (GameObject potion in new[] { hud.potionHungryButton, hud.potionEnergyButton, hud.potionMaxButton }) potion.transform.SetParent(hud.potionCabinet.transform, false);
+        hud.potionCabinet.SetActive(true);
+
+        Transform mouth = GameObject.Find("Character").transform;
+        room.colliderRange = Obj("Range", mouth);
+        room.colliderRange.transform.localPosition = new Vector3(0, 1.8f, 0);
+        room.colliderRange.AddComponent<BoxCollider2D>().size = new Vector2(2.5f, 2.5f);
+        room.colliderRange.GetComponent<BoxCollider2D>().isTrigger = true;
+        GameObject collider = Obj("Collider", mouth);
+        collider.transform.localPosition = room.colliderRange.transform.localPosition;
+        collider.AddComponent<BoxCollider2D>().size = new Vector2(0.6f, 0.6f);
+        collider.GetComponent<BoxCollider2D>().isTrigger = true;
+
+        FoodUtils food = Add<FoodUtils>("FoodUtils");
+        food.inventoryFoodList = Resources.Load<InventoryFoodList>("InventoryFoodList");
+        food.foodsParent = Obj("Foods");
+        food.foodPositions = Enumerable.Range(0, 5).Select(i => Obj("FoodPosition" + i, food.foodsParent.transform)).ToArray();
+        for (int i = 0; i < 5; i++) food.foodPositions[i].transform.position = new Vector3(-4 + 2 * i, -3.5f, 0);
+        // A food: its Food data on the root, the part that is dragged, its picture and its count.
+        food.foodPrefab = Engine.Asset(() =>
+        {
+            GameObject prefab = Obj("Food");
+            GameObject touch = Obj("Touch", prefab.transform);
+            touch.AddComponent<BoxCollider2D>();
+            touch.AddComponent<Rigidbody2D>().isKinematic = true;
+            touch.AddComponent<FoodTouchFollower>();
+            Obj("Picture", prefab.transform).AddComponent<Image>();
+            Obj("Count", prefab.transform).AddComponent<Text>();
+            return prefab;
+        });
+        Buttons(food, Root, "OnButton");
+        food.buttonFoodShopNoMoreFood = Button("NoMoreFood", Root, room.OnButton_FoodShop).gameObject;
+        food.buttonFoodShopNoMoreFood.SetActive(false);
+    }
+
+    // The food shop: the category list with its locks, a panel of buy buttons for each category,
+    // the coins, the message panel, Back, and the path a bought food bounces along into the basket.
+    static void FoodShopScene()
+    {
+        Scene();
+        FoodShop shop = Add<FoodShop>("FoodShop", Root);
+        shop.gameObject.AddComponent<AudioSource>();
+        shop.inventoryFoodList = Resources.Load<InventoryFoodList>("InventoryFoodList");
+        shop.panelBackground = UI("panelBackground", shop.transform);
+        Buttons(shop, shop.panelBackground.transform, "OnButton_", "OnButton_BuyFood", "OnButton_ClosePanelFood", "OnButton_Ok");
+        Button("Back", shop.transform, shop.OnButton_ClosePanelFood);
+        foreach (var (category, lockButton) in new (string, string)[] { ("Fruits", "buttonsFruitsShop"), ("MainMeal", "buttonMainMealShop"), ("CandyFood", "buttonCandyShop"), ("Drinks", "buttonDrinksShop") })
+        {
+            Button button = shop.panelBackground.transform.Find(category).GetComponent<Button>();
+            UI("Lock", button.transform);
+            typeof(FoodShop).GetField(lockButton).SetValue(shop, button);
+        }
+        foreach (string category in new[] { "BabyFood", "FruitsAndVegetables", "MainMeal", "CandyFood", "Drinks" })
+        {
+            // Active at the start, as FoodShop.Start fills the buttons it finds in them.
+            GameObject panel = UI("panel" + category, shop.transform);
+            typeof(FoodShop).GetField("panel" + category).SetValue(shop, panel);
+            GameObject[] buttons = Enumerable.Range(0, 3).Select(i =>
+            {
+                GameObject slot = UI(category + i, panel.transform);
+                Add<Text>("Price", Button("Buy", slot.transform, shop.OnButton_BuyFood).transform);
+                return slot;
+            }).ToArray();
+            typeof(FoodShop).GetField("buttons" + category).SetValue(shop, buttons);
+        }
+        shop.panelMessage = UI("panelMessage", shop.transform);
+        shop.panelMessage.AddComponent<Animator>();
+        Add<Text>("Text", shop.panelMessage.transform);
+        Button("Ok", shop.panelMessage.transform, shop.OnButton_Ok);
+        // The path runs from above the buttons down into the basket at the bottom.
+        shop.positions = new[] { Screen.height + 100f, Screen.height / 2f, 100f }.Select((y, i) =>
+        {
+            Transform position = UI("Path" + i, shop.transform).transform;
+            position.position = new Vector3(Screen.width / 2f, y, 0);
+            return position;
+        }).ToArray();
+        shop.prefabJumpingFood = Engine.Asset(() => new GameObject("JumpingFood", typeof(SpriteRenderer)));
+        Fill(shop);
     }
 
     static void BathRoomScene()

@@ -56,10 +56,23 @@ namespace UnityEngine
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (Type need in new[] { r.m_Type0, r.m_Type1 })
                     if (need != null && GetComponent(need) == null) AddComponent(need);
-            var c = (Component)Activator.CreateInstance(type, true);
+            var c = (Component)Create(type);
             c.gameObject = this;
             components.Add(c);
             Engine.Wake(this);
+            return c;
+        }
+
+        // As in Unity, a script needs no constructor without parameters: without one, the object
+        // is made with only its engine base initialized.
+        static object Create(Type type)
+        {
+            if (type.GetConstructor(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, Type.EmptyTypes) != null)
+                return Activator.CreateInstance(type, true);
+            object c = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
+            Type engineBase = type;
+            while (engineBase.Assembly != typeof(Component).Assembly) engineBase = engineBase.BaseType;
+            engineBase.GetConstructor(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, Type.EmptyTypes).Invoke(c, null);
             return c;
         }
 
