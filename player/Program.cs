@@ -52,12 +52,13 @@ public static class Program
             case "click": Click(arg); break;
             case "tap": Tap(arg); break;
             case "drag": Drag(arg); break;
+            case "hold": Hold(arg); break;
             case "key": Input.PressKey(Input.Key(arg)); Engine.Step(); break;
             case "wait": Engine.Run(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); break;
             case "mic": Microphone.InputFile = Path.GetFullPath(arg); break;
             case "scene": SceneManager.LoadScene(arg); Engine.Run(0.1f); break;
             case "show": Console.Write(Show()); break;
-            default: Console.WriteLine("Commands: click NAME, tap NAME, drag NAME TARGET, key KEY, wait SECONDS, mic FILE.wav, scene NAME, show, quit"); break;
+            default: Console.WriteLine("Commands: click NAME, tap NAME, drag NAME TARGET, hold NAME SECONDS, key KEY, wait SECONDS, mic FILE.wav, scene NAME, show, quit"); break;
         }
     }
 
@@ -103,6 +104,18 @@ public static class Program
             Input.SetTouch(0, Vector2.Lerp(start, end, (float)i / steps));
             Engine.Step();
         }
+        Input.Lift(0);
+        Engine.Step();
+        Engine.Run(0.1f);
+    }
+
+    static void Hold(string arg)
+    {
+        int space = arg.LastIndexOf(' ');
+        GameObject go = space < 0 ? null : Find(arg.Substring(0, space));
+        if (go == null) return;
+        Input.SetTouch(0, Layout.ScreenPoint(go));
+        Engine.Run(float.Parse(arg.Substring(space + 1), System.Globalization.CultureInfo.InvariantCulture));
         Input.Lift(0);
         Engine.Step();
         Engine.Run(0.1f);

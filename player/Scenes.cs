@@ -20,6 +20,7 @@ static class Scenes
         SceneManager.AddLayout(Constants.FOOD_SHOP, FoodShopScene);
         SceneManager.AddLayout(Constants.BATHROOM, BathRoomScene);
         SceneManager.AddLayout(Constants.TOILETROOM, ToiletRoomScene);
+        SceneManager.AddLayout(Constants.BRUSHING_ROOM, BrushingTeethRoom);
         SceneManager.AddLayout(Constants.BEDROOM, BedRoomScene);
         SceneManager.AddLayout(Constants.GYMROOM, GymRoomScene);
         SceneManager.AddLayout(Constants.STAGEROOM, StageRoomScene);
@@ -180,10 +181,67 @@ static class Scenes
         Fill(shop);
     }
 
+    // The bathroom seen from further away: the tub, whose water is its first child's first child,
+    // the shower with its head up on the wall, the sponge, the towel, the soap spots on the pet and
+    // the close button.
     static void BathRoomScene()
     {
         BathRoom room = Room<BathRoom>(r => r.OnButton_FurnitureButton);
+        Camera.main.orthographicSize = 12;
         TransitionCircle(room.bathroomTransitionCircle);
+        // The sink hides during the shower; the shower's picture is the piece on Object03.
+        room.bathroomFurniture = new[] { GameObject.Find("Object02") };
+        room.showerParent = GameObject.Find("Object03");
+        room.shower.AddComponent<Image>();
+        room.shower.SetActive(false);
+        Add<Image>("Wall", room.wallParent.transform);
+        room.imageCorner.gameObject.SetActive(false);
+        GameObject water = Obj("Water", Obj("Tub", room.bathtubObject.transform).transform);
+        water.AddComponent<Canvas>();
+        water.AddComponent<Image>();
+        water.SetActive(false);
+        Button(room.btnCloseShower, room.OnButton_CloseShower).gameObject.SetActive(false);
+        room.spongePlate.SetActive(false);
+
+        room.sponge = Gizmo("Sponge", GizmoTouchFollower.gizmo.Sponge, new Vector3(-6, -6, -1));
+        room.sponge.AddComponent<Rigidbody>().isKinematic = true;
+        room.sponge.GetComponent<BoxCollider>().isTrigger = true;
+        room.sponge.SetActive(false);
+        Gizmo("Towel", GizmoTouchFollower.gizmo.Towel, new Vector3(6, -6, -1)).GetComponent<GizmoTouchFollower>().Stars = Add<ParticleSystem>("Stars");
+
+        GameObject head = Obj("ShowerHead");
+        head.transform.position = new Vector3(-6, 10, -1);
+        head.AddComponent<BoxCollider>();
+        head.AddComponent<AudioSource>();
+        ShowerTouchFollower shower = head.AddComponent<ShowerTouchFollower>();
+        shower.ShowerWater = Add<ParticleSystem>("ShowerWater", head.transform).gameObject;
+
+        // The soap spots on the pet's body, which the sponge soaps and the water rinses.
+        GameObject soap = Obj("Soap", GameObject.Find("Character").transform);
+        soap.transform.localPosition = new Vector3(0, 1, 0);
+        for (int i = 0; i < 2; i++)
+        {
+            GameObject spot = Obj("Spot" + i, soap.transform);
+            spot.transform.localPosition = new Vector3(-0.3f + 0.6f * i, 0, 0);
+            spot.AddComponent<SpriteRenderer>();
+            spot.AddComponent<Animator>();
+            spot.AddComponent<BoxCollider>().size = new Vector3(0.5f, 0.5f, 1);
+            spot.GetComponent<BoxCollider>().isTrigger = true;
+            spot.layer = 2;
+            spot.AddComponent<Paste>();
+        }
+        soap.AddComponent<Soap>();
+    }
+
+    // A thing to drag in the bathroom: the sponge or the towel.
+    static GameObject Gizmo(string name, GizmoTouchFollower.gizmo kind, Vector3 position)
+    {
+        GameObject gizmo = Obj(name);
+        gizmo.transform.position = position;
+        gizmo.AddComponent<BoxCollider>();
+        gizmo.AddComponent<AudioSource>();
+        gizmo.AddComponent<GizmoTouchFollower>().Gizmo = kind;
+        return gizmo;
     }
 
     // The circle that closes over the bathroom and the toilet as one leads to the other.
@@ -193,10 +251,35 @@ static class Scenes
         circle.AddComponent<Animator>();
     }
 
+    // The toilet: the door that closes on the pet, the seat being the furniture spot Object02, the
+    // finger that points at it, and Close back to the bathroom.
     static void ToiletRoomScene()
     {
         ToiletRoom room = Room<ToiletRoom>(r => r.OnButton_FurnitureButton);
         TransitionCircle(room.bathroomTransitionCircle);
+        room.gameObject.AddComponent<AudioSource>();
+        room.buttonBathroom = Root.Find("CloseToilet").gameObject;
+        room.buttonFurnitureWindow = Object.FindObjectOfType<UIButtonHandler>().furnitureButton;
+        ToiletDoor door = Add<ToiletDoor>("ToiletDoor");
+        door.doorClosed = UI("DoorClosed", door.transform);
+        door.doorClosed.SetActive(false);
+    }
+
+    // Tooth brushing: the brush whose "BoxCollider" is held, its animator, the toothpaste, the
+    // coins it pays and Close back to the bathroom.
+    static void BrushingTeethRoom()
+    {
+        Scene();
+        Wallet();
+        BrushingTeethRoom room = Add<BrushingTeethRoom>("BrushingTeethRoom");
+        room.transitionCircle = Add<Animator>("TransitionCircle");
+        Buttons(room, Root);
+        ToothbrushMover brush = Add<ToothbrushMover>("Toothbrush");
+        brush.layerMask = ~0;
+        brush.anim = brush.gameObject.AddComponent<Animator>();
+        brush.audioSource = brush.gameObject.AddComponent<AudioSource>();
+        Obj("BoxCollider", brush.transform).AddComponent<BoxCollider>().size = new Vector3(3, 1, 1);
+        Fill(brush);
     }
 
     static void BedRoomScene()
@@ -361,6 +444,18 @@ static class Scenes
             UI("Lock", item.transform).transform.SetAsFirstSibling();
         }
 
+        Wallet();
+
+        Obj("VoiceRecording").AddComponent<VoiceRecording>();
+
+        DialogueBalloon balloon = Add<DialogueBalloon>("DialogueBalloon");
+        balloon.balloon = UI("Balloon", balloon.transform);
+        balloon.textDialogue = Add<Text>("Text", balloon.balloon.transform);
+    }
+
+    // The wallet with its coin text and the coins that fly to it.
+    static void Wallet()
+    {
         Wallet wallet = Fill(Add<Wallet>("Wallet"));
         wallet.coinPrefab = Engine.Asset(() =>
         {
@@ -369,12 +464,6 @@ static class Scenes
             Fill(coin.AddComponent<Coin>());
             return coin;
         });
-
-        Obj("VoiceRecording").AddComponent<VoiceRecording>();
-
-        DialogueBalloon balloon = Add<DialogueBalloon>("DialogueBalloon");
-        balloon.balloon = UI("Balloon", balloon.transform);
-        balloon.textDialogue = Add<Text>("Text", balloon.balloon.transform);
     }
 
     // The pet: the grown-up and the baby, each with its touch colliders.

@@ -17,7 +17,11 @@ public class ToiletDoor : MonoBehaviour
 
     public void OnButton_ToiletSeat()
     {
-        doorClosed.SetActive(true);
+        // The door closes only when the pet goes in: UseToilet refuses at 95 bath energy or more.
+        if (PlayerPrefs.GetFloat(Constants.BATHROOM_ENERGY) < 95)
+        {
+            doorClosed.SetActive(true);
+        }
         ToiletRoom.instance.UseToilet();
     }
 
