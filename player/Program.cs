@@ -138,7 +138,7 @@ public static class Program
         s.AppendLine("Buttons: " + string.Join(", ", UnityEngine.Object.FindObjectsOfType<Button>().Where(b => b.interactable && Shown(b.gameObject)).Select(b => b.name)));
         foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.text != "" && Shown(t.gameObject)))
             s.AppendLine("Text " + text.transform.parent?.name + "/" + text.name + ": " + text.text);
-        s.AppendLine("Animations: " + string.Join(", ", UnityEngine.Object.FindObjectsOfType<Animator>().Where(a => a.State != "Idle").Select(a => a.name + " " + a.State)));
+        s.AppendLine("Animations: " + string.Join(", ", UnityEngine.Object.FindObjectsOfType<Animator>().Where(a => a.State != a.restingState).Select(a => a.name + " " + a.State)));
         s.AppendLine("Coins: " + PlayerPrefs.GetInt(Constants.COINS) + "  XP: " + PlayerPrefs.GetInt(Constants.XP_LEVEL));
         s.AppendLine("Needs: " + string.Join(", ", Needs.Select(n => n + " " + Math.Round(PlayerPrefs.GetFloat(n))) ));
         return s.ToString();

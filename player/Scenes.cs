@@ -83,10 +83,12 @@ static class Scenes
     static T Room<T>(System.Func<T, UnityAction> furnitureButton) where T : MonoBehaviour
     {
         Room();
-        T room = Add<T>(typeof(T).Name);
+        T room = null;
+        // The furniture comes first, so that its pieces are in place when the room's script starts.
+        Furniture(() => furnitureButton(room)());
+        room = Add<T>(typeof(T).Name);
         Buttons(room, Root, "OnButton_", "OnButton_FurnitureButton");
         Fill(room);
-        Furniture(furnitureButton(room));
         return room;
     }
 
@@ -282,19 +284,51 @@ static class Scenes
         Fill(brush);
     }
 
+    // The bedroom: the dark overlay, the sleep particles, the countdown panel with its text and
+    // Skip, and the fireplace. The pet rests by the bed, and its Sleep bool holds it asleep.
     static void BedRoomScene()
     {
         BedRoom room = Room<BedRoom>(r => r.OnButton_FurnitureButton);
+        room.gameObject.AddComponent<AudioSource>();
+        Animator pet = GameObject.Find("Character").GetComponent<Animator>();
+        pet.restingState = Constants.SLEEPING_IDLE;
+        pet.boolStates[Constants.SLEEP] = Constants.SLEEP;
+        room.panelSkipSleep.SetActive(true);
+        room.textSleepTimer.transform.SetParent(room.panelSkipSleep.transform, false);
+        Root.Find("SkipSleep").SetParent(room.panelSkipSleep.transform, false);
+        room.particlesGramophoneNotes.SetActive(false);
+
+        Fireplace fireplace = Fill(Add<Fireplace>("Fireplace", Root));
+        fireplace.fire.AddComponent<Image>();
+        fireplace.fire.AddComponent<SpriteAnimator>().frames = new[] { Sprite.Blank("Fire1"), Sprite.Blank("Fire2"), Sprite.Blank("Fire3") };
+        Button(fireplace.gameObject, fireplace.OnButton_Fireplace);
     }
 
+    // A room's button that the HUD keeps locked until its item is bought: the lock is its child 0.
+    static GameObject Unlockable(GameObject placeholder, GameObject button)
+    {
+        Object.DestroyImmediate(placeholder);
+        UI("Lock", button.transform).transform.SetAsFirstSibling();
+        return button;
+    }
+
+    // The gym: the workouts, the treadmill shown while running, and the fade.
     static void GymRoomScene()
     {
         GymRoom room = Room<GymRoom>(r => r.OnButton_FurnitureButton);
+        room.tredmillObj.SetActive(false);
+        UIButtonHandler hud = Object.FindObjectOfType<UIButtonHandler>();
+        hud.runningButton = Unlockable(hud.runningButton, room.buttonRunning);
     }
 
+    // The stage: the flute, which is bought first, the dance, the wardrobe and the fade.
     static void StageRoomScene()
     {
         StageRoom room = Room<StageRoom>(r => r.OnButton_FurnitureButton);
+        Object.DestroyImmediate(room.buttonInstrument);
+        room.buttonInstrument = Root.Find("Flute").gameObject;
+        UIButtonHandler hud = Object.FindObjectOfType<UIButtonHandler>();
+        hud.instrumentButton = Unlockable(hud.instrumentButton, room.buttonInstrument);
     }
 
     // The wheel's ten slots, from the most common prize at slot 0 to the legendary one at slot 1;

@@ -1,7 +1,9 @@
-// Stand-in for Unity's Animator: a state tracker. The default state is "Idle"; SetTrigger(x) or
-// Play(x) enters state x for a set length, then the state returns to "Idle". Parameters and layer
+// Stand-in for Unity's Animator: a state tracker. The default state is "Idle" (the host may name
+// another); SetTrigger(x) or Play(x) enters state x for a set length, then the state returns to the
+// default. A bool the host ties to a state holds that state while it is true. Parameters and layer
 // weights are stored and read back. Animation events are not played.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -10,9 +12,13 @@ namespace UnityEngine
         /// <summary>How long a state lasts before it returns to Idle, unless the host sets a length for it.</summary>
         public static float DefaultStateLength = 2f;
         public readonly Dictionary<string, float> stateLengths = new Dictionary<string, float>();
+        /// <summary>The state the animator rests in and returns to.</summary>
+        public string restingState = "Idle";
+        /// <summary>Bools that hold a state while true (bool name to state), as the host's controller has them.</summary>
+        public readonly Dictionary<string, string> boolStates = new Dictionary<string, string>();
         Dictionary<string, object> parameters = new Dictionary<string, object>();
         Dictionary<int, float> weights = new Dictionary<int, float>();
-        string state = "Idle";
+        string state;
         float enteredAt;
 
         public float speed { get; set; } = 1;
@@ -28,10 +34,13 @@ namespace UnityEngine
         {
             get
             {
-                if (state != "Idle" && speed > 0 && Time.time - enteredAt >= Length(state) / speed) Enter("Idle");
+                state ??= restingState;
+                if (state != restingState && !Held(state) && speed > 0 && Time.time - enteredAt >= Length(state) / speed) Enter(restingState);
                 return state;
             }
         }
+
+        bool Held(string s) => boolStates.Any(b => b.Value == s && GetBool(b.Key));
 
         void Enter(string s)
         {
@@ -45,9 +54,13 @@ namespace UnityEngine
         public void Play(string name, int layer) => Enter(name);
         public void Play(string name, int layer, float normalizedTime) => Enter(name);
         public void CrossFade(string name, float duration) => Enter(name);
-        public void Rebind() => Enter("Idle");
+        public void Rebind() => Enter(restingState);
 
-        public void SetBool(string name, bool value) => parameters[name] = value;
+        public void SetBool(string name, bool value)
+        {
+            parameters[name] = value;
+            if (boolStates.TryGetValue(name, out string held)) Enter(value ? held : restingState);
+        }
         public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && v is bool b && b;
         public void SetFloat(string name, float value) => parameters[name] = value;
         public float GetFloat(string name) => parameters.TryGetValue(name, out object v) && v is float f ? f : 0;
@@ -60,7 +73,7 @@ namespace UnityEngine
         {
             string s = State;
             float length = Length(s);
-            return new AnimatorStateInfo(s, length, length > 0 ? (Time.time - enteredAt) * speed / length : 0);
+            return new AnimatorStateInfo(s, length, length > 0 ? (Time.time - enteredAt) * speed / length : 0, s == restingState || Held(s));
         }
 
         public AnimatorTransitionInfo GetAnimatorTransitionInfo(int layer) => new AnimatorTransitionInfo();
@@ -72,10 +85,10 @@ namespace UnityEngine
         readonly string state;
         public float length { get; }
         public float normalizedTime { get; }
-        public AnimatorStateInfo(string state, float length, float normalizedTime) { this.state = state; this.length = length; this.normalizedTime = normalizedTime; }
+        public bool loop { get; }
+        public AnimatorStateInfo(string state, float length, float normalizedTime, bool loop) { this.state = state; this.length = length; this.normalizedTime = normalizedTime; this.loop = loop; }
         public bool IsName(string name) => state == name || name.EndsWith("." + state);
         public int shortNameHash => state.GetHashCode();
-        public bool loop => state == "Idle";
     }
 
     public struct AnimatorTransitionInfo
