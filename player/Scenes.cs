@@ -26,6 +26,7 @@ static class Scenes
         SceneManager.AddLayout(Constants.STAGEROOM, StageRoomScene);
         SceneManager.AddLayout(Constants.PLAYGROUNDROOM, () => Room());
         SceneManager.AddLayout(Constants.LEVELS_ROOM, LevelsRoomScene);
+        SceneManager.AddLayout(Constants.WARDROBE, WardrobeScene);
         SceneManager.AddLayout(Constants.GROWING_UP_ROOM, GrowingUpRoom);
         SceneManager.AddLayout(Constants.PUZZLE, Puzzle);
         SceneManager.AddLayout(MiniGame3Scenes.MINI_GAME_3_MENU_SCENE, MiniGame3Menu);
@@ -35,6 +36,7 @@ static class Scenes
         SceneManager.AddLayout(Persistent.PAINT_PIC_SCENE_NAME, ColoringBookColoring);
         Resources.AddAsset("Textures/Furnitures/", FurniturePiece);
         Resources.AddAsset("Textures/Foods/", path => Sprite.Blank(path));
+        foreach (string worn in new[] { "Clothes/Hats/", "Clothes/Glasses/", "Clothes/Hair/", "Clothes/Costumes/Hats/" }) Resources.AddAsset(worn, Clothes);
         // The coloring book's pictures: blank, with the canvas's size.
         Resources.AddAsset(Persistent.IMAGEPREFIX + "*", path => Blank(720, 1200));
     }
@@ -503,14 +505,8 @@ static class Scenes
     // The pet: the grown-up and the baby, each with its touch colliders.
     static Character Pets()
     {
-        GameObject adult = Obj("Character");
-        adult.AddComponent<Animator>();
-        adult.AddComponent<AudioSource>();
-        adult.transform.position = new Vector3(1.4f, 0, 0);
-        Character character = adult.AddComponent<Character>();
-        character.layerMask = 1 << AdultLayer;
-        character.particleFart = Engine.Asset(() => new GameObject("ParticleFart", typeof(Fart)));
-        Fill(character);
+        Character character = Adult();
+        GameObject adult = character.gameObject;
         Colliders(adult, AdultLayer, "Head", "LeftCheek", "RightCheek", "Tummy", "Chest", "Feet");
 
         GameObject baby = Obj("CharacterBaby");
@@ -523,6 +519,62 @@ static class Scenes
         Fill(characterBaby);
         Colliders(baby, BabyLayer, "Head", "LeftCheek", "RightCheek", "Tummy", "Chest", "LFoot", "RFoot");
         return character;
+    }
+
+    // The grown-up pet, dressed by its wardrobe: the body and head meshes with their bones, the
+    // feet, and the roots that hats, glasses and hair are worn on.
+    static Character Adult()
+    {
+        GameObject adult = Obj("Character");
+        adult.AddComponent<Animator>();
+        adult.AddComponent<AudioSource>();
+        adult.transform.position = new Vector3(1.4f, 0, 0);
+        Character character = adult.AddComponent<Character>();
+        character.layerMask = 1 << AdultLayer;
+        character.particleFart = Engine.Asset(() => new GameObject("ParticleFart", typeof(Fart)));
+        Fill(character);
+
+        WardrobeUtils wardrobe = adult.AddComponent<WardrobeUtils>();
+        wardrobe.wardrobeList = Resources.Load<InventoryWardrobeList>("InventoryWardrobeList");
+        wardrobe.bodyTexture = Add<SkinnedMeshRenderer>("Body", adult.transform);
+        wardrobe.bodyTexture.bones = new[] { Obj("Bip Spine", adult.transform).transform, Obj("Bip Neck", adult.transform).transform };
+        wardrobe.head = Obj("HeadMesh", adult.transform);
+        wardrobe.head.AddComponent<SkinnedMeshRenderer>().bones = new[] { Obj("Bip Head", adult.transform).transform };
+        foreach (string foot in new[] { "leftFoot", "rightFoot" })
+            typeof(WardrobeUtils).GetField(foot, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(wardrobe, Add<SkinnedMeshRenderer>(foot, adult.transform));
+        foreach (string root in new[] { Constants.HATS, Constants.GLASSES, Constants.HAIR }) Obj(root, adult.transform);
+        return character;
+    }
+
+    // Clothes to wear: hats and glasses are empty objects; hair is a mesh on its own head bone,
+    // which its Equipmentizer binds to the pet's.
+    static GameObject Clothes(string path)
+    {
+        var clothes = new GameObject(System.IO.Path.GetFileName(path));
+        if (!path.StartsWith("Clothes/Hair/")) return clothes;
+        clothes.AddComponent<SkinnedMeshRenderer>().bones = new[] { Obj("Bip Head", clothes.transform).transform };
+        clothes.AddComponent<Equipmentizer>();
+        return clothes;
+    }
+
+    // The wardrobe: the pet and, for the section shown, its arrows, the piece's title, the lock, the
+    // buy button (its coin icon is child 1), the coins, a button for each section, and Back.
+    static void WardrobeScene()
+    {
+        Scene();
+        Wallet();
+        WardrobeUtils wardrobe = Adult().GetComponent<WardrobeUtils>();
+        wardrobe.buyButton = Button("Buy", Root, wardrobe.buy).gameObject;
+        Add<Text>("Text", wardrobe.buyButton.transform);
+        Add<Image>("Coin", wardrobe.buyButton.transform);
+        wardrobe.title = UI("Title");
+        Add<Text>("Text", wardrobe.title.transform);
+        wardrobe.coinText = Add<Text>("Coins");
+        wardrobe.imageLock = UI("Lock");
+        Buttons(wardrobe, Root);
+        foreach (string section in new[] { Constants.OUTFIT, Constants.SKINS, Constants.HATS, Constants.GLASSES, Constants.HAIR, Constants.FOOTWEAR, Constants.COSTUMES })
+            Button("Button" + section, Root, () => wardrobe.OnButton_SelectCloth(section));
+        Fill(wardrobe);
     }
 
     // Each pet's touch colliders are on its own layer, which only its own ray looks at.

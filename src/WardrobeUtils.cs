@@ -53,6 +53,7 @@ public class WardrobeUtils : MonoBehaviour {
     public GameObject imageLock;
 	
 	/// In case shoes will appear, Only in case of costumes
+    [SerializeField]
     private SkinnedMeshRenderer leftFoot, rightFoot;
 	/// <summary>
 	/// Price and level of the cloth last shown by clothChange; buy() acts on these, so it must
@@ -920,8 +921,8 @@ public class WardrobeUtils : MonoBehaviour {
 
 
 	/// <summary>
-	/// Costumes are not re-applied here; the saved costume shows only once Skins or Costumes are
-	/// browsed.
+	/// Costumes are not re-applied here; the re-worn skin shows a saved costume's body, but its hat
+	/// and footwear show only once Costumes are browsed.
 	/// </summary>
 	public void DressCharacter()
 	{
@@ -941,6 +942,14 @@ public class WardrobeUtils : MonoBehaviour {
 		//Outfit can be worn
 
 		resetClothes("Outfit");
+
+		//Skin, hair and footwear can be worn
+
+		resetClothes("Skins");
+
+		resetClothes("Hair");
+
+		resetClothes("Footwear");
 
 	}
 

@@ -134,9 +134,12 @@ public class LivingRoomTests : Game
     }
 
     [Fact]
-    public void ThePuzzleButtonOpensThePuzzleAndTheWardrobeIsRefusedAsleep()
+    public void ThePuzzleAndWardrobeButtonsOpenTheirScenesAndTheWardrobeIsRefusedAsleep()
     {
         LaunchIntoLivingRoom();
+        Do("click Wardrobe", "wait 0.5");
+        Assert.Equal(Constants.WARDROBE, Scene);
+        Do("click Back", "wait 0.5");
         PlayerPrefs.SetInt(Constants.IS_SLEEPING, 1);
         Do("click Wardrobe");
         Assert.Contains("Wake me up", Program.Show());
