@@ -29,7 +29,14 @@ static class Scenes
         SceneManager.AddLayout(Constants.WARDROBE, WardrobeScene);
         SceneManager.AddLayout(Constants.GROWING_UP_ROOM, GrowingUpRoom);
         SceneManager.AddLayout(Constants.PUZZLE, Puzzle);
+        SceneManager.AddLayout(Constants.MINIGAMES, MiniGamesScene);
+        // Mini games 1, 2, 4 and 5 have no scripts here: their scenes are empty.
+        foreach (string game in new[] { Constants.MINI_GAME_1, Constants.MINI_GAME_2, Constants.MINI_GAME_4, Constants.MINI_GAME_5 }) SceneManager.AddLayout(game, Scene);
         SceneManager.AddLayout(MiniGame3Scenes.MINI_GAME_3_MENU_SCENE, MiniGame3Menu);
+        SceneManager.AddLayout(MiniGame3Scenes.MINI_GAME_3_LEADERBOARD_SCENE, MiniGame3Leaderboard);
+        SceneManager.AddLayout(MiniGame3Scenes.MINI_GAME_3_LOADING_SCENE, () => { Scene(); Add<MiniGame3_Loading>("Loading"); });
+        SceneManager.AddLayout(MiniGame3Scenes.MINI_GAME_3_HOWTO_SCENE, MiniGame3BackToMenu);
+        SceneManager.AddLayout(MiniGame3Scenes.MINI_GAME_3_GAMEOVER_SCENE, MiniGame3BackToMenu);
         SceneManager.AddLayout(MiniGame3Scenes.MINI_GAME_3_GAME_SCENE, MiniGame3Game);
         SceneManager.AddLayout(Persistent.MAIN_MENU_SCENE_NAME, ColoringBookMainMenu);
         SceneManager.AddLayout(Persistent.CHOOSE_PIC_SCENE_NAME, ColoringBookChoosePicture);
@@ -857,6 +864,39 @@ static class Scenes
         Button("ApplyColor", Root, receiver.ApplyColor);
     }
 
+    // The mini games hub: a button for each game, one that opens another app of the studio, Close
+    // and the loading canvas.
+    static void MiniGamesScene()
+    {
+        Scene();
+        MiniGames hub = Add<MiniGames>("MiniGames");
+        Buttons(hub, hub.transform);
+        Button("OpenApp", hub.transform, () => hub.OnButton_OpenApp("com.petgames.minigames"));
+        hub.LoadingRaycaster = LoadingBar(hub.transform);
+    }
+
+    // The leaderboard's ten rows of name and score, and Back.
+    static void MiniGame3Leaderboard()
+    {
+        Scene();
+        MiniGame3_Leaderboard board = Add<MiniGame3_Leaderboard>("Leaderboard");
+        board.score = new Text[10];
+        board.userName = new Text[10];
+        for (int i = 0; i < 10; i++)
+        {
+            Transform row = UI("Row" + (i + 1), board.transform).transform;
+            board.userName[i] = Add<Text>("Name", row);
+            board.score[i] = Add<Text>("Score", row);
+        }
+        Buttons(board, board.transform, "OnButton");
+    }
+
+    static void MiniGame3BackToMenu()
+    {
+        Scene();
+        Buttons(Add<MiniGame3_BackToMenu>("Panel"), Root, "OnButton");
+    }
+
     static void MiniGame3Menu()
     {
         Scene();
@@ -899,5 +939,6 @@ static class Scenes
         UI("TapLeft").transform.position = new Vector3(Screen.width / 4f, Screen.height / 2f, 0);
         UI("TapRight").transform.position = new Vector3(Screen.width * 3 / 4f, Screen.height / 2f, 0);
         Fill(scene);
+        foreach (AudioSource sound in new[] { scene.deadSound, scene.jumpSound, scene.slideSound }) sound.clip = AudioClip.Blank(sound.name, 1);
     }
 }

@@ -4,9 +4,9 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 /// <summary>
-/// Mini game 3's scene script: a tap on the right half of the screen jumps, on the left half
-/// slides. The score counts while the player runs; at the game over the best score is saved and
-/// the menu comes back.
+/// Mini game 3's scene script: a tap on the left half of the screen jumps, on the right half
+/// slides. The score counts while the player runs; at the game over the best score is saved, the
+/// score takes its place among the leaderboard's ten, and the game-over scene follows.
 /// </summary>
 public class GameScene : MonoBehaviour
 {
@@ -58,7 +58,7 @@ public class GameScene : MonoBehaviour
 
         if (Input.GetMouseButtonDown(0))
         {
-            if (Input.mousePosition.x > Screen.width / 2)
+            if (Input.mousePosition.x < Screen.width / 2)
             {
                 PlayerControl.jump = true;
             }
@@ -77,7 +77,22 @@ public class GameScene : MonoBehaviour
         {
             PlayerPrefs.SetInt("Score", (int)score);
         }
+        // The ten best scores, best first; those below this one move down a place with their names.
+        for (int rank = 1; rank <= 10; rank++)
+        {
+            if ((int)score > PlayerPrefs.GetInt(rank + "MiniGame3_High_Score"))
+            {
+                for (int below = 10; below > rank; below--)
+                {
+                    PlayerPrefs.SetInt(below + "MiniGame3_High_Score", PlayerPrefs.GetInt((below - 1) + "MiniGame3_High_Score"));
+                    PlayerPrefs.SetString(below + "MiniGame3_User_Name", PlayerPrefs.GetString((below - 1) + "MiniGame3_User_Name"));
+                }
+                PlayerPrefs.SetInt(rank + "MiniGame3_High_Score", (int)score);
+                PlayerPrefs.SetString(rank + "MiniGame3_User_Name", string.Empty);
+                break;
+            }
+        }
         yield return new WaitForSeconds(2f);
-        SceneManager.LoadScene(MiniGame3Scenes.MINI_GAME_3_MENU_SCENE);
+        SceneManager.LoadScene(MiniGame3Scenes.MINI_GAME_3_GAMEOVER_SCENE);
     }
 }

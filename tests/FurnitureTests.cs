@@ -62,4 +62,27 @@ public class FurnitureTests : Game
         Do("click Buy");
         Assert.Equal(600, PlayerPrefs.GetInt(Constants.COINS));
     }
+
+    [Fact]
+    public void TappingAFurniturePieceStartsItsActivity()
+    {
+        LaunchIntoLivingRoom();
+        Do("click Object05/Easel(Clone)", "wait 1");
+        Assert.Equal(Persistent.MAIN_MENU_SCENE_NAME, Scene);
+        Do("scene LivingRoom", "click Object04/Toy Chest(Clone)", "wait 1");
+        Assert.Equal(Constants.MINIGAMES, Scene);
+
+        Do("scene BathRoom", "click Object03/Shower(Clone)", "wait 1");
+        Assert.True(BathRoom.instance.isInShower);
+        Do("scene BathRoom", "click Object02/Sink(Clone)", "wait 1");
+        Assert.Equal(Constants.BRUSHING_ROOM, Scene);
+
+        Do("scene BedRoom", "click Object03/Lamp(Clone)", "wait 0.5");
+        Assert.Equal(1, PlayerPrefs.GetInt(Constants.IS_SLEEPING));
+
+        PlayerPrefs.SetInt(Constants.IS_SLEEPING, 0);
+        Do("scene ToiletRoom", "click Object02/Toilet(Clone)", "wait 0.5");
+        Assert.True(ToiletDoor.instance.doorClosed.activeSelf);
+        Assert.Empty(Engine.Exceptions);
+    }
 }

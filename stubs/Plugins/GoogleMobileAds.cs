@@ -1,6 +1,6 @@
 // Stand-in for the parts of the Google Mobile Ads SDK that src lacks: a load makes the ad ready;
 // Show prints what was shown and raises the events a finished ad raises (a rewarded video reports
-// its reward, then closes).
+// its reward, then closes); the banner prints when it shows and hides.
 using System;
 using UnityEngine;
 
@@ -78,10 +78,11 @@ namespace GoogleMobileAds.Api
     {
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+        public bool shown;
         public BannerView(string adUnitId, AdSize size, AdPosition position) { }
         public void LoadAd(AdRequest request) => OnAdLoaded?.Invoke(this, EventArgs.Empty);
-        public void Show() { }
-        public void Hide() { }
+        public void Show() { if (!shown) Debug.Log("Banner shown"); shown = true; }
+        public void Hide() { if (shown) Debug.Log("Banner hidden"); shown = false; }
         public void Destroy() { }
     }
 }

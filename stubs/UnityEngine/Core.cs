@@ -90,18 +90,27 @@ namespace UnityEngine
     }
 
     // No Android here: the Java bridge does nothing and answers defaults.
+    // No Android here: a Java object does nothing; what it returns is a default, or another such
+    // object where a Java object is asked for. No other app is installed to launch.
     public class AndroidJavaObject : IDisposable
     {
         public AndroidJavaObject(string className, params object[] args) { }
+        static T Result<T>() => typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject("java.lang.Object") : default;
         public void Call(string method, params object[] args) { }
-        public T Call<T>(string method, params object[] args) => default;
+        public T Call<T>(string method, params object[] args) =>
+            method == "getLaunchIntentForPackage" ? throw new AndroidJavaException("No app " + args[0] + " is installed here") : Result<T>();
         public void CallStatic(string method, params object[] args) { }
-        public T CallStatic<T>(string method, params object[] args) => default;
-        public T Get<T>(string field) => default;
-        public T GetStatic<T>(string field) => default;
+        public T CallStatic<T>(string method, params object[] args) => Result<T>();
+        public T Get<T>(string field) => Result<T>();
+        public T GetStatic<T>(string field) => Result<T>();
         public void Set<T>(string field, T value) { }
         public void SetStatic<T>(string field, T value) { }
         public void Dispose() { }
+    }
+
+    public class AndroidJavaException : Exception
+    {
+        public AndroidJavaException(string message) : base(message) { }
     }
 
     public class AndroidJavaClass : AndroidJavaObject
