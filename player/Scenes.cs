@@ -7,7 +7,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using static Layout;
 
-static class Scenes
+public static class Scenes
 {
     public static bool DeveloperObjects;
 
@@ -405,6 +405,9 @@ static class Scenes
         ball.AddComponent<AudioSource>();
         ball.AddComponent<GizmoTouchFollower>().Gizmo = GizmoTouchFollower.gizmo.Ball;
         Furniture(room.OnButton_FurnitureButton);
+
+        RateMe rate = Add<RateMe>("RateMe", canvas);
+        Buttons(rate, rate.transform);
     }
 
     // The room HUD: UIButtonHandler with its panels, room buttons and level map, the wallet and

@@ -1,5 +1,6 @@
 // Stand-in for the Audience Network interstitial: a load makes the ad ready; Show prints what was
-// shown and closes it as a finished ad would. The callback delegates are the SDK's own, in src.
+// shown, and a second later the ad closes as a person closing it would. The callback delegates
+// are the SDK's own, in src.
 using System;
 using UnityEngine;
 
@@ -20,7 +21,7 @@ namespace AudienceNetwork
             loaded = false;
             Debug.Log("Ad shown: Audience Network interstitial");
             interstitialAdWillLogImpression?.Invoke();
-            interstitialAdDidClose?.Invoke();
+            Engine.After(1, () => interstitialAdDidClose?.Invoke());
             return true;
         }
         public void Dispose() => loaded = false;

@@ -1,6 +1,7 @@
 // Stand-in for the parts of the Google Mobile Ads SDK that src lacks: a load makes the ad ready;
-// Show prints what was shown and raises the events a finished ad raises (a rewarded video reports
-// its reward, then closes); the banner prints when it shows and hides.
+// Show prints what was shown, and a second later the ad closes as a person closing it would,
+// raising the events a finished ad raises (a rewarded video reports its reward, then closes); the
+// banner prints when it shows and hides.
 using System;
 using UnityEngine;
 
@@ -50,7 +51,7 @@ namespace GoogleMobileAds.Api
             loaded = false;
             Debug.Log("Ad shown: AdMob interstitial");
             OnAdOpening?.Invoke(this, EventArgs.Empty);
-            OnAdClosed?.Invoke(this, EventArgs.Empty);
+            Engine.After(1, () => OnAdClosed?.Invoke(this, EventArgs.Empty));
         }
         public void Destroy() => loaded = false;
     }
@@ -69,8 +70,11 @@ namespace GoogleMobileAds.Api
             loaded = false;
             Debug.Log("Ad shown: AdMob rewarded video");
             OnAdOpening?.Invoke(this, EventArgs.Empty);
-            OnAdRewarded?.Invoke(this, new Reward { Type = "coins", Amount = 1 });
-            OnAdClosed?.Invoke(this, EventArgs.Empty);
+            Engine.After(1, () =>
+            {
+                OnAdRewarded?.Invoke(this, new Reward { Type = "coins", Amount = 1 });
+                OnAdClosed?.Invoke(this, EventArgs.Empty);
+            });
         }
     }
 

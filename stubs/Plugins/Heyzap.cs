@@ -1,5 +1,5 @@
-// Stand-in for the Heyzap ads SDK: a fetch makes the ad ready; Show prints what was shown and
-// tells the display listener what a finished ad tells it.
+// Stand-in for the Heyzap ads SDK: a fetch makes the ad ready; Show prints what was shown, and a
+// second later the ad closes, telling the display listener what a finished ad tells it.
 using System;
 using UnityEngine;
 
@@ -26,8 +26,11 @@ namespace Heyzap
             ready = false;
             Debug.Log("Ad shown: Heyzap rewarded video");
             listener?.Invoke("show", "");
-            listener?.Invoke("incentivized_result_complete", "");
-            listener?.Invoke("hide", "");
+            Engine.After(1, () =>
+            {
+                listener?.Invoke("incentivized_result_complete", "");
+                listener?.Invoke("hide", "");
+            });
         }
     }
 
@@ -42,7 +45,7 @@ namespace Heyzap
         {
             Debug.Log("Ad shown: Heyzap interstitial");
             listener?.Invoke("show", "");
-            listener?.Invoke("hide", "");
+            Engine.After(1, () => listener?.Invoke("hide", ""));
         }
     }
 }

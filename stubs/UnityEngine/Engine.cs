@@ -17,6 +17,7 @@ namespace UnityEngine
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<(MonoBehaviour owner, string method, float at, float repeat)> invokes = new List<(MonoBehaviour, string, float, float)>();
         static readonly List<(Object obj, float at)> doomed = new List<(Object, float)>();
+        static readonly List<(float at, Action action)> later = new List<(float, Action)>();
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         static int waking;
         internal static bool buildingAsset;
@@ -32,7 +33,7 @@ namespace UnityEngine
         public static void Reset(string dataPath)
         {
             foreach (GameObject go in objects.ToArray()) DestroyNow(go);
-            objects.Clear(); coroutines.Clear(); invokes.Clear(); doomed.Clear(); Exceptions.Clear();
+            objects.Clear(); coroutines.Clear(); invokes.Clear(); doomed.Clear(); later.Clear(); Exceptions.Clear();
             Time.time = Time.unscaledTime = 0; Time.frameCount = 0; Time.timeScale = 1; fixedClock = 0; levelLoadTime = 0;
             Application.dataFolder = dataPath;
             Application.quitRequested = false;
@@ -44,6 +45,19 @@ namespace UnityEngine
         }
 
         public static void Print(string line) => Out?.WriteLine(line);
+
+        /// <summary>Runs an action on the frame when that much unscaled time has passed, as a plug-in's own thread would call back.</summary>
+        public static void After(float seconds, Action action) => later.Add((Time.unscaledTime + seconds, action));
+
+        static void RunLater()
+        {
+            foreach (var l in later.Where(l => l.at <= Time.unscaledTime).ToArray())
+            {
+                later.Remove(l);
+                try { l.action(); }
+                catch (Exception e) { Fail(e); }
+            }
+        }
 
         internal static void Fail(Exception e)
         {
@@ -159,6 +173,7 @@ namespace UnityEngine
             Physics.MouseEvents();
             Message("Update");
             RunInvokes();
+            RunLater();
             Resume(c => !(c.waitingFor is WaitForEndOfFrame || c.waitingFor is WaitForFixedUpdate) && c.frame < Time.frameCount);
             Message("LateUpdate");
             Message("OnGUI");

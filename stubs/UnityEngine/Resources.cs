@@ -1,7 +1,7 @@
 // Stand-in for Unity's Resources and WWW. A ScriptableObject is read from Resources/<path>.json
 // beside the program; a prefab comes from a factory the host registers for a path or a prefix;
 // any other texture, sprite or audio clip is a blank placeholder named after its path.
-// WWW reads file:// paths; the web fails as offline (no network here).
+// WWW reads file:// paths; the web fails as offline (no network here), which it prints.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -91,7 +91,11 @@ namespace UnityEngine
                 if (File.Exists(path)) bytes = File.ReadAllBytes(path);
                 else error = "Couldn't open file " + path;
             }
-            else error = "Cannot resolve destination host";
+            else
+            {
+                error = "Cannot resolve destination host";
+                Engine.Print("Offline: " + url);
+            }
         }
 
         public override bool keepWaiting => false;
