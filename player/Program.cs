@@ -53,12 +53,13 @@ public static class Program
             case "tap": Tap(arg); break;
             case "drag": Drag(arg); break;
             case "hold": Hold(arg); break;
+            case "pinch": Pinch(arg); break;
             case "key": Input.PressKey(Input.Key(arg)); Engine.Step(); break;
             case "wait": Engine.Run(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); break;
             case "mic": Microphone.InputFile = Path.GetFullPath(arg); break;
             case "scene": SceneManager.LoadScene(arg); Engine.Run(0.1f); break;
             case "show": Console.Write(Show()); break;
-            default: Console.WriteLine("Commands: click NAME, tap NAME, drag NAME TARGET, hold NAME SECONDS, key KEY, wait SECONDS, mic FILE.wav, scene NAME, show, quit"); break;
+            default: Console.WriteLine("Commands: click NAME, tap NAME, drag NAME TARGET, hold NAME SECONDS, pinch NAME FACTOR, key KEY, wait SECONDS, mic FILE.wav, scene NAME, show, quit"); break;
         }
     }
 
@@ -117,6 +118,28 @@ public static class Program
         Input.SetTouch(0, Layout.ScreenPoint(go));
         Engine.Run(float.Parse(arg.Substring(space + 1), System.Globalization.CultureInfo.InvariantCulture));
         Input.Lift(0);
+        Engine.Step();
+        Engine.Run(0.1f);
+    }
+
+    // Two fingers 200 pixels apart around NAME move to that distance times FACTOR, then lift.
+    static void Pinch(string arg)
+    {
+        int space = arg.LastIndexOf(' ');
+        GameObject go = space < 0 ? null : Find(arg.Substring(0, space));
+        if (go == null) return;
+        float factor = float.Parse(arg.Substring(space + 1), System.Globalization.CultureInfo.InvariantCulture);
+        Vector2 centre = Layout.ScreenPoint(go);
+        const int steps = 20;
+        for (int i = 0; i <= steps; i++)
+        {
+            var apart = new Vector2(100 * Mathf.Lerp(1, factor, (float)i / steps), 0);
+            Input.SetTouch(0, centre - apart);
+            Input.SetTouch(1, centre + apart);
+            Engine.Step();
+        }
+        Input.Lift(0);
+        Input.Lift(1);
         Engine.Step();
         Engine.Run(0.1f);
     }

@@ -41,11 +41,14 @@ public static class Scenes
         SceneManager.AddLayout(Persistent.MAIN_MENU_SCENE_NAME, ColoringBookMainMenu);
         SceneManager.AddLayout(Persistent.CHOOSE_PIC_SCENE_NAME, ColoringBookChoosePicture);
         SceneManager.AddLayout(Persistent.PAINT_PIC_SCENE_NAME, ColoringBookColoring);
+        SceneManager.AddLayout(Persistent.DONE_PIC_SCENE_NAME, ColoringBookDonePicture);
+        SceneManager.AddLayout(Persistent.GALLERY_SCENE_NAME, ColoringBookGallery);
         Resources.AddAsset("Textures/Furnitures/", FurniturePiece);
         Resources.AddAsset("Textures/Foods/", path => Sprite.Blank(path));
         foreach (string worn in new[] { "Clothes/Hats/", "Clothes/Glasses/", "Clothes/Hair/", "Clothes/Costumes/Hats/" }) Resources.AddAsset(worn, Clothes);
-        // The coloring book's pictures: blank, with the canvas's size.
-        Resources.AddAsset(Persistent.IMAGEPREFIX + "*", path => Blank(720, 1200));
+        // The coloring book's pictures, with the canvas's size: a blank white page, and an outline
+        // with no lines over it.
+        Resources.AddAsset(Persistent.IMAGEPREFIX + "*", path => Blank(720, 1200, path.EndsWith(Persistent.OUTLINESUFFIX) ? Color.clear : Color.white));
     }
 
     // The first scene, with the managers that keep themselves across loads.
@@ -756,10 +759,10 @@ public static class Scenes
         }
     }
 
-    static Texture2D Blank(int width, int height)
+    static Texture2D Blank(int width, int height, Color color)
     {
         var texture = new Texture2D(width, height);
-        texture.SetPixels(Enumerable.Repeat(Color.white, width * height).ToArray());
+        texture.SetPixels(Enumerable.Repeat(color, width * height).ToArray());
         return texture;
     }
 
@@ -805,66 +808,160 @@ public static class Scenes
         Button("Back", Root, () => MyUtils.ChangeScene(Persistent.MAIN_MENU_SCENE_NAME));
     }
 
-    // The painting scene: the canvas quad the texture camera renders into canvasTexture, the
-    // outline over it, the painter with its brush pool, and the tools.
+    // Buttons in a row across the screen at the height given, as a toolbar.
+    static void Row(float y, params Button[] buttons)
+    {
+        for (int i = 0; i < buttons.Length; i++)
+            buttons[i].transform.position = new Vector3(Screen.width * (i + 0.5f) / buttons.Length, y, 0);
+    }
+
+    // The painting scene, in canvas pixels from the canvas's lower left corner: the canvas quad that
+    // the texture camera renders with the brush stamps into canvasTexture, the outline over it, the
+    // painter with its brush pool, the tools along the top, the palette and brush sizes along the
+    // bottom, and the hue slider.
     static void ColoringBookColoring()
     {
         Scene();
         ColoringBookKept();
-        Camera.main.gameObject.AddComponent<PinchZoom>();
+        var centre = new Vector3(360, 600, 0);
+        Camera.main.orthographicSize = 640;
+        Camera.main.transform.position = centre + new Vector3(0, 0, -10);
+        PinchZoom zoom = Camera.main.gameObject.AddComponent<PinchZoom>();
+        zoom.zoomSpeed = 1;
+        zoom.minZoom = 100;
         GameObject controllerObject = Obj("GameController");
         controllerObject.tag = "GameController";
         ColoringBookGameController controller = controllerObject.AddComponent<ColoringBookGameController>();
-        controllerObject.AddComponent<ColoringBookInputManager>();
+        controllerObject.AddComponent<ColoringBookInputManager>().panDeadzone = 5;
         GameObject canvasQuad = Obj("CanvasQuad");
-        canvasQuad.transform.localScale = new Vector3(6, 10, 1);
+        canvasQuad.transform.position = centre;
+        canvasQuad.transform.localScale = new Vector3(720, 1200, 1);
         controller.canvasQuadRenderer = canvasQuad.AddComponent<MeshRenderer>();
-        canvasQuad.AddComponent<MeshCollider>();
+        canvasQuad.AddComponent<MeshCollider>().sharedMesh = new Mesh();
         GameObject outline = Obj("OutlineQuad");
-        outline.transform.position = new Vector3(0, 0, -0.1f);
+        outline.transform.position = centre + new Vector3(0, 0, -0.1f);
         outline.transform.localScale = canvasQuad.transform.localScale;
         controller.outlineQuadRenderer = outline.AddComponent<MeshRenderer>();
-        for (int mode = 0; mode < 4; mode++)
-        {
-            int m = mode;
-            Button(((ColoringBookGameController.Mode)mode).ToString(), Root, () => controller.ChangeMode(m));
-        }
-        Button("Back", Root, controller.GoToMainMenu);
+        var tools = Enumerable.Range(0, 4).Select(m => Button(((ColoringBookGameController.Mode)m).ToString(), Root, () => controller.ChangeMode(m))).ToList();
 
         GameObject painterObject = Obj("Painter");
+        painterObject.tag = "Painter";
         ObjectPoolScript pool = painterObject.AddComponent<ObjectPoolScript>();
-        pool.pooledObject = Engine.Asset(() => new GameObject("Brush", typeof(SpriteRenderer)));
+        pool.pooledAmount = 100;
+        pool.willGrow = false;
+        // A brush stamp: a square of 64 canvas pixels, scaled by the brush size.
+        pool.pooledObject = Engine.Asset(() =>
+        {
+            var stamp = new Texture2D(64, 64);
+            stamp.SetPixels(Enumerable.Repeat(Color.white, 64 * 64).ToArray());
+            var brush = new GameObject("Brush", typeof(SpriteRenderer));
+            brush.GetComponent<SpriteRenderer>().sprite = Sprite.Create(stamp, new Rect(0, 0, 64, 64), new Vector2(0.5f, 0.5f), 1);
+            return brush;
+        });
         Painter painter = painterObject.AddComponent<Painter>();
         painter.canvasRenderer = controller.canvasQuadRenderer;
         painter.canvasTexture = new RenderTexture(720, 1200, 24);
         painter.mainCamera = Camera.main;
         painter.textureCamera = Obj("TextureCamera");
-        painter.textureCamera.AddComponent<Camera>().targetTexture = painter.canvasTexture;
+        painter.textureCamera.transform.position = Camera.main.transform.position;
+        Camera textureCamera = painter.textureCamera.AddComponent<Camera>();
+        textureCamera.targetTexture = painter.canvasTexture;
+        textureCamera.orthographicSize = 600;
         painter.startColor = Color.red;
         painter.maxUndoSteps = 5;
-        painter.minDrawDist = 0.05f;
+        painter.brushOffset = 0.05f;
+        painter.minDrawDist = 10;
+        painter.smoothDist = 5;
+        painter.smoothScale = 1;
         painter.undoText = UI("UndoText");
         painter.undoText.AddComponent<Animator>();
         Add<Text>("Text", painter.undoText.transform);
         Fill(painter);
-        Button("Undo", Root, painter.Undo);
-        Button("Clear", Root, painter.ClearTexture);
-        Button("Save", Root, painter.WriteImageToFile);
-        Button("White", Root, painter.ChangeColorToWhite);
+        painter.eyeDropperImage.gameObject.SetActive(false);
+        tools.AddRange(new[] { Button("Undo", Root, painter.Undo), Button("Clear", Root, painter.ClearTexture), Button("Save", Root, painter.WriteImageToFile),
+            Button("White", Root, painter.ChangeColorToWhite), Button("Back", Root, controller.GoToMainMenu) });
+        Row(Screen.height - 30, tools.ToArray());
 
-        // The custom colour: a hue slider along the bottom of the screen, and Apply.
+        // The palette: a button for each colour, built by ColorScrollView from its prefab.
+        ColorScrollView palette = Add<ColorScrollView>("Palette");
+        palette.colorValues = new[] { Color.red, new Color(1, 0.5f, 0), Color.yellow, Color.green, Color.blue, new Color(0.5f, 0, 0.5f), new Color(0.5f, 0.25f, 0), Color.black };
+        palette.numColors = palette.colorValues.Length;
+        palette.content = UI("Content", palette.transform);
+        palette.content.transform.position = new Vector3(Screen.width / 2f, 60, 0);
+        palette.colorBtn = Engine.Asset(() =>
+        {
+            var button = new GameObject("ColorBtn", typeof(RectTransform));
+            ColorBtn colorBtn = button.AddComponent<ColorBtn>();
+            colorBtn.image = button.AddComponent<Image>();
+            Button(button, colorBtn.ChangeColor);
+            return button;
+        });
+        Fill(palette);
+        palette.spritesBrush = palette.colorValues.Select((c, i) => Sprite.Blank("Brush" + i)).ToArray();
+        palette.spritesBucket = palette.colorValues.Select((c, i) => Sprite.Blank("Bucket" + i)).ToArray();
+
+        BrushSizePanel sizes = Add<BrushSizePanel>("BrushSizePanel");
+        sizes.painter = painter;
+        sizes.brushSizes = new[] { 0.2f, 0.4f, 0.8f };
+        sizes.normalSprites = sizes.brushSizes.Select((b, i) => Sprite.Blank("Size" + (i + 1))).ToArray();
+        sizes.pressedSprites = sizes.brushSizes.Select((b, i) => Sprite.Blank("SizePressed" + (i + 1))).ToArray();
+        Button[] sizeButtons = sizes.brushSizes.Select((b, i) => Button("Size" + (i + 1), sizes.transform, () => sizes.SizeBtnPressed(i + 1))).ToArray();
+        sizes.sizeBtns = sizeButtons.Select(b => b.GetComponent<Image>()).ToArray();
+        Row(20, sizeButtons);
+
+        // The custom colour: a hue slider below the canvas, and Apply.
         GameObject picker = Obj("ColorPicker");
         picker.AddComponent<ColorPicker>();
         ColorReceiver receiver = picker.AddComponent<ColorReceiver>();
         receiver.painter = painter;
         GameObject slider = Obj("HueSlider", picker.transform);
-        slider.transform.position = new Vector3(0, -4.6f, -1);
-        slider.AddComponent<BoxCollider>().size = new Vector3(5, 0.4f, 0.1f);
+        slider.transform.position = centre + new Vector3(0, -620, -1);
+        slider.AddComponent<BoxCollider>().size = new Vector3(600, 30, 1);
         slider.AddComponent<ColorHuePicker>();
         slider.AddComponent<DragPoint>().handle = Obj("Handle", slider.transform).transform;
         for (int quarter = 1; quarter <= 3; quarter++)
-            Obj("Hue" + quarter * 25, slider.transform).transform.localPosition = new Vector3(-2.5f + 5 * quarter / 4f, 0, 0);
+            Obj("Hue" + quarter * 25, slider.transform).transform.localPosition = new Vector3(-300 + 600 * quarter / 4f, 0, 0);
         Button("ApplyColor", Root, receiver.ApplyColor);
+    }
+
+    // The finished picture on a quad, with Back, Menu and Gallery.
+    static void ColoringBookDonePicture()
+    {
+        Scene();
+        ColoringBookKept();
+        DonePictureController done = Add<DonePictureController>("DonePicture");
+        done.doneQuad = Obj("DoneQuad");
+        done.doneQuad.AddComponent<MeshRenderer>();
+        Button("Back", Root, done.GoBack);
+        Button("Menu", Root, done.MainMenu);
+        Button("Gallery", Root, done.Gallery);
+    }
+
+    // The saved pictures, a button each (tap to paint on, hold for the menu), the menu and Back.
+    static void ColoringBookGallery()
+    {
+        Scene();
+        ColoringBookKept();
+        GalleryController gallery = Add<GalleryController>("Gallery");
+        gallery.content = UI("Content", gallery.transform).transform;
+        gallery.scaleFactor = 1;
+        gallery.imagePrefab = Engine.Asset(() =>
+        {
+            var button = new GameObject("Picture", typeof(RectTransform));
+            ((RectTransform)button.transform).sizeDelta = new Vector2(240, 400);
+            Button(button, null);
+            button.AddComponent<LongPressEventTrigger>();
+            Add<Image>("Image", button.transform);
+            return button;
+        });
+        gallery.contextMenu = UI("contextMenu", gallery.transform);
+        Transform menu = gallery.contextMenu.transform;
+        Button("View", menu, gallery.ViewFile);
+        Button("Load", menu, gallery.LoadFile);
+        Button("Delete", menu, gallery.DeleteFile);
+        Button("Cancel", menu, gallery.CancelContextMenu);
+        gallery.contextMenu.SetActive(false);
+        Button("Back", Root, gallery.BackPressed);
     }
 
     // The mini games hub: a button for each game, one that opens another app of the studio, Close

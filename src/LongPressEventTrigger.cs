@@ -3,7 +3,8 @@ using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
 /// <summary>
-/// Raises onLongPress when a pointer stays down on this object past the hold time.
+/// Raises onLongPress when a pointer stays down on this object past the hold time; the release that
+/// ends a long press is then no click.
 /// </summary>
 public class LongPressEventTrigger : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerExitHandler
 {
@@ -11,6 +12,7 @@ public class LongPressEventTrigger : MonoBehaviour, IPointerDownHandler, IPointe
     public UnityEvent onLongPress = new UnityEvent();
 
     private bool isPointerDown;
+    private bool longPressTriggered;
     private float timePressStarted;
 
     void Update()
@@ -18,6 +20,7 @@ public class LongPressEventTrigger : MonoBehaviour, IPointerDownHandler, IPointe
         if (isPointerDown && Time.time - timePressStarted > durationThreshold)
         {
             isPointerDown = false;
+            longPressTriggered = true;
             onLongPress.Invoke();
         }
     }
@@ -26,11 +29,16 @@ public class LongPressEventTrigger : MonoBehaviour, IPointerDownHandler, IPointe
     {
         timePressStarted = Time.time;
         isPointerDown = true;
+        longPressTriggered = false;
     }
 
     public void OnPointerUp(PointerEventData eventData)
     {
         isPointerDown = false;
+        if (longPressTriggered)
+        {
+            eventData.eligibleForClick = false;
+        }
     }
 
     public void OnPointerExit(PointerEventData eventData)

@@ -61,6 +61,8 @@ public class Painter : MonoBehaviour
         ColoringBookGameController.BrushEnter += HandleBrushEnter;
         ColoringBookGameController.BrushExit += RunMergeAndCleanBrushes;
         ColoringBookGameController.FillEnter += HandleFillEnter;
+        ColoringBookGameController.EyedropperEnter += HandleEyedropperEnter;
+        ColoringBookGameController.EyedropperExit += HandleEyedropperExit;
     }
 
     void OnDisable()
@@ -73,6 +75,8 @@ public class Painter : MonoBehaviour
         ColoringBookGameController.BrushEnter -= HandleBrushEnter;
         ColoringBookGameController.BrushExit -= RunMergeAndCleanBrushes; 
         ColoringBookGameController.FillEnter -= HandleFillEnter;
+        ColoringBookGameController.EyedropperEnter -= HandleEyedropperEnter;
+        ColoringBookGameController.EyedropperExit -= HandleEyedropperExit;
     }
 
     void Start()
@@ -121,6 +125,17 @@ public class Painter : MonoBehaviour
             ChangeColor(tempColor);
         }
         tempColor = Color.white;
+    }
+
+    // The eyedropper's image shows the picked colour while the eyedropper is the tool.
+    public void HandleEyedropperEnter()
+    {
+        eyeDropperImage.gameObject.SetActive(true);
+    }
+
+    public void HandleEyedropperExit()
+    {
+        eyeDropperImage.gameObject.SetActive(false);
     }
 
     public void ChangeColor(Color color)

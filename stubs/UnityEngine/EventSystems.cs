@@ -28,6 +28,7 @@ namespace UnityEngine.EventSystems
         public GameObject pointerEnter { get; set; }
         public int clickCount { get; set; } = 1;
         public bool dragging { get; set; }
+        public bool eligibleForClick { get; set; } = true;
     }
 
     public struct RaycastResult
@@ -147,7 +148,7 @@ namespace UnityEngine.EventSystems
                 GameObject top = Hits(t.position).FirstOrDefault()?.gameObject;
                 Execute<IPointerUpHandler>(down, h => h.OnPointerUp(press));
                 if (press.dragging) Execute<IEndDragHandler>(dragged, h => h.OnEndDrag(press));
-                else if (pressed != null && Handler<IPointerClickHandler>(top) == pressed) Execute<IPointerClickHandler>(pressed, h => h.OnPointerClick(press));
+                else if (pressed != null && press.eligibleForClick && Handler<IPointerClickHandler>(top) == pressed) Execute<IPointerClickHandler>(pressed, h => h.OnPointerClick(press));
                 press = null;
             }
         }

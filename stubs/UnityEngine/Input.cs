@@ -11,11 +11,19 @@ namespace UnityEngine
         static readonly SortedDictionary<int, Finger> fingers = new SortedDictionary<int, Finger>();
         static readonly HashSet<KeyCode> keysPressed = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>(), keysThisFrame = new HashSet<KeyCode>();
         static Touch[] frameTouches = new Touch[0];
+        static float lastTapTime = float.NegativeInfinity;
+        static Vector2 lastTapPosition;
+        static int lastTapCount;
 
         /// <summary>The host puts finger <paramref name="id"/> down at, or moves it to, a screen point.</summary>
         public static void SetTouch(int id, Vector2 position)
         {
-            if (!fingers.TryGetValue(id, out Finger f)) fingers[id] = f = new Finger { last = position };
+            if (!fingers.TryGetValue(id, out Finger f))
+            {
+                // A touch that comes down soon after another lifted near it counts on from its taps.
+                bool again = Time.unscaledTime - lastTapTime < 0.5f && (position - lastTapPosition).magnitude < 50;
+                fingers[id] = f = new Finger { last = position, tapCount = again ? lastTapCount + 1 : 1 };
+            }
             f.position = position;
             f.down = true;
         }
@@ -26,7 +34,7 @@ namespace UnityEngine
         /// <summary>The host presses a key for the next frame.</summary>
         public static void PressKey(KeyCode key) => keysPressed.Add(key);
 
-        internal static void Clear() { fingers.Clear(); keysPressed.Clear(); keysDown.Clear(); keysThisFrame.Clear(); frameTouches = new Touch[0]; }
+        internal static void Clear() { fingers.Clear(); keysPressed.Clear(); keysDown.Clear(); keysThisFrame.Clear(); frameTouches = new Touch[0]; lastTapTime = float.NegativeInfinity; }
 
         internal static void BeginFrame()
         {
@@ -54,7 +62,9 @@ namespace UnityEngine
             {
                 pair.Value.wasDown = pair.Value.down;
                 pair.Value.last = pair.Value.position;
-                if (!pair.Value.down) fingers.Remove(pair.Key);
+                if (pair.Value.down) continue;
+                (lastTapTime, lastTapPosition, lastTapCount) = (Time.unscaledTime, pair.Value.position, pair.Value.tapCount);
+                fingers.Remove(pair.Key);
             }
         }
 

@@ -1,5 +1,5 @@
-// Stand-in for Unity's PlayerPrefs: kept in a plain text file under Application.persistentDataPath,
-// so progress survives a restart. One "type key=value" line a key, both escaped as in URLs.
+// Stand-in for Unity's PlayerPrefs: kept in a plain text file in a "prefs" folder under
+// Application.persistentDataPath (whose own files are the game's), so progress survives a restart. One "type key=value" line a key, both escaped as in URLs.
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -10,7 +10,7 @@ namespace UnityEngine
     public static class PlayerPrefs
     {
         static readonly Dictionary<string, object> values = new Dictionary<string, object>();
-        static string File => Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt");
+        static string File => Path.Combine(Directory.CreateDirectory(Path.Combine(Application.persistentDataPath, "prefs")).FullName, "PlayerPrefs.txt");
 
         internal static void Load()
         {

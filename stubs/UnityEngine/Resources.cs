@@ -78,7 +78,9 @@ namespace UnityEngine
         public byte[] bytes { get; }
         public string text => bytes == null ? "" : System.Text.Encoding.UTF8.GetString(bytes);
         public string error { get; }
-        public bool isDone => true;
+        // As in Unity, the request completes on a later frame than the one that made it.
+        readonly int madeAt = Time.frameCount;
+        public bool isDone => Time.frameCount > madeAt;
         public float progress => 1;
         public Texture2D texture { get { var t = new Texture2D(2, 2); if (bytes != null) t.LoadImage(bytes); return t; } }
 
@@ -98,7 +100,7 @@ namespace UnityEngine
             }
         }
 
-        public override bool keepWaiting => false;
+        public override bool keepWaiting => !isDone;
         public void LoadImageIntoTexture(Texture2D tex) { if (bytes != null) tex.LoadImage(bytes); }
         public void Dispose() { }
     }

@@ -1,5 +1,5 @@
 // Stand-in for Unity's textures and sprites: Texture2D holds real pixels (PNG and JPG through
-// StbImageSharp, PNG out through StbImageWriteSharp); camera renders and screen captures are blank.
+// StbImageSharp, PNG out through StbImageWriteSharp); screen captures are blank.
 using System;
 using System.IO;
 
