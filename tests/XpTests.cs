@@ -28,6 +28,9 @@ public class XpTests : Game
         Assert.False(Hud.xpLevelPanel.activeSelf);
         Assert.True(Hud.levelCompletedPanel.activeSelf);
         Assert.Equal("0", Hud.textLevelCompletedLevel.text);
+        // The first three pieces of the furniture list that level 1 unlocks.
+        Assert.Equal(new[] { "Arcade Machine", "Double Sink", "Heated Rack" }, System.Array.ConvertAll(Hud.textUnlockedItem, t => t.text));
+        Assert.True(Hud.textUnlockedItem[2].transform.parent.gameObject.activeSelf);
         Assert.Contains("levelUpTransition", AudioLog.Played);
 
         Do("click CloseCompleteXpLevel");
@@ -54,6 +57,7 @@ public class XpTests : Game
         Assert.True(GameObject.Find("panelLevelRewards/imageFade") != null);
         Do("click CloseRewardsPanel", "click Level2");
         Assert.Equal("2", GameObject.Find("panelLevelRewards/textLevel").GetComponent<UnityEngine.UI.Text>().text);
+        Assert.Contains("Text UnlockedItem0/Name: Royal Sofa", Program.Show());
         Assert.True(GameObject.Find("panelLevelRewards/imageFade") == null);
         Do("click CloseLevelsRoom", "wait 1");
         Assert.Equal(Constants.KITCHENROOM, Scene);
