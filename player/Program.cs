@@ -110,13 +110,20 @@ public static class Program
         Engine.Run(0.1f);
     }
 
-    static void Hold(string arg)
+    // "NAME NUMBER": the active object NAME, and the number after it.
+    static GameObject Find(string arg, out float number)
     {
         int space = arg.LastIndexOf(' ');
-        GameObject go = space < 0 ? null : Find(arg.Substring(0, space));
+        number = space < 0 ? 0 : float.Parse(arg.Substring(space + 1), System.Globalization.CultureInfo.InvariantCulture);
+        return space < 0 ? null : Find(arg.Substring(0, space));
+    }
+
+    static void Hold(string arg)
+    {
+        GameObject go = Find(arg, out float seconds);
         if (go == null) return;
         Input.SetTouch(0, Layout.ScreenPoint(go));
-        Engine.Run(float.Parse(arg.Substring(space + 1), System.Globalization.CultureInfo.InvariantCulture));
+        Engine.Run(seconds);
         Input.Lift(0);
         Engine.Step();
         Engine.Run(0.1f);
@@ -125,10 +132,8 @@ public static class Program
     // Two fingers 200 pixels apart around NAME move to that distance times FACTOR, then lift.
     static void Pinch(string arg)
     {
-        int space = arg.LastIndexOf(' ');
-        GameObject go = space < 0 ? null : Find(arg.Substring(0, space));
+        GameObject go = Find(arg, out float factor);
         if (go == null) return;
-        float factor = float.Parse(arg.Substring(space + 1), System.Globalization.CultureInfo.InvariantCulture);
         Vector2 centre = Layout.ScreenPoint(go);
         const int steps = 20;
         for (int i = 0; i <= steps; i++)
