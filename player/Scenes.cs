@@ -169,10 +169,12 @@ public static class Scenes
         }
         foreach (string category in new[] { "BabyFood", "FruitsAndVegetables", "MainMeal", "CandyFood", "Drinks" })
         {
-            // Active at the start, as FoodShop.Start fills the buttons it finds in them.
+            // Active at the start, as FoodShop.Start fills the buttons it finds in them, and hidden
+            // once it has; a slot for each food of the category.
             GameObject panel = UI("panel" + category, shop.transform);
+            Engine.After(0, () => panel.SetActive(false));
             typeof(FoodShop).GetField("panel" + category).SetValue(shop, panel);
-            GameObject[] buttons = Enumerable.Range(0, 3).Select(i =>
+            GameObject[] buttons = Enumerable.Range(0, shop.inventoryFoodList.itemList.Count(food => food.foodCategory == category)).Select(i =>
             {
                 GameObject slot = UI(category + i, panel.transform);
                 Add<Text>("Price", Button("Buy", slot.transform, shop.OnButton_BuyFood).transform);

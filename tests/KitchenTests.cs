@@ -73,6 +73,7 @@ public class KitchenTests : Game
         Do("click KitchenRoom", "wait 1", "click FoodShop", "wait 1");
         Assert.Equal(Constants.FOOD_SHOP, Scene);
         Assert.Contains("Text FoodShop/textCoins: 100", Program.Show());
+        Assert.DoesNotContain("Buy", Program.Show());
         Do("click BabyFood", "click BabyFood1/Buy", "wait 1.5");
         Assert.Equal(85, PlayerPrefs.GetInt(Constants.COINS));
         Assert.Equal(1, PlayerPrefs.GetInt("Porridge"));
@@ -83,6 +84,7 @@ public class KitchenTests : Game
         {
             Do("click " + category);
             Assert.Contains("Text panelMessage/Text: " + message, Program.Show());
+            Assert.DoesNotContain("Buy", Program.Show());
             Do("click Ok");
         }
         Do("click Back", "wait 1");
