@@ -63,10 +63,13 @@ public static class Program
         }
     }
 
-    /// <summary>The active object of that name, or at that path (Parent/Child).</summary>
+    /// <summary>The active object of that name, or at that path (Parent/Child); NAME#K is the k-th active object of that name.</summary>
     public static GameObject Find(string path)
     {
-        GameObject go = GameObject.Find(path);
+        int hash = path.LastIndexOf('#');
+        GameObject go = hash > 0 && int.TryParse(path.Substring(hash + 1), out int k)
+            ? UnityEngine.Object.FindObjectsOfType<GameObject>().Where(g => g.name == path.Substring(0, hash)).ElementAtOrDefault(k - 1)
+            : GameObject.Find(path);
         if (go == null) Console.WriteLine("No active object named " + path);
         return go;
     }

@@ -890,9 +890,12 @@ public static class Scenes
         palette.numColors = palette.colorValues.Length;
         palette.content = UI("Content", palette.transform);
         palette.content.transform.position = new Vector3(Screen.width / 2f, 60, 0);
+        ((RectTransform)palette.content.transform).sizeDelta = new Vector2(630, 70);
+        palette.content.AddComponent<HorizontalLayoutGroup>().spacing = 10;
         palette.colorBtn = Engine.Asset(() =>
         {
             var button = new GameObject("ColorBtn", typeof(RectTransform));
+            ((RectTransform)button.transform).sizeDelta = new Vector2(70, 70);
             ColorBtn colorBtn = button.AddComponent<ColorBtn>();
             colorBtn.image = button.AddComponent<Image>();
             Button(button, colorBtn.ChangeColor);
@@ -946,11 +949,16 @@ public static class Scenes
         ColoringBookKept();
         GalleryController gallery = Add<GalleryController>("Gallery");
         gallery.content = UI("Content", gallery.transform).transform;
+        gallery.content.position = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
+        ((RectTransform)gallery.content).sizeDelta = new Vector2(Screen.width, Screen.height);
+        GridLayoutGroup grid = gallery.content.gameObject.AddComponent<GridLayoutGroup>();
+        grid.cellSize = new Vector2(220, 380);
+        grid.spacing = new Vector2(10, 10);
+        grid.constraintCount = 3;
         gallery.scaleFactor = 1;
         gallery.imagePrefab = Engine.Asset(() =>
         {
             var button = new GameObject("Picture", typeof(RectTransform));
-            ((RectTransform)button.transform).sizeDelta = new Vector2(240, 400);
             Button(button, null);
             button.AddComponent<LongPressEventTrigger>();
             Add<Image>("Image", button.transform);

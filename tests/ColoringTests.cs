@@ -93,9 +93,7 @@ public class ColoringTests : Game
         Assert.Equal(Color.white, Canvas.GetPixel(360 + 20, 600));
         Assert.Equal(Color.red, Canvas.GetPixel(360, 600));
 
-        ColorBtn yellow = Object.FindObjectsOfType<ColorBtn>().Single(b => b.color == Color.yellow);
-        UnityEngine.EventSystems.EventSystem.current.Click(yellow.gameObject);
-        Do("drag CanvasQuad Brush");
+        Do("click ColorBtn(Clone)#3", "drag CanvasQuad Brush");
         Assert.Equal(Color.yellow, Canvas.GetPixel(360, 600));
     }
 
@@ -192,9 +190,10 @@ public class ColoringTests : Game
         Assert.Equal(Persistent.GALLERY_SCENE_NAME, Scene);
         Do("click Cancel");
         Assert.False(GameObject.Find("Gallery").GetComponent<GalleryController>().contextMenu.activeSelf);
-        Do("hold Picture(Clone) 1.2", "click Delete", "wait 0.5");
+        Do("hold Picture(Clone)#1 1.2", "click Delete", "wait 0.5");
         Assert.Single(Object.FindObjectsOfType<LongPressEventTrigger>());
-        Assert.False(File.Exists(saved));
+        Assert.False(File.Exists(Path.Combine(Application.persistentDataPath, "imagebojanka_4_2.png")));
+        Assert.True(File.Exists(saved));
         Do("hold Picture(Clone) 1.2", "click View", "wait 0.5");
         Assert.Equal(Persistent.DONE_PIC_SCENE_NAME, Scene);
         Do("click Gallery", "wait 0.5", "hold Picture(Clone) 1.2", "click Load", "wait 0.5");

@@ -190,6 +190,19 @@ namespace UnityEngine.UI
         public RectOffset padding { get; set; } = new RectOffset();
         public TextAnchor childAlignment { get; set; }
         protected virtual void OnRectTransformDimensionsChange() { }
+
+        // Unity sets the active children out when the canvas is next drawn; here, at the end of
+        // each frame, from the upper left corner inside the padding.
+        void LateUpdate()
+        {
+            Rect area = ((RectTransform)transform).rect;
+            var corner = new Vector2(area.xMin + padding.left, area.yMax - padding.top);
+            int index = 0;
+            foreach (Transform child in transform)
+                if (child.gameObject.activeSelf) Place(index++, (RectTransform)child, corner);
+        }
+
+        internal virtual void Place(int index, RectTransform child, Vector2 corner) { }
     }
 
     public class HorizontalOrVerticalLayoutGroup : LayoutGroup
@@ -199,13 +212,34 @@ namespace UnityEngine.UI
         public bool childForceExpandHeight { get; set; } = true;
     }
 
-    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
+    // A row of the children at their own widths, each centred on the row's middle.
+    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup
+    {
+        float x;
+
+        internal override void Place(int index, RectTransform child, Vector2 corner)
+        {
+            if (index == 0) x = corner.x;
+            child.localPosition = new Vector3(x + child.sizeDelta.x / 2, ((RectTransform)transform).rect.center.y, 0);
+            x += child.sizeDelta.x + spacing;
+        }
+    }
+
     public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
 
+    // Rows of constraintCount cells (Unity's fixed column count), each child sized to a cell.
     public class GridLayoutGroup : LayoutGroup
     {
         public Vector2 cellSize { get; set; } = new Vector2(100, 100);
         public Vector2 spacing { get; set; }
+        public int constraintCount { get; set; } = 2;
+
+        internal override void Place(int index, RectTransform child, Vector2 corner)
+        {
+            child.sizeDelta = cellSize;
+            child.localPosition = new Vector3(corner.x + (index % constraintCount) * (cellSize.x + spacing.x) + cellSize.x / 2,
+                corner.y - (index / constraintCount) * (cellSize.y + spacing.y) - cellSize.y / 2, 0);
+        }
     }
 
     public class ContentSizeFitter : UIBehaviour { }
