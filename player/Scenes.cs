@@ -695,8 +695,11 @@ public static class Scenes
     {
         Scene();
         GameObject scene = Obj("GrownUpTransformation");
-        scene.AddComponent<ParticleSystem>();
-        scene.AddComponent<Animator>();
+        scene.AddComponent<ParticleSystem>().Play();
+        // The timeline from the Start trigger: the stars burst, the baby becomes the grown-up, the stars stop.
+        Animator timeline = scene.AddComponent<Animator>();
+        timeline.stateLengths["Start"] = 11;
+        timeline.events.AddRange(new[] { ("Start", 4f, "AnimationEventSuperEmiter"), ("Start", 5f, "ChangeCharacter"), ("Start", 9f, "StopEmmiting") });
         scene.AddComponent<AudioSource>();
         Fill(scene.AddComponent<GrownUpTransformation>()).grownUp.SetActive(false);
     }

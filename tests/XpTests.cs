@@ -76,7 +76,13 @@ public class XpTests : Game
         Assert.Equal("30", Hud.textSingleCoinsValue.text);
         Do("click CloseCoinsReward", "wait 1");
         Assert.Equal(Constants.GROWING_UP_ROOM, Scene);
-        Do("wait 13");
+        var room = Object.FindObjectOfType<GrownUpTransformation>();
+        Assert.True(room.baby.activeSelf);
+        Do("wait 6");
+        Assert.False(room.baby.activeSelf);
+        Assert.True(room.grownUp.activeSelf);
+        Assert.Equal(7000, room.GetComponent<ParticleSystem>().emission.rate.constantMax);
+        Do("wait 7");
         Assert.Equal(Constants.KITCHENROOM, Scene);
         Assert.False(CharacterBaby.instance.gameObject.activeSelf);
 

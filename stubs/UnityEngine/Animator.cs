@@ -1,7 +1,8 @@
 // Stand-in for Unity's Animator: a state tracker. The default state is "Idle" (the host may name
 // another); SetTrigger(x) or Play(x) enters state x for a set length, then the state returns to the
 // default. A bool the host ties to a state holds that state while it is true. Parameters and layer
-// weights are stored and read back. Animation events are not played.
+// weights are stored and read back. The events the host sets for a state are sent to the object, as
+// a clip's animation events are.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -16,6 +17,8 @@ namespace UnityEngine
         public string restingState = "Idle";
         /// <summary>Bools that hold a state while true (bool name to state), as the host's controller has them.</summary>
         public readonly Dictionary<string, string> boolStates = new Dictionary<string, string>();
+        /// <summary>A state's animation events: the time into the state and the method sent to this object then.</summary>
+        public readonly List<(string state, float time, string method)> events = new List<(string, float, string)>();
         Dictionary<string, object> parameters = new Dictionary<string, object>();
         Dictionary<int, float> weights = new Dictionary<int, float>();
         string state;
@@ -45,7 +48,9 @@ namespace UnityEngine
         void Enter(string s)
         {
             state = s;
-            enteredAt = Time.time;
+            float entered = enteredAt = Time.time;
+            foreach (var e in events.Where(e => e.state == s))
+                Engine.After(e.time / speed, () => { if (isActiveAndEnabled && State == s && enteredAt == entered) gameObject.SendMessage(e.method); });
         }
 
         public void SetTrigger(string name) => Enter(name);
