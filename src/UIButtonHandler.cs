@@ -887,6 +887,9 @@ public class UIButtonHandler : MonoBehaviour
 	public void OnButton_CloseCoinsReward()
 	{
 		panelCoinsReward.SetActive(false);
+		// The single reward shown is paid on closing, unless the video has already paid the double.
+		if (panelSingleCoins.activeSelf)
+			Wallet.instance.IncreaseCoins(int.Parse(textSingleCoinsValue.text));
 
 		// The first time XP reaches the grown-up threshold, the pet grows up and this room opens again.
 		if (PlayerPrefs.GetInt(Constants.XP_LEVEL) >= Constants.GROWNUP_LEVEL_THRESHOLD && !PlayerPrefs.HasKey(Constants.JUSTGROWNUP))

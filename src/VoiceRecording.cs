@@ -24,6 +24,7 @@ public class VoiceRecording : MonoBehaviour
 		if (this.maxRecordingTime <= 0f && this.isRecording)
 		{
 			this.StopRecording();
+			UIButtonHandler.instance.isMicrophoneEnabled = false;
 		}
 	}
 

@@ -146,6 +146,19 @@ public class PetTests : Game
         Assert.Contains("Text HUD/purchaseItemPanelTitle: Wake me up", Program.Show());
     }
 
+    [Fact]
+    public void ARecordingStoppedAtThirtySecondsIsRepeatedAndFreesTheRoomButtons()
+    {
+        string wav = Path.Combine(Data, "voice.wav");
+        Directory.CreateDirectory(Data);
+        WriteTone(wav, 2);
+        LaunchIntoLivingRoom();
+        Do("mic " + wav, "click Microphone", "wait 31");
+        Assert.Contains("playRecordClip", AudioLog.Played);
+        Do("click KitchenRoom", "wait 1");
+        Assert.Equal(Constants.KITCHENROOM, Scene);
+    }
+
     // A 16-bit PCM mono WAV of a 440 Hz tone.
     static void WriteTone(string path, float seconds)
     {

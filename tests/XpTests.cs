@@ -41,9 +41,19 @@ public class XpTests : Game
         Assert.True(Hud.panelDoubleCoins.activeSelf);
         Assert.Equal("40", Hud.textDoubleCoinsValue.text);
         Do("click CloseCoinsReward");
+        Assert.Equal(140, PlayerPrefs.GetInt(Constants.COINS));
         Assert.False(Hud.panelCoinsReward.activeSelf);
         Assert.Equal(Constants.LIVINGROOM, Scene);
         Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void ClosingTheRewardWithoutTheVideoPaysTheCoinsShown()
+    {
+        LaunchWithXp(99);
+        XpLevel.instance.IncreaseXpValue(1);
+        Do("wait 10", "click CloseCompleteXpLevel", "click CloseCoinsReward");
+        Assert.Equal(120, PlayerPrefs.GetInt(Constants.COINS));
     }
 
     [Fact]
