@@ -92,6 +92,7 @@ public class GameScene : MonoBehaviour
                 break;
             }
         }
+        AdvertisementManager.instance.ShowMiniGame3Interstitial();
         yield return new WaitForSeconds(2f);
         SceneManager.LoadScene(MiniGame3Scenes.MINI_GAME_3_GAMEOVER_SCENE);
     }

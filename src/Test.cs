@@ -30,6 +30,9 @@ public class Test : MonoBehaviour {
 		// Renamed and kept across scenes; it then jumps straight to the living room with coins and
 		// the first-start flag already set.
 		name = "TESTING";
+		unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+		currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+		vibrator = currentActivity.Call<AndroidJavaObject>("getSystemService", "vibrator");
 		PlayerPrefs.SetInt(Constants.COINS, 99999);
 		PlayerPrefs.SetInt(Constants.FIRST_START, 1);
 		SceneManager.LoadScene(Constants.LIVINGROOM);
@@ -105,8 +108,6 @@ public class Test : MonoBehaviour {
 
 	void Vibrate() {
 		if (isAndroid()) {
-			// vibrator is never assigned in this class, so these calls rely on it being set
-			// elsewhere.
 			vibrator.Call("vibrate");
 		} else {
 			Handheld.Vibrate();

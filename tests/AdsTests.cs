@@ -64,6 +64,7 @@ public class AdsTests : Game
         Ads.ShowMiniGame1Interstitial();
         Ads.ShowMiniGame1Interstitial();
         Launch();
+        Do("wait 1");
         printed = Printed();
         Ads.ShowMiniGame1Interstitial();
         Assert.Contains("Ad shown: AdMob interstitial", printed.ToString());
@@ -72,6 +73,34 @@ public class AdsTests : Game
         Assert.Equal(0, PlayerPrefs.GetInt("prefsadcounter2minigame"));
         Ads.ShowMiniGame2Interstitial();
         Assert.Equal(1, PlayerPrefs.GetInt("prefsadcounter2minigame"));
+    }
+
+    [Fact]
+    public void MiniGame3ShowsAnInterstitialAtEveryOtherGameOverCountingAcrossARestart()
+    {
+        LaunchIntoLivingRoom();
+        var printed = Printed();
+        var shown = Enumerable.Range(1, 6).Select(run =>
+        {
+            if (run == 4) Launch();
+            int before = Count(printed, "Ad shown: Heyzap interstitial") + Count(printed, "Ad shown: AdMob interstitial");
+            Do("scene MiniGame3_GameScene", "wait 6");
+            return Count(printed, "Ad shown: Heyzap interstitial") + Count(printed, "Ad shown: AdMob interstitial") - before;
+        }).ToArray();
+        Assert.Equal(new[] { 0, 1, 0, 1, 0, 1 }, shown);
+        Assert.Equal(0, PlayerPrefs.GetInt("prefsadcounter3minigame"));
+    }
+
+    [Fact]
+    public void EveryStartButTheFirstInstallShowsTheEntranceInterstitialOnce()
+    {
+        var printed = Printed();
+        LaunchIntoLivingRoom();
+        Assert.DoesNotContain("Ad shown", printed.ToString());
+        Launch();
+        Do("wait 2");
+        Assert.Equal(1, Count(printed, "Ad shown: AdMob interstitial"));
+        Assert.Equal(Constants.LIVINGROOM, Scene);
     }
 
     [Fact]
@@ -87,14 +116,31 @@ public class AdsTests : Game
     }
 
     [Fact]
-    public void RateAndMoreAppsOpenTheStoreAndShareDoesNothingOffAndroid()
+    public void RateAndMoreAppsOpenTheStoreAndShareSendsTheStoreLink()
     {
         LaunchIntoLivingRoom();
         var printed = Printed();
         Do("click RateMe/Rate", "click RateMe/MoreApps", "click RateMe/Share");
         Assert.Contains("Opened URL: https://play.google.com/store/apps/details?id=" + Application.identifier, printed.ToString());
         Assert.Contains("Opened URL: https://play.google.com/store/apps/developer?id=" + Application.companyName.Replace(" ", "+"), printed.ToString());
+        Assert.Contains("Java startActivity(android.content.Intent {EXTRA_SUBJECT: Virtual Pet, EXTRA_TEXT: https://play.google.com/store/apps/details?id=" + Application.identifier + "})", printed.ToString());
         Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void TheDeveloperKeysVibrateAndCancel()
+    {
+        Scenes.DeveloperObjects = true;
+        try
+        {
+            var printed = Printed();
+            Launch();
+            Do("key V", "key C");
+            Assert.Contains("Java vibrate([0, 500, 110, 500, 110, 450, 110, 200, 110, 170, 40, 450, 110, 200, 110, 170, 40, 500], 1)", printed.ToString());
+            Assert.Contains("Java cancel()", printed.ToString());
+            Assert.Empty(Engine.Exceptions);
+        }
+        finally { Scenes.DeveloperObjects = false; }
     }
 
     [Fact]

@@ -24,7 +24,7 @@ public class MiniGameTests : Game
         Do("click Close", "wait 1");
         Assert.Contains("Ad shown: AdMob interstitial", printed.ToString());
         Assert.Equal(Constants.LIVINGROOM, Scene);
-        Assert.EndsWith("Banner hidden" + System.Environment.NewLine, printed.ToString());
+        Assert.StartsWith("Banner hidden", printed.ToString().Substring(printed.ToString().LastIndexOf("Banner")));
         Assert.Empty(Engine.Exceptions);
     }
 

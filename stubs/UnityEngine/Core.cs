@@ -1,7 +1,9 @@
 // Stand-in for Unity's Debug, Application, Screen, Handheld, SystemInfo, the Android bridge classes
-// (which do nothing here) and the inspector attributes.
+// (which print the calls that return nothing) and the inspector attributes.
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -89,20 +91,36 @@ namespace UnityEngine
         public static string deviceModel => "Stand-in";
     }
 
-    // No Android here: the Java bridge does nothing and answers defaults.
-    // No Android here: a Java object does nothing; what it returns is a default, or another such
-    // object where a Java object is asked for. No other app is installed to launch.
+    // No Android here: a Java object does nothing; a call that returns nothing prints its method
+    // and arguments (a call that repeats the one before, as a poll does, prints once), and an
+    // intent prints the extras it was given. What a call returns is a default, or another such
+    // object where a Java object is asked for; a static string field is its own name. No other
+    // app is installed to launch.
     public class AndroidJavaObject : IDisposable
     {
-        public AndroidJavaObject(string className, params object[] args) { }
+        readonly string className;
+        readonly List<string> extras = new List<string>();
+        public AndroidJavaObject(string className, params object[] args) { this.className = className; }
         static T Result<T>() => typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject("java.lang.Object") : default;
-        public void Call(string method, params object[] args) { }
-        public T Call<T>(string method, params object[] args) =>
-            method == "getLaunchIntentForPackage" ? throw new AndroidJavaException("No app " + args[0] + " is installed here") : Result<T>();
-        public void CallStatic(string method, params object[] args) { }
+        internal static string lastCall;
+        static void Print(string method, object[] args)
+        {
+            string call = "Java " + method + "(" + string.Join(", ", args.Select(a => a is Array array ? "[" + string.Join(", ", array.Cast<object>()) + "]" : a)) + ")";
+            if (call != lastCall) Engine.Print(call);
+            lastCall = call;
+        }
+        public override string ToString() => extras.Count == 0 ? className : className + " {" + string.Join(", ", extras) + "}";
+        public void Call(string method, params object[] args) => Print(method, args);
+        public T Call<T>(string method, params object[] args)
+        {
+            if (method == "getLaunchIntentForPackage") throw new AndroidJavaException("No app " + args[0] + " is installed here");
+            if (method == "putExtra") extras.Add(args[0] + ": " + args[1]);
+            return Result<T>();
+        }
+        public void CallStatic(string method, params object[] args) => Print(method, args);
         public T CallStatic<T>(string method, params object[] args) => Result<T>();
         public T Get<T>(string field) => Result<T>();
-        public T GetStatic<T>(string field) => Result<T>();
+        public T GetStatic<T>(string field) => typeof(T) == typeof(string) ? (T)(object)field : Result<T>();
         public void Set<T>(string field, T value) { }
         public void SetStatic<T>(string field, T value) { }
         public void Dispose() { }

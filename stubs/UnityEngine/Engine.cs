@@ -42,6 +42,7 @@ namespace UnityEngine
             Input.Clear();
             SceneManagement.SceneManager.ResetScenes();
             AudioLog.Played.Clear();
+            AndroidJavaObject.lastCall = null;
         }
 
         public static void Print(string line) => Out?.WriteLine(line);
