@@ -1,6 +1,8 @@
 // Stand-in for UnityEngine.UI: graphics, images, texts, buttons, scroll views, canvases and layout
 // groups hold what the scripts set; a button press raises onClick.
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -196,13 +198,10 @@ namespace UnityEngine.UI
         void LateUpdate()
         {
             Rect area = ((RectTransform)transform).rect;
-            var corner = new Vector2(area.xMin + padding.left, area.yMax - padding.top);
-            int index = 0;
-            foreach (Transform child in transform)
-                if (child.gameObject.activeSelf) Place(index++, (RectTransform)child, corner);
+            Place(transform.children.Where(c => c.gameObject.activeSelf).Cast<RectTransform>().ToList(), new Vector2(area.xMin + padding.left, area.yMax - padding.top));
         }
 
-        internal virtual void Place(int index, RectTransform child, Vector2 corner) { }
+        internal virtual void Place(List<RectTransform> children, Vector2 corner) { }
     }
 
     public class HorizontalOrVerticalLayoutGroup : LayoutGroup
@@ -215,13 +214,14 @@ namespace UnityEngine.UI
     // A row of the children at their own widths, each centred on the row's middle.
     public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup
     {
-        float x;
-
-        internal override void Place(int index, RectTransform child, Vector2 corner)
+        internal override void Place(List<RectTransform> children, Vector2 corner)
         {
-            if (index == 0) x = corner.x;
-            child.localPosition = new Vector3(x + child.sizeDelta.x / 2, ((RectTransform)transform).rect.center.y, 0);
-            x += child.sizeDelta.x + spacing;
+            float x = corner.x;
+            foreach (RectTransform child in children)
+            {
+                child.localPosition = new Vector3(x + child.sizeDelta.x / 2, ((RectTransform)transform).rect.center.y, 0);
+                x += child.sizeDelta.x + spacing;
+            }
         }
     }
 
@@ -234,11 +234,14 @@ namespace UnityEngine.UI
         public Vector2 spacing { get; set; }
         public int constraintCount { get; set; } = 2;
 
-        internal override void Place(int index, RectTransform child, Vector2 corner)
+        internal override void Place(List<RectTransform> children, Vector2 corner)
         {
-            child.sizeDelta = cellSize;
-            child.localPosition = new Vector3(corner.x + (index % constraintCount) * (cellSize.x + spacing.x) + cellSize.x / 2,
-                corner.y - (index / constraintCount) * (cellSize.y + spacing.y) - cellSize.y / 2, 0);
+            for (int index = 0; index < children.Count; index++)
+            {
+                children[index].sizeDelta = cellSize;
+                children[index].localPosition = new Vector3(corner.x + (index % constraintCount) * (cellSize.x + spacing.x) + cellSize.x / 2,
+                    corner.y - (index / constraintCount) * (cellSize.y + spacing.y) - cellSize.y / 2, 0);
+            }
         }
     }
 
