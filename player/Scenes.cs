@@ -561,12 +561,12 @@ public static class Scenes
         return character;
     }
 
-    // Clothes to wear: hats and glasses are empty objects; hair is a mesh on its own head bone,
-    // which its Equipmentizer binds to the pet's.
+    // Clothes to wear: hats, glasses and no hair are empty objects; hair is a mesh on its own head
+    // bone, which its Equipmentizer binds to the pet's.
     static GameObject Clothes(string path)
     {
         var clothes = new GameObject(System.IO.Path.GetFileName(path));
-        if (!path.StartsWith("Clothes/Hair/")) return clothes;
+        if (!path.StartsWith("Clothes/Hair/") || path.EndsWith("/" + Constants.NONE)) return clothes;
         clothes.AddComponent<SkinnedMeshRenderer>().bones = new[] { Obj("Bip Head", clothes.transform).transform };
         clothes.AddComponent<Equipmentizer>();
         return clothes;

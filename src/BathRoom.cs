@@ -169,17 +169,16 @@ public class BathRoom : MonoBehaviour {
 
     private IEnumerator StartAdultShower()
     {
+        // Set before the transition, as for the baby, so a second press cannot start the shower
+        // again and save the lowered position.
+        isInShower = true;
         bathroomTransitionCircle.GetComponent<Animator>().SetTrigger("on");
         yield return new WaitForSeconds(0.3f);
-        // Position is saved after the transition, so StopAdultShower restores it; a second start
-        // before a stop would overwrite it with the lowered position.
+        // Position is saved after the transition, so StopAdultShower restores it.
         adultPosition = Character.instance.transform.localPosition;
         // Lowers the pet by 4 units so it sits inside the tub, for example y of 1 becomes y of -3.
         Character.instance.transform.localPosition = adultPosition - new Vector3(0f, 4f, 0f);
         Character.instance.PlayAnimation(Constants.BATHING, 0f);
-        // Set after the wait, so the shower button's guard stays open during the 0.3 second
-        // transition.
-        isInShower = true;
         EnterShowerScenePositioner();
     }
 
@@ -199,8 +198,7 @@ public class BathRoom : MonoBehaviour {
     private IEnumerator StartBabyShower()
     {
         babyPosition = CharacterBaby.instance.transform.localPosition;
-        // Unlike the adult path, the flag is set before the transition, blocking other actions at
-        // once.
+        // The flag is set before the transition, blocking other actions at once.
         isInShower = true;
         bathroomTransitionCircle.GetComponent<Animator>().SetTrigger("on");
         yield return new WaitForSeconds(0.3f);

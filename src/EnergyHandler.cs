@@ -52,9 +52,9 @@ public class EnergyHandler : MonoBehaviour {
         }
         else
         {
-            // Destroys only this component, not the GameObject; the next line still runs for the
-            // duplicate.
+            // Destroys only this component, not the GameObject.
             DestroyImmediate(this);
+            return;
         }
 
         DontDestroyOnLoad(gameObject);
@@ -281,6 +281,7 @@ public class EnergyHandler : MonoBehaviour {
             if (energy.energyValueString == energyName)
             {
                 energy.energyValue += energyValue;
+                energy.date = DateTime.Now;
 
                 if (energy.energyValue >= 100)
                 {

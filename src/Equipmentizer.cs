@@ -44,8 +44,8 @@ public class Equipmentizer: MonoBehaviour {
                 if (!boneMap.TryGetValue(myBone.name, out newBones[b]))
                 {
                     Debug.Log("Unable to map bone \"" + myBone.name + "\" to target skeleton.");
-                    // Stops at the first unmatched bone; that entry and all later ones stay null.
-                    break;
+                    // An unmatched bone keeps the mesh's own bone, and the later ones are still mapped.
+                    newBones[b] = mySkin.bones[b];
                 }
             }
             mySkin.bones = newBones;

@@ -120,9 +120,7 @@ public class FoodShop : MonoBehaviour {
 				// name.
 				buttonsBabyFood [count].GetComponentInChildren<Button> ().gameObject.AddComponent<Food> ().initializeFood (babyFood [count].foodName, babyFood [count].price, babyFood [count].energyFillAmount);
 			} else {
-				// Returning here ends the whole method, so every later category is also left
-				// unfilled.
-				return;
+				break;
 			}
 		}
 
@@ -133,7 +131,7 @@ public class FoodShop : MonoBehaviour {
 				buttonsFruitsAndVegetables [count].GetComponentInChildren<Text> ().text = fruits [count].price.ToString ();
 				buttonsFruitsAndVegetables [count].GetComponentInChildren<Button> ().gameObject.AddComponent<Food> ().initializeFood (fruits[count].foodName, fruits [count].price, fruits [count].energyFillAmount);
 			} else {
-				return;
+				break;
 			}
 		}
 
@@ -144,7 +142,7 @@ public class FoodShop : MonoBehaviour {
 				buttonsMainMeal [count].GetComponentInChildren<Text> ().text = mainMeal [count].price.ToString ();
 				buttonsMainMeal [count].GetComponentInChildren<Button> ().gameObject.AddComponent<Food> ().initializeFood (mainMeal[count].foodName, mainMeal [count].price, mainMeal [count].energyFillAmount);
 			} else {
-				return;
+				break;
 			}
 		}
 	
@@ -156,7 +154,7 @@ public class FoodShop : MonoBehaviour {
 				buttonsCandyFood [count].GetComponentInChildren<Text> ().text = candyFood [count].price.ToString ();
 				buttonsCandyFood [count].GetComponentInChildren<Button> ().gameObject.AddComponent<Food> ().initializeFood (candyFood[count].foodName, candyFood [count].price, candyFood [count].energyFillAmount);
 			} else {
-				return;
+				break;
 			}
 		}
 

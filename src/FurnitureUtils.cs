@@ -435,8 +435,10 @@ public class FurnitureUtils : MonoBehaviour
     //Toggle  furniture Window
     public void toggleFurnituresWindow()
     {
-        // Restores the saved piece before closing so an unbought preview is not left showing.
+        // Restores the saved piece before closing so an unbought preview is not left showing, and
+        // browsing starts again from it.
         resetFurnitures(currentObject);
+        furnitureCounter = -1;
         UIButtonHandler.instance.OnButton_FurnitureUpgrade();
     }
 

@@ -93,8 +93,9 @@ using UnityEngine;
             }
         }
         trans.position = worldPosition;
-        // spongeBool limits the soap trigger to once per drag; it is cleared on release.
-        if (!spongeBool)
+        // spongeBool limits the soap trigger to once per drag of the sponge or towel; it is
+        // cleared on release. The ball plays no soap.
+        if (!spongeBool && Gizmo != gizmo.Ball)
         {
             if (!(Character.instance.anim.GetCurrentAnimatorStateInfo(0).IsName(Constants.SOAP)))
             {

@@ -129,7 +129,10 @@ public class LevelsRoom : MonoBehaviour
                             case "Footwear":
                                 imageUnlockedItem[i].sprite = spriteWardrobeFootwear;
                                 break;
-                            // Unknown types, and Costumes, which has no case, use the outfit icon.
+                            case "Costumes":
+                                imageUnlockedItem[i].sprite = spriteWardrobeCostumes;
+                                break;
+                            // Unknown types use the outfit icon.
                             default:
                                 imageUnlockedItem[i].sprite = spriteWardrobeOutfit;
                                 break;

@@ -17,8 +17,9 @@ public class ToiletDoor : MonoBehaviour
 
     public void OnButton_ToiletSeat()
     {
-        // The door closes only when the pet goes in: UseToilet refuses at 95 bath energy or more.
-        if (PlayerPrefs.GetFloat(Constants.BATHROOM_ENERGY) < 95)
+        // The door closes only when the pet goes in: UseToilet refuses at 95 bath energy or more,
+        // and while the pet is still in.
+        if (PlayerPrefs.GetFloat(Constants.BATHROOM_ENERGY) < 95 && !ToiletRoom.instance.isInToilet)
         {
             doorClosed.SetActive(true);
         }

@@ -19,7 +19,7 @@ public class ToiletRoom : MonoBehaviour {
 	public GameObject fingerPointer;
 	public Text textTitle;
 
-	bool isInToilet;
+	[System.NonSerialized] public bool isInToilet;
 	[System.NonSerialized] public bool isChangingDiaper = false;
 
 	float destroyTime;
@@ -68,7 +68,10 @@ public class ToiletRoom : MonoBehaviour {
 	}
 
 	void UseToiletAdult() {
-		StartCoroutine(UseToiletAdultCoroutine());
+		// One visit at a time, so the pet's off-screen place is never saved and the rewards are
+		// paid once.
+		if (!isInToilet)
+			StartCoroutine(UseToiletAdultCoroutine());
 	}
 
 	IEnumerator UseToiletAdultCoroutine() {

@@ -35,11 +35,11 @@ public class VoiceRecording : MonoBehaviour
 		{
 			this.maxRecordingTime = 30f;
 			global::Character.instance.PlayAnimation(Constants.LISTEN, 0f, null, null, null);
-			this.isRecording = true;
 			this.voiceAudioSource = base.GetComponent<AudioSource>();
-			// Loops a 30 second buffer at 44100 Hz on the first microphone; this matches the 30
-			// second timeout.
-			this.voiceAudioClip = Microphone.Start(Microphone.devices[0], true, 30, 44100);
+			// Loops a 31 second buffer at 44100 Hz on the first microphone, one second longer than
+			// the 30 second timeout, so the write position has not wrapped when the timeout stops it.
+			this.voiceAudioClip = Microphone.Start(Microphone.devices[0], true, 31, 44100);
+			this.isRecording = true;
 			UIButtonHandler.instance.microphoneButton.image.sprite = global::UIButtonHandler.instance.spriteMicrophoneEnabled;
 			AudioManager.instance.StopSound();
 		}
@@ -56,7 +56,8 @@ public class VoiceRecording : MonoBehaviour
 			Microphone.End(Microphone.devices[0]);
 			float[] array = new float[this.voiceAudioClip.samples * this.voiceAudioClip.channels];
 			this.voiceAudioClip.GetData(array, 0);
-			float[] array2 = new float[position];
+			// At least one sample, so a stop at position 0 still makes a clip.
+			float[] array2 = new float[Math.Max(position, 1)];
 			// Copies one sample fewer than the position, leaving the last slot at zero.
 			Array.Copy(array, array2, array2.Length - 1);
 			// Rebuilds the clip as mono with only the recorded length, so playback holds no
@@ -76,9 +77,9 @@ public class VoiceRecording : MonoBehaviour
 		this.voiceAudioSource.pitch = 1.4f;
 		this.voiceAudioSource.Play();
 		this.isPlaying = true;
-		// At pitch 1.4 a clip lasts about 1/1.4, roughly 0.71 of its length; the stop fires at
-		// 0.58 of the length plus 0.05 seconds.
-		base.Invoke("StopPlayingNaturally", this.voiceAudioClip.length * 0.58f + 0.05f);
+		// At pitch 1.4 a clip lasts 1/1.4, roughly 0.71 of its length; the stop fires 0.05
+		// seconds after that.
+		base.Invoke("StopPlayingNaturally", this.voiceAudioClip.length / 1.4f + 0.05f);
 	}
 
 	private void StopPlayingNaturally()

@@ -71,6 +71,7 @@ public class Wallet : MonoBehaviour
 		if (PlayerPrefs.GetInt(Constants.COINS) - value >= 0)
 		{
 			PlayerPrefs.SetInt(Constants.COINS, PlayerPrefs.GetInt(Constants.COINS) - value);
+			PlayerPrefs.Save();
 			this.UpdateUI();
 			return true;
 		}

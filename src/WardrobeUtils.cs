@@ -536,9 +536,13 @@ public class WardrobeUtils : MonoBehaviour {
 
 					hair.transform.SetParent (equipmentTarget.transform, false);
 
+					// The NONE hair prefab has no Equipmentizer binding.
+					if (equipment.prefabName != Constants.NONE)
+					{
 					hair.GetComponentInChildren<Equipmentizer> ().target = this.bodyTexture.gameObject;
 					hair.GetComponentInChildren<Equipmentizer> ().target2 = head;
 					hair.GetComponentInChildren<Equipmentizer> ().FixMe();
+					}
 				}
 			}
 
@@ -823,9 +827,9 @@ public class WardrobeUtils : MonoBehaviour {
 			
 			}
 
-			// Costume and Outfit exclude each other: selecting one deletes the other's saved
-			// index, so it reads back as 0.
-			if(currentObject == Constants.COSTUMES )
+			// Costume and Outfit exclude each other: selecting an owned one deletes the other's
+			// saved index, so it reads back as 0.
+			if(currentObject == Constants.COSTUMES && PlayerPrefs.GetInt ("Wardrobe_" + currentObject + "_" + clothCounter + "_main", 0) == 1)
 			{
 
 				if (PlayerPrefs.HasKey ("Wardrobe_Outfit_main")) 
@@ -837,7 +841,7 @@ public class WardrobeUtils : MonoBehaviour {
 
 			}
 
-			if(currentObject == Constants.OUTFIT )
+			if(currentObject == Constants.OUTFIT && PlayerPrefs.GetInt ("Wardrobe_" + currentObject + "_" + clothCounter + "_main", 0) == 1)
 			{
 
 

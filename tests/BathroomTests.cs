@@ -17,7 +17,8 @@ public class BathroomTests : Game
     {
         LaunchIntoBathroom();
         Vector3 standing = Character.instance.transform.position;
-        Do("click Shower", "wait 1");
+        // A second press during the transition starts no second shower.
+        Do("click Shower", "click Shower", "wait 1");
         Assert.True(BathRoom.instance.isInShower);
         Assert.Equal(standing.y - 4, Character.instance.transform.position.y, 3);
 
@@ -65,7 +66,8 @@ public class BathroomTests : Game
         Do("click Object02/Toilet(Clone)", "wait 0.5");
         Assert.True(door.doorClosed.activeSelf);
         Assert.Equal(1000, Character.instance.transform.localPosition.x);
-        Do("wait 2.5");
+        // A second tap while the pet is in starts no second visit.
+        Do("click Object02/Toilet(Clone)", "wait 2.5");
         Assert.False(door.doorClosed.activeSelf);
         Assert.NotEqual(1000, Character.instance.transform.localPosition.x);
         Assert.InRange(Bath, 70, 79);

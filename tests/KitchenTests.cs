@@ -95,6 +95,19 @@ public class KitchenTests : Game
     }
 
     [Fact]
+    public void ABabyFoodWithNoSlotLeavesTheLaterCategoriesForSale()
+    {
+        LaunchIntoLivingRoom();
+        Do("click KitchenRoom", "wait 1");
+        // The shop's slots are laid out; one more baby food comes before the shop fills them.
+        UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) =>
+            Resources.Load<InventoryFoodList>("InventoryFoodList").itemList.Add(new InventoryFood { foodName = "Rusk", price = 5, foodCategory = "BabyFood" });
+        Do("click FoodShop", "wait 1", "click Fruits", "click FruitsAndVegetables0/Buy", "wait 1.5");
+        Assert.Equal(90, PlayerPrefs.GetInt(Constants.COINS));
+        Assert.Equal(1, PlayerPrefs.GetInt("Apple"));
+    }
+
+    [Fact]
     public void AFoodCostingMoreThanTheCoinsIsNotSold()
     {
         LaunchIntoLivingRoom();

@@ -131,6 +131,7 @@ public class LivingRoomTests : Game
         LaunchIntoLivingRoom();
         Do("drag Ball Gift");
         Assert.InRange(PlayerPrefs.GetFloat(Constants.LIVINGROOM_ENERGY), 51, 52);
+        Assert.NotEqual(Constants.SOAP, Character.instance.anim.State);
     }
 
     [Fact]

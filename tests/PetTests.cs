@@ -137,6 +137,9 @@ public class PetTests : Game
         var samples = new float[voice.clip.samples];
         voice.clip.GetData(samples, 0);
         Assert.True(samples.Max() > 0.2f);
+        // At pitch 1.4 the clip plays for its length / 1.4.
+        Do("wait 0.95");
+        Assert.True(VoiceRecording.instance.isPlaying);
         Do("wait 1");
         Assert.False(VoiceRecording.instance.isPlaying);
         Assert.True(music.isPlaying);
@@ -155,6 +158,7 @@ public class PetTests : Game
         LaunchIntoLivingRoom();
         Do("mic " + wav, "click Microphone", "wait 31");
         Assert.Contains("playRecordClip", AudioLog.Played);
+        Assert.InRange(VoiceRecording.instance.GetComponent<AudioSource>().clip.length, 29.9f, 30.1f);
         Do("click KitchenRoom", "wait 1");
         Assert.Equal(Constants.KITCHENROOM, Scene);
     }

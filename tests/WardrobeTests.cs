@@ -42,6 +42,10 @@ public class WardrobeTests : Game
         Assert.Equal("100", Text("Buy/Text"));
         Assert.Equal(0, PlayerPrefs.GetInt("Wardrobe_Glasses_1_main"));
 
+        Do("click ButtonHair", "click PreviousCloth");
+        Assert.Equal("None", Text("Title/Text"));
+        Assert.Equal("None(Clone)", Worn(Constants.HAIR));
+
         Do("click ButtonFootwear");
         Assert.True(Feet);
         Do("click PreviousCloth");
@@ -60,7 +64,13 @@ public class WardrobeTests : Game
         Assert.Equal("Sailor Outfit", Body);
         Assert.Equal(1, PlayerPrefs.GetInt("Wardrobe_Outfit_main"));
 
+        // A costume that can't be paid for leaves the outfit chosen.
+        PlayerPrefs.SetInt(Constants.COINS, 0);
         Do("click ButtonCostumes", "click Buy");
+        Assert.Equal(1, PlayerPrefs.GetInt("Wardrobe_Outfit_main"));
+        PlayerPrefs.SetInt(Constants.COINS, 850);
+
+        Do("click Buy");
         Assert.Equal("Pirate", Body);
         Assert.Equal("Pirate(Clone)", Worn(Constants.HATS));
         Assert.True(Feet);
