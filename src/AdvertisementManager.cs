@@ -284,6 +284,8 @@ public class AdvertisementManager : MonoBehaviour
 
 	void AdMob_Insterstitial_1_OnAdClosed(object sender, System.EventArgs e)
 	{
+			FadeOut(true);
+
 			DestroyAdmobInterstitial_1();
 			RequestAdmobInterstitial_1();
 	}
@@ -702,7 +704,11 @@ public class AdvertisementManager : MonoBehaviour
 			DestroyAdmobInterstitial_1();
 			RequestAdmobInterstitial_1();
 
+			// The old banner is destroyed, and the new one shows at once in the mini-games scene.
+			adMob_Banner.Destroy();
 			RequestAdMobBanner();
+			if (SceneManager.GetActiveScene().name == Constants.MINIGAMES)
+				ShowAdMobBanner();
 			RequestAdmobReward_1();
 
 			DestroyFacebookInterstitial_1();

@@ -13,6 +13,14 @@ public class DragThresholdUtil : MonoBehaviour {
 	
 	}
 
+	void OnEnable () {
+		SceneManager.sceneLoaded += OnLevelFinishedLoading;
+	}
+
+	void OnDisable () {
+		SceneManager.sceneLoaded -= OnLevelFinishedLoading;
+	}
+
 
     void OnLevelFinishedLoading(Scene scene, LoadSceneMode mode)
     {

@@ -13,11 +13,12 @@ public class FrustumCorners : MonoBehaviour
 
     void Start()
     {
-		// Four empty objects that follow the main camera's mono far-plane corners every frame.
-		nula = new GameObject("FrustumCorner1");
-		jedan = new GameObject("FrustumCorner1");
-		dva = new GameObject("FrustumCorner1");
-		tri = new GameObject("FrustumCorner1");
+		// Four empty objects that follow the main camera's mono far-plane corners every frame; a
+		// reload or a new play mode finds the ones already made instead of adding four more.
+		nula = GameObject.Find("FrustumCorner1") ?? new GameObject("FrustumCorner1");
+		jedan = GameObject.Find("FrustumCorner2") ?? new GameObject("FrustumCorner2");
+		dva = GameObject.Find("FrustumCorner3") ?? new GameObject("FrustumCorner3");
+		tri = GameObject.Find("FrustumCorner4") ?? new GameObject("FrustumCorner4");
 	}
 
     void Update()
@@ -27,10 +28,11 @@ public class FrustumCorners : MonoBehaviour
 		// viewport.
 		Camera.main.CalculateFrustumCorners(new Rect(0,0,1,1), Camera.main.farClipPlane, Camera.MonoOrStereoscopicEye.Mono, corners);
 
-		nula.transform.position = corners[0];
-		jedan.transform.position = corners[1];
-		dva.transform.position = corners[2];
-		tri.transform.position = corners[3];
+		// The corners are relative to the camera, so they are turned into world points.
+		nula.transform.position = Camera.main.transform.TransformPoint(corners[0]);
+		jedan.transform.position = Camera.main.transform.TransformPoint(corners[1]);
+		dva.transform.position = Camera.main.transform.TransformPoint(corners[2]);
+		tri.transform.position = Camera.main.transform.TransformPoint(corners[3]);
 
 		//main
 		for (int i = 0; i < 4; i++)

@@ -11,7 +11,7 @@ public class MiniGames : MonoBehaviour
     /// Set when getLaunchIntentForPackage throws; that path opens a store page instead of launching
     /// the app.
     /// </summary>
-    bool fail;                                                                  // Typically, if the game is not installed, a fail message will be thrown. In this case, we capture the fail code in order to open the Store page.
+    bool fail;                                                                  // If the game is not installed, the lookup gives no launch intent or throws. In this case, we capture the fail code in order to open the Store page.
 
     AsyncOperation async;                                                       // Async operation for loading the Livingroom.
     public GameObject LoadingRaycaster;                                         // The panel that ensures that nothing else is clickable during loading.
@@ -77,6 +77,8 @@ public class MiniGames : MonoBehaviour
         try
         {
             launchIntent = manager.Call<AndroidJavaObject>("getLaunchIntentForPackage", gameID);
+            // A game that is not installed has no launch intent.
+            fail = launchIntent == null;
         }
         catch (Exception)
         {

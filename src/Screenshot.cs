@@ -58,9 +58,8 @@ public class Screenshot : MonoBehaviour
 		{
 			UnityEngine.Object.Destroy(base.gameObject);
 		}
-		// The saved value replaces the Inspector's startNumber even when nothing was saved yet, in
-		// which case GetInt returns 0.
-		this.startNumber = PlayerPrefs.GetInt("StartNumberzaScreenshotove");
+		// The saved value replaces the Inspector's startNumber once something was saved.
+		this.startNumber = PlayerPrefs.GetInt("StartNumberzaScreenshotove", this.startNumber);
 	}
 
 	private void Update()
@@ -70,8 +69,8 @@ public class Screenshot : MonoBehaviour
 		{
 			// Drops the last six characters of Application.dataPath and adds a subfolder named
 			// after the enum without its leading underscore, so _720x1280_Tall gives
-			// "Screenshots/720x1280_Tall/".
-			this.folderPath = Application.dataPath.Remove(Application.dataPath.Length - 6) + "Screenshots/" + this.Resolution.ToString().Remove(0, 1) + "/";
+			// "Screenshots/720x1280_Tall/" and Custom gives "Screenshots/Custom/".
+			this.folderPath = Application.dataPath.Remove(Application.dataPath.Length - 6) + "Screenshots/" + this.Resolution.ToString().TrimStart('_') + "/";
 			if (!Directory.Exists(this.folderPath))
 			{
 				Directory.CreateDirectory(this.folderPath);
@@ -112,7 +111,7 @@ public class Screenshot : MonoBehaviour
 						// Z increments before saving, unlike S, so with the counter at 4 the file
 						// is "5.png". The name is relative and ignores folderPath.
 						this.startNumber++;
-						Screenshot.SaveScreenshotToFile(this.startNumber + ".png");
+						UnityEngine.Object.Destroy(Screenshot.SaveScreenshotToFile(this.startNumber + ".png"));
 						PlayerPrefs.SetInt("StartNumberzaScreenshotove", this.startNumber);
 					}
 				}
@@ -129,7 +128,8 @@ public class Screenshot : MonoBehaviour
 			Debug.Log("Time Scale is: " + this.timescale.ToString());
 		}
 		bool keyDown2 = Input.GetKeyDown("-");
-		if (keyDown2)
+		// The time scale stops at 0, since the engine takes no negative scale.
+		if (keyDown2 && this.timescale > 0)
 		{
 			this.timescale--;
 			Debug.Log("Time Scale is: " + this.timescale.ToString());

@@ -53,6 +53,13 @@ public class AdsTests : Game
         Ads.ShowEntranceInterstitial();
         Assert.Equal(2, Count(printed, "Ad shown: AdMob interstitial"));
         Assert.Equal(3, Count(printed, "Ad shown: Audience Network interstitial"));
+
+        // An AdMob interstitial on its own lowers the fade when it closes.
+        Do("wait 1.5");
+        Ads.ShowEntranceInterstitial();
+        Assert.True(Ads.imageFade.raycastTarget);
+        Do("wait 1.5");
+        Assert.False(Ads.imageFade.raycastTarget);
         Assert.Empty(Engine.Exceptions);
     }
 

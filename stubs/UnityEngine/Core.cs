@@ -95,7 +95,7 @@ namespace UnityEngine
     // and arguments (a call that repeats the one before, as a poll does, prints once), and an
     // intent prints the extras it was given. What a call returns is a default, or another such
     // object where a Java object is asked for; a static string field is its own name. No other
-    // app is installed to launch.
+    // app is installed to launch: the package manager gives no launch intent.
     public class AndroidJavaObject : IDisposable
     {
         readonly string className;
@@ -113,7 +113,7 @@ namespace UnityEngine
         public void Call(string method, params object[] args) => Print(method, args);
         public T Call<T>(string method, params object[] args)
         {
-            if (method == "getLaunchIntentForPackage") throw new AndroidJavaException("No app " + args[0] + " is installed here");
+            if (method == "getLaunchIntentForPackage") return default;
             if (method == "putExtra") extras.Add(args[0] + ": " + args[1]);
             return Result<T>();
         }
@@ -124,11 +124,6 @@ namespace UnityEngine
         public void Set<T>(string field, T value) { }
         public void SetStatic<T>(string field, T value) { }
         public void Dispose() { }
-    }
-
-    public class AndroidJavaException : Exception
-    {
-        public AndroidJavaException(string message) : base(message) { }
     }
 
     public class AndroidJavaClass : AndroidJavaObject
