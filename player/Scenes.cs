@@ -45,6 +45,13 @@ public static class Scenes
         SceneManager.AddLayout(Persistent.GALLERY_SCENE_NAME, ColoringBookGallery);
         Resources.AddAsset("Textures/Furnitures/", FurniturePiece);
         Resources.AddAsset("Textures/Foods/", path => Sprite.Blank(path));
+        // The coloring book's mixer: one asset for all its scenes, at full volume.
+        Resources.AddAsset("ColoringBookMixer", path =>
+        {
+            var mixer = new UnityEngine.Audio.AudioMixer();
+            mixer.defaults["backgroundVol"] = mixer.defaults["sfxVol"] = 0;
+            return mixer;
+        });
         foreach (string worn in new[] { "Clothes/Hats/", "Clothes/Glasses/", "Clothes/Hair/", "Clothes/Costumes/Hats/" }) Resources.AddAsset(worn, Clothes);
         // The coloring book's pictures, with the canvas's size: a blank white page, and an outline
         // with no lines over it.
@@ -776,10 +783,7 @@ public static class Scenes
     {
         Obj("Persistent").AddComponent<Persistent>();
         GameObject audio = Obj("ColoringBookAudioManager");
-        var mixer = new UnityEngine.Audio.AudioMixer();
-        mixer.SetFloat("backgroundVol", 0);
-        mixer.SetFloat("sfxVol", 0);
-        audio.AddComponent<ColoringBookAudioManager>().mixer = mixer;
+        audio.AddComponent<ColoringBookAudioManager>().mixer = Resources.Load<UnityEngine.Audio.AudioMixer>("ColoringBookMixer");
         Fill(audio.GetComponent<ColoringBookAudioManager>());
     }
 

@@ -74,6 +74,10 @@ public class ColoringBookAudioManager : MonoBehaviour
     // Use this for initialization
     void Start () 
     {
+        // The mixer asset keeps what an earlier manager set in this session, so its parameters go
+        // back to the asset's own values first.
+        mixer.ClearFloat("backgroundVol");
+        mixer.ClearFloat("sfxVol");
         // Save starting volumes for restoring mute later.
         mixer.GetFloat("backgroundVol", out startBackgroundVol);
         // Read before any saved values are applied, so these hold the mixer asset's own defaults,

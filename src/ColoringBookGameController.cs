@@ -91,8 +91,17 @@ public class ColoringBookGameController : MonoBehaviour
         WWW www = new WWW(MyUtils.MakePath(path));
         yield return www;
 
+        // A picture that can't be read is reported, and the canvas keeps its texture.
+        if (www.error != null)
+        {
+            Debug.LogError(www.error);
+            www.Dispose();
+            yield break;
+        }
+
         // assign texture
         www.LoadImageIntoTexture(tex);
+        www.Dispose();
         canvasQuadRenderer.material.mainTexture = tex;
     }
 

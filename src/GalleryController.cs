@@ -70,6 +70,8 @@ public class GalleryController : MonoBehaviour
     {
         ColoringBookAudioManager.instance.PlaySound(ColoringBookAudioManager.instance.hint);
         File.Delete(selectedPath);
+        // The earlier listing's loads stop, so they don't index the rebuilt lists.
+        StopAllCoroutines();
         // All buttons are destroyed and rebuilt from a fresh file listing, so instancesList and
         // sortedFiles keep matching indices once the file is gone.
         ClearButtons();
@@ -139,7 +141,7 @@ public class GalleryController : MonoBehaviour
         string path = MyUtils.MakePath(sortedFiles[imgNum].FullName);
         WWW www = new WWW(path);
         yield return www;
-        if (www != null)
+        if (www.error == null)
         {
             Texture2D text = new Texture2D(720, 1200, Persistent.TEXTURE_FORMAT, false);
             text.filterMode = FilterMode.Point;
@@ -151,6 +153,7 @@ public class GalleryController : MonoBehaviour
             Sprite sprite = Sprite.Create(text, new Rect(0, 0, 720 * scaleFactor, 1200 * scaleFactor), new Vector2(0, 0), 100.0f);
             instancesList[imgNum].transform.GetChild(0).GetComponent<Image>().sprite = sprite;
             text = null;
+            www.Dispose();
             www = null;
         }
 

@@ -387,10 +387,11 @@ public class Painter : MonoBehaviour
     {
         Texture2D savedText = new Texture2D(texWidth, texHeight, Persistent.TEXTURE_FORMAT, false);
         savedText.filterMode = FilterMode.Point;
-        // Copies the current canvas texture on the GPU into a new texture with the canvas size and
-        // format.
-        Graphics.CopyTexture(canvasRenderer.material.mainTexture, savedText);
+        // Apply comes first: it uploads the new texture's own blank pixels, which would overwrite
+        // the copy. Then the current canvas texture is copied on the GPU into it, with the canvas
+        // size and format.
         savedText.Apply();
+        Graphics.CopyTexture(canvasRenderer.material.mainTexture, savedText);
         // When the list is full the oldest snapshot is dropped. With maxUndoSteps 5 and 5 stored,
         // the first is removed and the new one appended, so the count stays at 5.
         if (undoList.Count < maxUndoSteps)

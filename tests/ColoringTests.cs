@@ -50,6 +50,9 @@ public class ColoringTests : Game
 
         Do("click Exit", "wait 1");
         Assert.Equal(Constants.LIVINGROOM, Scene);
+        // Back in the book, the muted effects can be turned on again.
+        Do("click Object05/Easel(Clone)", "wait 1", "click ToggleSfx");
+        Assert.Equal(0f, PlayerPrefs.GetFloat("sfxVol"));
         Assert.Empty(Engine.Exceptions);
     }
 

@@ -150,9 +150,12 @@ namespace UnityEngine.Audio
 {
     public class AudioMixer : UnityEngine.Object
     {
+        /// <summary>The asset's own values, which the host gives; SetFloat overrides one until ClearFloat.</summary>
+        public readonly System.Collections.Generic.Dictionary<string, float> defaults = new System.Collections.Generic.Dictionary<string, float>();
         readonly System.Collections.Generic.Dictionary<string, float> values = new System.Collections.Generic.Dictionary<string, float>();
         public bool SetFloat(string name, float value) { values[name] = value; return true; }
-        public bool GetFloat(string name, out float value) => values.TryGetValue(name, out value);
+        public bool GetFloat(string name, out float value) => values.TryGetValue(name, out value) || defaults.TryGetValue(name, out value);
+        public bool ClearFloat(string name) => values.Remove(name);
     }
 
     public class AudioMixerGroup : UnityEngine.Object { }
