@@ -156,6 +156,10 @@ public class GalleryController : MonoBehaviour
             www.Dispose();
             www = null;
         }
+        else
+        {
+            www.Dispose();
+        }
 
         // When the coroutine for the last file ends, unused assets are released and a collection
         // is forced.

@@ -8,8 +8,8 @@ public class MiniGames : MonoBehaviour
 {
     string generatedURL;                                                        // The URL for Amazon/Google Store.
     /// <summary>
-    /// Set when getLaunchIntentForPackage throws; that path opens a store page instead of launching
-    /// the app.
+    /// Set when getLaunchIntentForPackage throws or gives no intent; that path opens a store page
+    /// instead of launching the app.
     /// </summary>
     bool fail;                                                                  // If the game is not installed, the lookup gives no launch intent or throws. In this case, we capture the fail code in order to open the Store page.
 

@@ -827,9 +827,11 @@ public class WardrobeUtils : MonoBehaviour {
 			
 			}
 
+			bool owned = PlayerPrefs.GetInt ("Wardrobe_" + currentObject + "_" + clothCounter + "_main", 0) == 1;
+
 			// Costume and Outfit exclude each other: selecting an owned one deletes the other's
 			// saved index, so it reads back as 0.
-			if(currentObject == Constants.COSTUMES && PlayerPrefs.GetInt ("Wardrobe_" + currentObject + "_" + clothCounter + "_main", 0) == 1)
+			if(currentObject == Constants.COSTUMES && owned)
 			{
 
 				if (PlayerPrefs.HasKey ("Wardrobe_Outfit_main")) 
@@ -841,7 +843,7 @@ public class WardrobeUtils : MonoBehaviour {
 
 			}
 
-			if(currentObject == Constants.OUTFIT && PlayerPrefs.GetInt ("Wardrobe_" + currentObject + "_" + clothCounter + "_main", 0) == 1)
+			if(currentObject == Constants.OUTFIT && owned)
 			{
 
 
