@@ -511,8 +511,7 @@ public class AdvertisementManager : MonoBehaviour
 
 	bool ShowHeyzapInterstitial()
 	{
-			bool isInterstitalReady = HZInterstitialAd.IsAvailable();
-			if (isInterstitalReady)
+			if (HZInterstitialAd.IsAvailable())
 			{
 					FadeIn();
 					HZInterstitialAd.Show();
@@ -525,8 +524,7 @@ public class AdvertisementManager : MonoBehaviour
 	{
 
 			// Rewarded videos raise no fade, unlike interstitials.
-			bool isIncentivizedReady = HZIncentivizedAd.IsAvailable();
-			if (isIncentivizedReady)
+			if (HZIncentivizedAd.IsAvailable())
 			{
 					HZIncentivizedAd.Show();
 					return true;

@@ -34,10 +34,9 @@ public class Obstacle : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
         if(GameScene.canMoveObs && obsType == GameScene.currentObstalce2Move){
-            Vector3 temp = new Vector3(1f, 0f, 0f);
             // Speed is negative, so x decreases: at -5 and 60 fps it moves about 0.083 units per
             // frame.
-            transform.Translate(temp * PlayerControl.speed * Time.deltaTime);
+            transform.Translate(Vector3.right * PlayerControl.speed * Time.deltaTime);
         }
         
 

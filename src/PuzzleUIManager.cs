@@ -95,79 +95,79 @@ public class PuzzleUIManager : MonoBehaviour
 
         // Grid size is 1 by 1 unless a case below matches. Pictures come in pairs with the same
         // grid, for example pictures 8 and 9 are both 4 by 5.
-        int i = 1;
-        int j = 1;
+        int rows = 1;
+        int columns = 1;
         switch (numberOfImage)
         {
             case 0:
-                i = 2;
-                j = 2;
+                rows = 2;
+                columns = 2;
                 break;
             case 1:
-                i = 2;
-                j = 2;
+                rows = 2;
+                columns = 2;
                 break;
             case 2:
-                i = 2;
-                j = 3;
+                rows = 2;
+                columns = 3;
                 break;
             case 3:
-                i = 2;
-                j = 3;
+                rows = 2;
+                columns = 3;
                 break;
             case 4:
-                i = 2;
-                j = 4;
+                rows = 2;
+                columns = 4;
                 break;
             case 5:
-                i = 2;
-                j = 4;
+                rows = 2;
+                columns = 4;
                 break;
             case 6:
-                i = 4;
-                j = 4;
+                rows = 4;
+                columns = 4;
                 break;
             case 7:
-                i = 4;
-                j = 4;
+                rows = 4;
+                columns = 4;
                 break;
             case 8:
-                i = 4;
-                j = 5;
+                rows = 4;
+                columns = 5;
                 break;
             case 9:
-                i = 4;
-                j = 5;
+                rows = 4;
+                columns = 5;
                 break;
             case 10:
-                i = 5;
-                j = 5;
+                rows = 5;
+                columns = 5;
                 break;
             case 11:
-                i = 5;
-                j = 5;
+                rows = 5;
+                columns = 5;
                 break;
             case 12:
-                i = 5;
-                j = 6;
+                rows = 5;
+                columns = 6;
                 break;
             case 13:
-                i = 5;
-                j = 6;
+                rows = 5;
+                columns = 6;
                 break;
             case 14:
-                i = 6;
-                j = 6;
+                rows = 6;
+                columns = 6;
                 break;
             case 15:
-                i = 6;
-                j = 6;
+                rows = 6;
+                columns = 6;
                 break;
             default:
                 break;
         }
         // The grid is built first, then pieces are shuffled.
-        puzzleGameManager.GenerateColliders(i, j, numberOfImage);
+        puzzleGameManager.GenerateColliders(rows, columns, numberOfImage);
         ScramblePosition();
     }
     //===========================================================================================

@@ -88,31 +88,31 @@ public class RateMe : MonoBehaviour
 		}
 		// Builds a plain-text ACTION_SEND intent through Java interop, with the product name as
 		// subject and the link as body, and starts it from Unity's current activity.
-		AndroidJavaClass androidJavaClass = new AndroidJavaClass("android.content.Intent");
-		AndroidJavaObject androidJavaObject = new AndroidJavaObject("android.content.Intent", new object[0]);
-		androidJavaObject.Call<AndroidJavaObject>("setAction", new object[]
+		AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");
+		AndroidJavaObject intent = new AndroidJavaObject("android.content.Intent", new object[0]);
+		intent.Call<AndroidJavaObject>("setAction", new object[]
 		{
-			androidJavaClass.GetStatic<string>("ACTION_SEND")
+			intentClass.GetStatic<string>("ACTION_SEND")
 		});
-		androidJavaObject.Call<AndroidJavaObject>("setType", new object[]
+		intent.Call<AndroidJavaObject>("setType", new object[]
 		{
 			"text/plain"
 		});
-		androidJavaObject.Call<AndroidJavaObject>("putExtra", new object[]
+		intent.Call<AndroidJavaObject>("putExtra", new object[]
 		{
-			androidJavaClass.GetStatic<string>("EXTRA_SUBJECT"),
+			intentClass.GetStatic<string>("EXTRA_SUBJECT"),
 			productName
 		});
-		androidJavaObject.Call<AndroidJavaObject>("putExtra", new object[]
+		intent.Call<AndroidJavaObject>("putExtra", new object[]
 		{
-			androidJavaClass.GetStatic<string>("EXTRA_TEXT"),
+			intentClass.GetStatic<string>("EXTRA_TEXT"),
 			text
 		});
-		AndroidJavaClass androidJavaClass2 = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject @static = androidJavaClass2.GetStatic<AndroidJavaObject>("currentActivity");
-		@static.Call("startActivity", new object[]
+		AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+		AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+		currentActivity.Call("startActivity", new object[]
 		{
-			androidJavaObject
+			intent
 		});
 	}
 }

@@ -64,8 +64,7 @@ public class Screenshot : MonoBehaviour
 
 	private void Update()
 	{
-		bool keyDown = Input.GetKeyDown(KeyCode.S);
-		if (keyDown)
+		if (Input.GetKeyDown(KeyCode.S))
 		{
 			// Drops the last six characters of Application.dataPath and adds a subfolder named
 			// after the enum without its leading underscore, so _720x1280_Tall gives
@@ -80,63 +79,49 @@ public class Screenshot : MonoBehaviour
 			this.startNumber++;
 			PlayerPrefs.SetInt("StartNumberzaScreenshotove", this.startNumber);
 		}
-		else
+		else if (Input.GetKeyDown(KeyCode.R))
 		{
-			bool keyDown2 = Input.GetKeyDown(KeyCode.R);
-			if (keyDown2)
+			// Stops at 1 so R never takes the counter below 1; the next S press then
+			// overwrites that number's file.
+			if (this.startNumber > 1)
 			{
-				// Stops at 1 so R never takes the counter below 1; the next S press then
-				// overwrites that number's file.
-				if (this.startNumber > 1)
-				{
-					this.startNumber--;
-				}
-				Debug.Log("Recapture Screenshot: " + this.startNumber);
-				PlayerPrefs.SetInt("StartNumberzaScreenshotove", this.startNumber);
+				this.startNumber--;
 			}
-			else
-			{
-				bool keyDown3 = Input.GetKeyDown(KeyCode.D);
-				if (keyDown3)
-				{
-					this.startNumber++;
-					Debug.Log("Ready to capture screenshot: " + this.startNumber);
-					PlayerPrefs.SetInt("StartNumberzaScreenshotove", this.startNumber);
-				}
-				else
-				{
-					bool keyDown4 = Input.GetKeyDown(KeyCode.Z);
-					if (keyDown4)
-					{
-						// Z increments before saving, unlike S, so with the counter at 4 the file
-						// is "5.png". The name is relative and ignores folderPath.
-						this.startNumber++;
-						UnityEngine.Object.Destroy(Screenshot.SaveScreenshotToFile(this.startNumber + ".png"));
-						PlayerPrefs.SetInt("StartNumberzaScreenshotove", this.startNumber);
-					}
-				}
-			}
+			Debug.Log("Recapture Screenshot: " + this.startNumber);
+			PlayerPrefs.SetInt("StartNumberzaScreenshotove", this.startNumber);
+		}
+		else if (Input.GetKeyDown(KeyCode.D))
+		{
+			this.startNumber++;
+			Debug.Log("Ready to capture screenshot: " + this.startNumber);
+			PlayerPrefs.SetInt("StartNumberzaScreenshotove", this.startNumber);
+		}
+		else if (Input.GetKeyDown(KeyCode.Z))
+		{
+			// Z increments before saving, unlike S, so with the counter at 4 the file
+			// is "5.png". The name is relative and ignores folderPath.
+			this.startNumber++;
+			UnityEngine.Object.Destroy(Screenshot.SaveScreenshotToFile(this.startNumber + ".png"));
+			PlayerPrefs.SetInt("StartNumberzaScreenshotove", this.startNumber);
 		}
 	}
 
 	private void LateUpdate()
 	{
-		bool keyDown = Input.GetKeyDown("=");
-		if (keyDown)
+		if (Input.GetKeyDown("="))
 		{
 			this.timescale++;
 			Debug.Log("Time Scale is: " + this.timescale.ToString());
 		}
-		bool keyDown2 = Input.GetKeyDown("-");
 		// The time scale stops at 0, since the engine takes no negative scale.
-		if (keyDown2 && this.timescale > 0)
+		if (Input.GetKeyDown("-") && this.timescale > 0)
 		{
 			this.timescale--;
 			Debug.Log("Time Scale is: " + this.timescale.ToString());
 		}
 		// Set every frame, so the hotkeys override any time scale set elsewhere; each press moves
 		// it by a whole step, for example 1 to 2.
-		Time.timeScale = (float)this.timescale;
+		Time.timeScale = this.timescale;
 	}
 
 	public static Texture2D TakeScreenShot()
@@ -158,7 +143,7 @@ public class Screenshot : MonoBehaviour
 		Texture2D texture2D = new Texture2D(width, height, TextureFormat.RGBA32, false);
 		main.Render();
 		RenderTexture.active = renderTexture;
-		texture2D.ReadPixels(new Rect(0f, 0f, (float)width, (float)height), 0, 0);
+		texture2D.ReadPixels(new Rect(0f, 0f, width, height), 0, 0);
 		texture2D.Apply();
 		main.targetTexture = null;
 		RenderTexture.active = null;
