@@ -8,8 +8,8 @@ using System.Text.RegularExpressions;
 using System;
 
 /// <summary>
-/// Comment each room-unlock item's button as follows: child 1 is the energy text, child 2 is the
-/// energy fill image and child 3 is the lock. The Item constructor and UpdateButtonEnergy both
+/// Each room-unlock item's button holds the energy text as child 1, the energy fill image as child
+/// 2 and the lock as child 3. The Item constructor and UpdateButtonEnergy both
 /// depend on this child order.
 /// </summary>
 [RequireComponent(typeof(AudioSource))]
@@ -793,9 +793,7 @@ public class UIButtonHandler : MonoBehaviour
 
 			float y = Mathf.Lerp(_sr.normalizedPosition.y, newPos.y, 0.05f);
 
-			Vector2 temp = new Vector2(newPos.x, y);
-
-			_sr.normalizedPosition = temp;
+			_sr.normalizedPosition = new Vector2(newPos.x, y);
 
 			yield return new WaitForSecondsRealtime(AnimTime);
 		}
@@ -823,8 +821,7 @@ public class UIButtonHandler : MonoBehaviour
 			float y = Mathf.Lerp(miniPlayer.localPosition.y, 60.0f, 0.05f);
 			float x = Mathf.Lerp(miniPlayer.localPosition.x, 0.0f, 0.025f);
 
-			Vector2 temp = new Vector2(x, y);
-			miniPlayer.localPosition = temp;
+			miniPlayer.localPosition = new Vector2(x, y);
 
 			yield return new WaitForEndOfFrame();
 		}

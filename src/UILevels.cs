@@ -31,11 +31,11 @@ public class UILevels : MonoBehaviour
 		else if (xpLevel >= 2000)
 		{
 			// One block per thousand XP plus one, so 2500 gives 3 blocks and 1999 or less gives 2.
-			blockCount = Mathf.FloorToInt((float)xpLevel / 1000f) + 1;
+			blockCount = Mathf.FloorToInt(xpLevel / 1000f) + 1;
 		}
 		// Content height must equal the block count times one block's height, or the scroll range
 		// will not cover every block.
-		this.content.GetComponent<RectTransform>().sizeDelta = new Vector2(this.content.GetComponent<RectTransform>().sizeDelta.x, (float)blockCount * this.prefab10Levels.GetComponent<RectTransform>().sizeDelta.y);
+		this.content.GetComponent<RectTransform>().sizeDelta = new Vector2(this.content.GetComponent<RectTransform>().sizeDelta.x, blockCount * this.prefab10Levels.GetComponent<RectTransform>().sizeDelta.y);
 		this.content.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
 		for (int i = 0; i < blockCount; i++)
 		{
@@ -47,7 +47,7 @@ public class UILevels : MonoBehaviour
 			RectTransform rectTransform = this.newLevels.GetComponent<RectTransform>();
 			// Offsets by half a block plus i blocks, so block 0 is centred at half a height and
 			// each later one is one full height higher.
-			rectTransform.anchoredPosition = new Vector2(rectTransform.anchoredPosition.x, rectTransform.sizeDelta.y / 2f + (float)i * rectTransform.sizeDelta.y);
+			rectTransform.anchoredPosition = new Vector2(rectTransform.anchoredPosition.x, rectTransform.sizeDelta.y / 2f + i * rectTransform.sizeDelta.y);
 			this.PopulateListWithLevels(this.newLevels);
 		}
 	}
@@ -62,12 +62,12 @@ public class UILevels : MonoBehaviour
 
 	private void FixLevelText(GameObject levelParent)
 	{
-		Text[] componentsInChildren = levelParent.GetComponentsInChildren<Text>();
-		for (int i = 0; i < componentsInChildren.Length; i++)
+		Text[] labels = levelParent.GetComponentsInChildren<Text>();
+		for (int i = 0; i < labels.Length; i++)
 		{
 			// The counter is shared across blocks, so the second block's labels continue where the
 			// first block's ended.
-			componentsInChildren[i].text = this.numberOfLevel.ToString();
+			labels[i].text = this.numberOfLevel.ToString();
 			this.numberOfLevel++;
 		}
 	}

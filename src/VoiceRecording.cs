@@ -14,7 +14,7 @@ public class VoiceRecording : MonoBehaviour
 
 	private void Start()
 	{
-		global::VoiceRecording.instance = this;
+		VoiceRecording.instance = this;
 	}
 
 	private void Update()
@@ -31,16 +31,16 @@ public class VoiceRecording : MonoBehaviour
 	public void StartRecording()
 	{
 		// Recording starts only while the character is idle and nothing is recording or playing.
-		if (global::Character.instance.anim.GetCurrentAnimatorStateInfo(0).IsName(Constants.IDLE) && !this.isPlaying && !this.isRecording)
+		if (Character.instance.anim.GetCurrentAnimatorStateInfo(0).IsName(Constants.IDLE) && !this.isPlaying && !this.isRecording)
 		{
 			this.maxRecordingTime = 30f;
-			global::Character.instance.PlayAnimation(Constants.LISTEN, 0f, null, null, null);
+			Character.instance.PlayAnimation(Constants.LISTEN);
 			this.voiceAudioSource = base.GetComponent<AudioSource>();
 			// Loops a 31 second buffer at 44100 Hz on the first microphone, one second longer than
 			// the 30 second timeout, so the write position has not wrapped when the timeout stops it.
 			this.voiceAudioClip = Microphone.Start(Microphone.devices[0], true, 31, 44100);
 			this.isRecording = true;
-			UIButtonHandler.instance.microphoneButton.image.sprite = global::UIButtonHandler.instance.spriteMicrophoneEnabled;
+			UIButtonHandler.instance.microphoneButton.image.sprite = UIButtonHandler.instance.spriteMicrophoneEnabled;
 			AudioManager.instance.StopSound();
 		}
 	}
@@ -54,25 +54,25 @@ public class VoiceRecording : MonoBehaviour
 			// recorded.
 			int position = Microphone.GetPosition(Microphone.devices[0]);
 			Microphone.End(Microphone.devices[0]);
-			float[] array = new float[this.voiceAudioClip.samples * this.voiceAudioClip.channels];
-			this.voiceAudioClip.GetData(array, 0);
+			float[] samples = new float[this.voiceAudioClip.samples * this.voiceAudioClip.channels];
+			this.voiceAudioClip.GetData(samples, 0);
 			// At least one sample, so a stop at position 0 still makes a clip.
-			float[] array2 = new float[Math.Max(position, 1)];
+			float[] recordedSamples = new float[Math.Max(position, 1)];
 			// Copies one sample fewer than the position, leaving the last slot at zero.
-			Array.Copy(array, array2, array2.Length - 1);
+			Array.Copy(samples, recordedSamples, recordedSamples.Length - 1);
 			// Rebuilds the clip as mono with only the recorded length, so playback holds no
 			// trailing silence.
-			this.voiceAudioClip = AudioClip.Create("playRecordClip", array2.Length, 1, 44100, false);
-			this.voiceAudioClip.SetData(array2, 0);
+			this.voiceAudioClip = AudioClip.Create("playRecordClip", recordedSamples.Length, 1, 44100, false);
+			this.voiceAudioClip.SetData(recordedSamples, 0);
 			this.voiceAudioSource.clip = this.voiceAudioClip;
 			base.Invoke("PlaySound", 0.5f);
-			UIButtonHandler.instance.microphoneButton.image.sprite = global::UIButtonHandler.instance.spriteMicrophoneDisabled;
+			UIButtonHandler.instance.microphoneButton.image.sprite = UIButtonHandler.instance.spriteMicrophoneDisabled;
 		}
 	}
 
 	public void PlaySound()
 	{
-		global::Character.instance.PlayAnimation(Constants.TALK, 0f, null, null, null);
+		Character.instance.PlayAnimation(Constants.TALK);
 		this.voiceAudioSource.Stop();
 		this.voiceAudioSource.pitch = 1.4f;
 		this.voiceAudioSource.Play();
@@ -91,7 +91,7 @@ public class VoiceRecording : MonoBehaviour
 		}
 		if (this.isPlaying)
 		{
-			global::Character.instance.PlayAnimation(Constants.IDLE, 0f, null, null, null);
+			Character.instance.PlayAnimation(Constants.IDLE);
 			this.voiceAudioSource.Stop();
 			this.voiceAudioSource.pitch = 1f;
 			this.isPlaying = false;

@@ -18,7 +18,7 @@ public class Wallet : MonoBehaviour
 
 	private void Start()
 	{
-		global::Wallet.instance = this;
+		instance = this;
 		this.UpdateUI();
 	}
 
@@ -58,9 +58,9 @@ public class Wallet : MonoBehaviour
 			// position.
 			Vector3 offset = new Vector3(Random.Range(-0.7f, 0.7f), Random.Range(-0.7f, 0.7f), Random.Range(-0.5f, 0.5f));
 			Vector3 position = StartPosition.position + offset;
-			GameObject gameObject = Object.Instantiate<GameObject>(this.coinPrefab, StartPosition.position, this.coinPrefab.transform.rotation);
-			gameObject.GetComponent<Coin>().StartMove(position);
-			gameObject.GetComponent<Coin>().MovePosition(this.coinEndPosition.position);
+			GameObject coin = Object.Instantiate<GameObject>(this.coinPrefab, StartPosition.position, this.coinPrefab.transform.rotation);
+			coin.GetComponent<Coin>().StartMove(position);
+			coin.GetComponent<Coin>().MovePosition(this.coinEndPosition.position);
 		}
 		yield break;
 	}
