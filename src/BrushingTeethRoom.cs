@@ -11,9 +11,7 @@ public class BrushingTeethRoom : MonoBehaviour
     private void Start()
     {
         transitionCircle.SetTrigger("StartOn");
-        // Written as a literal key; the bathroom reads it through Constants.STARTWITHTRANSITION,
-        // so both must match.
-        PlayerPrefs.SetInt("StartWithTransition", 1);
+        PlayerPrefs.SetInt(Constants.STARTWITHTRANSITION, 1);
         // The bathroom preloads while brushing, but it does not activate until Close allows it.
         async = SceneManager.LoadSceneAsync(Constants.BATHROOM);
         async.allowSceneActivation = false;

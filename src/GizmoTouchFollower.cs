@@ -179,7 +179,7 @@ using UnityEngine;
                     _audioSource.pitch = Random.Range(.85f, 1.15f);
                     // Volume = 1.1^speed / 10, clamped to 0.2..0.8; e.g. speed 10 gives about
                     // 0.26, speed 20 about 0.67.
-                    _audioSource.volume = (float) System.Math.Pow(System.Convert.ToDouble(volumeLevel), System.Convert.ToDouble(rigid.velocity.magnitude))/10;
+                    _audioSource.volume = (float) System.Math.Pow(volumeLevel, rigid.velocity.magnitude)/10;
                     if (_audioSource.volume > .8)
                         _audioSource.volume = .8f;
                     if (_audioSource.volume < 0.2)

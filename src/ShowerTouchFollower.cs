@@ -27,7 +27,7 @@ public class ShowerTouchFollower : MonoBehaviour
 
 	private bool isCoroutineRunning;
 
-	private bool showerBool;
+	private bool bathingTriggered;
 
 	[NonSerialized]
 	public bool isSoapClear = true;
@@ -41,13 +41,11 @@ public class ShowerTouchFollower : MonoBehaviour
 	private void OnMouseDown()
 	{
 		this.ShowerWater.GetComponent<ParticleSystem>().Play();
-		bool flag = PlayerPrefs.GetInt(Constants.SOUND) == 1;
-		if (flag)
+		if (PlayerPrefs.GetInt(Constants.SOUND) == 1)
 		{
 			base.GetComponent<AudioSource>().Play();
 		}
-		bool flag2 = this.isSoapClear;
-		if (flag2)
+		if (this.isSoapClear)
 		{
 			// A reward is earned only if soap was present when the press began, so rinsing an
 			// already clean character gives nothing.
@@ -61,37 +59,32 @@ public class ShowerTouchFollower : MonoBehaviour
 
 	private void OnMouseDrag()
 	{
-		Vector3 vector = Camera.main.WorldToScreenPoint(base.transform.position);
-		Vector3 position = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, vector.z));
+		Vector3 screenPosition = Camera.main.WorldToScreenPoint(base.transform.position);
+		Vector3 position = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenPosition.z));
 		// The shower cannot go below world y 9, even if the pointer does.
-		bool flag = position.y < 9f;
-		if (flag)
+		if (position.y < 9f)
 		{
 			position.y = 9f;
 		}
 		base.transform.position = position;
-		// showerBool stays true until release, so the bathing trigger fires at most once per drag,
-		// and only if that state isn't already playing.
-		bool flag2 = !this.showerBool;
-		if (flag2)
+		// bathingTriggered stays true until release, so the bathing trigger fires at most once per
+		// drag, and only if that state isn't already playing.
+		if (!this.bathingTriggered)
 		{
-			bool flag3 = !Character.instance.anim.GetCurrentAnimatorStateInfo(0).IsName(Constants.BATHING);
-			if (flag3)
+			if (!Character.instance.anim.GetCurrentAnimatorStateInfo(0).IsName(Constants.BATHING))
 			{
-				this.showerBool = true;
+				this.bathingTriggered = true;
 				Character.instance.anim.SetTrigger(Constants.BATHING);
 			}
 		}
 		this.myX = base.transform.position.x;
-		bool flag4 = Character.instance != null;
-		if (flag4)
+		if (Character.instance != null)
 		{
 			foreach (Animator animator in BathRoom.instance.mySoap)
 			{
 				// A soap counts as rinsed when it is within 0.5 world units of the shower
 				// horizontally; the vertical distance is not checked.
-				bool flag5 = Mathf.Abs(animator.transform.position.x - this.myX) < 0.5f;
-				if (flag5)
+				if (Mathf.Abs(animator.transform.position.x - this.myX) < 0.5f)
 				{
 					animator.SetBool("state", false);
 				}
@@ -101,46 +94,40 @@ public class ShowerTouchFollower : MonoBehaviour
 
 	private void OnMouseUp()
 	{
-		this.showerBool = false;
+		this.bathingTriggered = false;
 		Character.instance.anim.SetTrigger(Constants.IDLE);
 		base.GetComponent<AudioSource>().Stop();
 		// Ends false at the first soap still in state true; if the list is empty, isSoapClear
 		// keeps its earlier value.
 		foreach (Animator animator in BathRoom.instance.mySoap)
 		{
-			bool @bool = animator.GetBool("state");
-			if (@bool)
+			if (animator.GetBool("state"))
 			{
 				this.isSoapClear = false;
 				break;
 			}
 			this.isSoapClear = true;
 		}
-		bool flag = this.isSoapClear;
-		if (flag)
+		if (this.isSoapClear)
 		{
 			BathRoom.instance.bubbleParticlesVFX.Stop();
-			bool flag2 = this.rewardEnergy;
-			if (flag2)
+			if (this.rewardEnergy)
 			{
 				// Coins and XP come only while bathroom energy is below 95. Random.Range with ints
 				// excludes the maximum, so XP is 2 or 3 and energy 20 to 29.
-				bool flag3 = PlayerPrefs.GetFloat(Constants.BATHROOM_ENERGY) < 95f;
-				if (flag3)
+				if (PlayerPrefs.GetFloat(Constants.BATHROOM_ENERGY) < 95f)
 				{
 					Wallet.instance.IncreaseCoins(5, Wallet.instance.coinStartPosition);
 					XpLevel.instance.IncreaseXpValue(UnityEngine.Random.Range(2, 4));
 				}
 				UIButtonHandler.instance.AddEnergy(Constants.BATHROOM_ENERGY, UIButtonHandler.instance.bathRoomButton, UnityEngine.Random.Range(20, 30));
 			}
-			bool flag4 = PlayerPrefs.GetFloat(Constants.BATHROOM_ENERGY) >= 100f;
-			if (flag4)
+			if (PlayerPrefs.GetFloat(Constants.BATHROOM_ENERGY) >= 100f)
 			{
 				BathRoom.instance.isInShower = false;
 				// Cancelling first keeps exactly one pending close, 0.5 seconds after the release
 				// that reaches 100 energy.
-				bool flag5 = base.IsInvoking();
-				if (flag5)
+				if (base.IsInvoking())
 				{
 					base.CancelInvoke();
 				}
@@ -177,8 +164,7 @@ public class ShowerTouchFollower : MonoBehaviour
 		this.isCoroutineRunning = true;
 		// A target of 0 fades the layer from 1 down, and any other value fades it from 0 up, in
 		// 0.1 steps, one per physics step, so about ten steps in all.
-		bool flag = layerValue == 0f;
-		if (flag)
+		if (layerValue == 0f)
 		{
 			layerValue = 1f;
 			while (layerValue > 0f)

@@ -12,12 +12,11 @@ public class Soap : MonoBehaviour
 {
 	public Animator[] mySoap;
 
-	private bool firstStart;
+	private bool startedOnce;
 
 	private void OnEnable()
 	{
-		bool flag = this.firstStart;
-		if (flag)
+		if (this.startedOnce)
 		{
 			this.Start();
 		}
@@ -25,14 +24,12 @@ public class Soap : MonoBehaviour
 
 	private void Start()
 	{
-		bool flag = SceneManager.GetActiveScene().name == Constants.BATHROOM;
-		if (flag)
+		if (SceneManager.GetActiveScene().name == Constants.BATHROOM)
 		{
 			// Gathers animators from this object and all of its children and appends each one to
 			// BathRoom's shared list, which ShowerTouchFollower reads.
 			this.mySoap = base.transform.GetComponentsInChildren<Animator>();
-			Animator[] array = this.mySoap;
-			foreach (Animator animator in array)
+			foreach (Animator animator in this.mySoap)
 			{
 				BathRoom.instance.mySoap.Add(animator);
 				base.StartCoroutine(this.wait(animator.gameObject));
@@ -49,7 +46,7 @@ public class Soap : MonoBehaviour
 		other.GetComponent<SpriteRenderer>().enabled = false;
 		yield return new WaitForSeconds(0.5f);
 		other.GetComponent<SpriteRenderer>().enabled = true;
-		this.firstStart = true;
+		this.startedOnce = true;
 		yield break;
 	}
 }
