@@ -90,8 +90,8 @@ public class Test : MonoBehaviour {
 	}
 
 	public void OnButton_ToggleSize() {
-		// Switches XP level between 450 and 200, on either side of 300.
-		if (PlayerPrefs.GetInt(Constants.XP_LEVEL) < 300) {
+		// Switches XP level between 450 and 200, on either side of the grown-up threshold.
+		if (PlayerPrefs.GetInt(Constants.XP_LEVEL) < Constants.GROWNUP_LEVEL_THRESHOLD) {
 			PlayerPrefs.SetInt(Constants.XP_LEVEL, 450);
 		} else {
 			PlayerPrefs.SetInt(Constants.XP_LEVEL, 200);
