@@ -37,7 +37,7 @@ public class ColorScrollView : MonoBehaviour {
 
         for (int i = 0; i < numColors; i++)
         {
-            GameObject go = Instantiate(colorBtn, content.transform) as GameObject;
+            GameObject go = Instantiate(colorBtn, content.transform);
             colorBtns.Add(go);
             // Forces unit scale whatever the parent's scale; each icon swap below does the same.
             go.transform.localScale = Vector3.one;

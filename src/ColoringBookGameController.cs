@@ -70,7 +70,7 @@ public class ColoringBookGameController : MonoBehaviour
 
         // Brush mode
         if (newMode == 0) { BrushEnter(); }
-        else if ((int) currentMode == 0 && newMode != 0) { BrushExit(); }
+        else if (currentMode == Mode.Brush && newMode != 0) { BrushExit(); }
 
         // Set new mode
         currentMode = (Mode)newMode;

@@ -21,8 +21,7 @@ public class MyUtils : MonoBehaviour
 
     public static string MakePath(string filePath)
     {
-        string urlToLoad = "file://" + filePath;
-        return urlToLoad;
+        return "file://" + filePath;
     }
 
     public static void ChangeScene(string sceneName)

@@ -19,7 +19,7 @@ public class ObjectPoolScript : MonoBehaviour
         pooledObjects = new List<GameObject>();
         for (int i = 0; i < pooledAmount; i++)
         {
-            GameObject obj = (GameObject)Instantiate(pooledObject);
+            GameObject obj = Instantiate(pooledObject);
             obj.SetActive(false);
             pooledObjects.Add(obj);
         }
@@ -33,7 +33,7 @@ public class ObjectPoolScript : MonoBehaviour
             // fresh inactive copy.
             if (pooledObjects[i] == null)
             {
-                GameObject obj = (GameObject)Instantiate(pooledObject);
+                GameObject obj = Instantiate(pooledObject);
                 obj.SetActive(false);
                 pooledObjects[i] = obj;
                 return pooledObjects[i];
@@ -48,7 +48,7 @@ public class ObjectPoolScript : MonoBehaviour
         {
             // With no free copy, the pool grows by one if willGrow is set. Otherwise the method
             // returns null and the caller must handle that.
-            GameObject obj = (GameObject)Instantiate(pooledObject);
+            GameObject obj = Instantiate(pooledObject);
             pooledObjects.Add(obj);
             return obj;
         }

@@ -154,7 +154,7 @@ public class Painter : MonoBehaviour
         }
         // White acts as the eraser, which makes PaintWithBrush play the eraser sound instead of
         // the pencil.
-        isEraser = color == Color.white ? true : false;
+        isEraser = color == Color.white;
         selectedColor = color;
         for (int i = 0; i < brushPool.pooledObjects.Count; i++)
         {
@@ -271,7 +271,7 @@ public class Painter : MonoBehaviour
                         // joined to the origin.
                         if (prevBrushPos != Vector3.zero && brushInstance != null)
                         {
-                            brushInstance.transform.position = Vector3.Lerp(prevBrushPos, new Vector3((int)hit.point.x, (int)hit.point.y, hit.point.z - brushOffset), (float)(1.0f / (biggerThanDistLerp + 1)) * i);
+                            brushInstance.transform.position = Vector3.Lerp(prevBrushPos, new Vector3((int)hit.point.x, (int)hit.point.y, hit.point.z - brushOffset), 1.0f / (biggerThanDistLerp + 1) * i);
                             brushInstance.SetActive(true);
                         }
                     }
