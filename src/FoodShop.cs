@@ -257,7 +257,7 @@ public class FoodShop : MonoBehaviour {
 			bool positionSet = false;
 			boughtFood++;
 
-			newGameObject = GameObject.Instantiate (prefabJumpingFood, foodSelected.transform.position, Quaternion.identity) as GameObject;
+			newGameObject = GameObject.Instantiate (prefabJumpingFood, foodSelected.transform.position, Quaternion.identity);
 			newGameObject.transform.eulerAngles += new Vector3 (0.0f, 0.0f, Random.Range (-25, 25.0f));
 			newGameObject.GetComponent<SpriteRenderer> ().sprite = foodSelected.GetComponent<Image> ().sprite;
 			// A random sorting order from 1 to 8 lets overlapping items stack in mixed order.

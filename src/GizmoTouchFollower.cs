@@ -15,7 +15,7 @@ using UnityEngine;
         private float volumeLevel = 1.1f;
         public ParticleSystem Stars;
 
-        private bool spongeBool;
+        private bool soapTriggered;
         private Vector3 originalPosition, originalRotation, rotation;
         private Rigidbody rigid;
         private Transform trans;
@@ -93,13 +93,13 @@ using UnityEngine;
             }
         }
         trans.position = worldPosition;
-        // spongeBool limits the soap trigger to once per drag of the sponge or towel; it is
+        // soapTriggered limits the soap trigger to once per drag of the sponge or towel; it is
         // cleared on release. The ball plays no soap.
-        if (!spongeBool && Gizmo != gizmo.Ball)
+        if (!soapTriggered && Gizmo != gizmo.Ball)
         {
             if (!(Character.instance.anim.GetCurrentAnimatorStateInfo(0).IsName(Constants.SOAP)))
             {
-                spongeBool = true;
+                soapTriggered = true;
                 Character.instance.anim.SetTrigger(Constants.SOAP);
             }
         }
@@ -112,7 +112,7 @@ using UnityEngine;
         {
             StartCoroutine(MoveToPosition());
             GetComponent<AudioSource>().Stop();
-            spongeBool = false;
+            soapTriggered = false;
             Character.instance.anim.SetTrigger(Constants.IDLE);
         }
         if (Gizmo == gizmo.Towel)
