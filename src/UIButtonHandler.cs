@@ -9,8 +9,8 @@ using System;
 
 /// <summary>
 /// Each room-unlock item's button holds the energy text as child 1, the energy fill image as child
-/// 2 and the lock as child 3. The Item constructor and UpdateButtonEnergy both
-/// depend on this child order.
+/// 2 and the lock as child 3. The Item constructor and UpdateButtonEnergy both depend on this
+/// child order.
 /// </summary>
 [RequireComponent(typeof(AudioSource))]
 public class UIButtonHandler : MonoBehaviour

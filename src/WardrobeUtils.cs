@@ -858,7 +858,7 @@ public class WardrobeUtils : MonoBehaviour {
 
 			// Free items are never flagged here, so selecting a price-0 cloth needs its purchase
 			// flag set by the step above.
-			if (PlayerPrefs.GetInt ("Wardrobe_" + currentObject + "_" + clothCounter + "_main", 0) == 1) {
+			if (owned) {
 
 				PlayerPrefs.SetInt ("Wardrobe_" + currentObject + "_main", clothCounter);
 
